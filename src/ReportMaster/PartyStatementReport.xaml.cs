@@ -1,0 +1,31 @@
+using ExtendedComboBox;
+using ImsPosLibraryCore.DTOs;
+using ImsPosLibraryCore.Helper;
+using ImsPosLibraryCore.Models;
+using POS.Core.LoadingEffect;
+using POS.Core.Service.Report;
+using POS.Core.Service.Synchronize;
+using POS.Helper;
+using Syncfusion.Windows.Shared;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace POS.ReportMaster
+{ 
+    public partial class Party_Statement : Window, ICloneable
+    {
+        public Party_Statement()
+        {
+            InitializeComponent();
+        }
+        /// <summary>
+        /// MemberwiseClone is shallow, so the copy shares every field and control reference with
+        /// this window.
+        /// </summary>
+        public object Clone()
+        {
+            return this.MemberwiseClone();
+        }
+    }
+}

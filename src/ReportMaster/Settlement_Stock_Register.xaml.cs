@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using POS.Classes;
+using POS.Resources;
+using POS.dailogs;
+using POS.Core.Authendication.bal;
+
+namespace POS.ReportMaster
+{
+    /// <summary>
+    /// Interaction logic for Settlement_Stock_Register.xaml
+    /// </summary>
+    public partial class Settlement_Stock_Register : Window
+    {
+        public Settlement_Stock_Register()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Windows;
+using System.Windows.Controls;
+using POS.Properties;
+using POS.Resources;
+using POS.ViewModel;
+using POS.Model;
+using POS.ViewModel.Configuration;
+
+namespace POS.UserInterfaces.Configuration
+{
+    /// <summary>
+    /// Interaction logic for wRenriLix.xaml
+    /// </summary>
+    public partial class wRenriLix : Window
+    {
+        public wRenriLix()
+        {
+            InitializeComponent();
+            // Each dialog instance gets a new colour view model, so edits do not carry over
+            // between openings.
+            DataContext = new vmRenriLix();
+        }
+
+
+    }
+}

@@ -1,0 +1,32 @@
+using System.Windows;
+using ImsPos;
+using ImsPos.Interfaces;
+using POS.UserInterfaces.Transaction;
+using Microsoft.Win32;
+using POS.Core.Model;
+using POS.Core.Utilities;
+using POS.UserInterfaces.Core;
+using POS.ViewModel;
+using POS.ViewModel.Inventory;
+using POS.ViewModel.Transaction;
+using System.Windows.Controls;
+
+namespace POS.UserInterfaces.Transaction
+{
+    /// <summary>
+    /// Interaction logic for MissedProductPopUp.xaml
+    /// </summary>
+    public partial class MissedProductPopUp : Window
+
+    {
+        public MissedProductPopUp(ImportFile IF )
+        {
+            InitializeComponent();
+            // The ImportFile object itself is the DataContext, so the window shows the missed
+            // products straight from the caller's instance.
+            this.DataContext = IF;
+          
+        }
+
+    }
+}

@@ -1,0 +1,28 @@
+using System.Windows;
+using ImsPosLibraryCore.Helper;
+using POS.Commands;
+using ImsPosLibraryCore.Helper;
+
+
+namespace POS.ViewModel
+{
+    public class ImportPurchaseViewModel : LocalPurchaseInvoiceViewModel
+    {
+        /// <summary>
+        /// Builds the screen as a local purchase voucher with foreign currency enabled and without
+        /// VAT.
+        /// </summary>
+        public ImportPurchaseViewModel(VoucherTypeEnum voucherType)
+            : base(VoucherTypeEnum.LocalPurchase)
+        {
+            EnableForex = true;
+            IsVatBill = false;
+        }
+        public override void SaveMethod(object obj)
+        {
+            ((ImsPosLibraryCore.Models.TTrnMain)TrnMainBaseModelObj).VMODE = (byte)VoucherMode.View;
+            base.SaveMethod(obj);
+        }
+
+    }
+}
