@@ -45,7 +45,7 @@ namespace POS.ViewModel
             set
             {
                 _qsn = value;
-                OnPropertyChanged("Qsn");
+                OnPropertyChanged("qsns");
             }
         }
 

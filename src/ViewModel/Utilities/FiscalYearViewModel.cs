@@ -157,18 +157,17 @@ namespace POS.ViewModel.Utilities
 
 
         /// <summary>
-        /// Saves the new year, then closes the window.
+        /// Saves the new year, then closes the window; a failed save leaves it open.
         /// </summary>
         public override void SaveMethod(object obj)
         {
             using (var db = new DataAccess())
             {
                 var FunID = db.SaveNewFiscalYear(NewFiscalYear);
-                // The error message shows when the status is not "ok", but the success message
-                // still follows and the window still closes.
                 if (FunID.status != "ok")
                 {
                     MessageBox.Show(FunID.result.ToString(), GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
                 }
                 MessageBox.Show("New Fiscal Year '" + NewFiscalYear.PhiscalID + "' has been created successfully", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Information);
                 w.Close();

@@ -1,0 +1,12 @@
+namespace ImsPosLibraryCore.Models
+{
+    /// <summary>
+    /// The answer of a data-layer call: status is "ok" on success, otherwise an error word, and
+    /// result carries the value or the message.
+    /// </summary>
+    public class FunctionResponse
+    {
+        public string status { get; set; }
+        public object result { get; set; }
+    }
+}

@@ -1,0 +1,91 @@
+using ImsPosLibraryCore.Helper;
+using ImsPosLibraryCore.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
+using Xceed.Wpf.AvalonDock.Layout;
+
+namespace POS
+{
+    /// <summary>
+    /// The main window: the menu tree of the screens the user may open (FormMenu.MenuList), and the
+    /// pane that shows each opened screen as a document.
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        public static MainWindow Instance { get; private set; }
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            Instance = this;
+            MenuTree.ItemsSource = BuildMenu("", GlobalClass.CurUser.MenuRights);
+        }
+
+        /// <summary>A menu entry in the tree, with the entries under it.</summary>
+        public class MenuNode
+        {
+            public FormMenu Menu { get; set; }
+            public List<MenuNode> Children { get; set; }
+        }
+
+        /// <summary>
+        /// The entries under parent, ordered by MENUINDEX: a screen the user may open, and a group
+        /// that holds one.
+        /// </summary>
+        public static List<MenuNode> BuildMenu(string parent, IEnumerable<MenuRight> rights)
+        {
+            return FormMenu.MenuList.Where(x => (x.PARENT ?? "") == parent).OrderBy(x => x.MENUINDEX)
+                .Select(x => new MenuNode { Menu = x, Children = BuildMenu(x.MENUNAME, rights) })
+                .Where(x => x.Children.Count > 0 || (!string.IsNullOrEmpty(x.Menu.FORMPATH) && rights.Any(r => r.MID == x.Menu.MENUNAME && r.OPEN == 1)))
+                .ToList();
+        }
+
+        private void MenuTree_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            OpenSelected();
+        }
+
+        private void MenuTree_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+                OpenSelected();
+        }
+
+        /// <summary>
+        /// Creates the screen that the chosen entry's FORMPATH names: a window opens on its own,
+        /// anything else is shown as a document in LayDocPane.
+        /// </summary>
+        private void OpenSelected()
+        {
+            var node = MenuTree.SelectedItem as MenuNode;
+            if (node == null || string.IsNullOrEmpty(node.Menu.FORMPATH))
+                return;
+            try
+            {
+                Type type = Type.GetType(node.Menu.FORMPATH);
+                if (type == null)
+                {
+                    MessageBox.Show("Screen '" + node.Menu.FORMPATH + "' not found.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return;
+                }
+                object form = Activator.CreateInstance(type);
+                if (form is Window window)
+                {
+                    window.Owner = this;
+                    window.Show();
+                    return;
+                }
+                var document = new LayoutDocument { Title = node.Menu.MENUNAME, Content = form };
+                LayDocPane.Children.Add(document);
+                document.IsActive = true;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.GetBaseException().Message, GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+    }
+}
