@@ -12,7 +12,6 @@ using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using POS.Models;
 using POS.ViewModel;
-using RawPrintFunctions;
 using System.Data.SqlClient;
 
 namespace POS

@@ -9,7 +9,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
-using TreeViewItem = ModernTreeControl.TreeViewItem;
 #endregion
 
 namespace POS

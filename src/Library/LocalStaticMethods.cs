@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using Xceed.Wpf.AvalonDock.Layout;
-using System.Windows.Interactivity;
 using System.ComponentModel;
 
 namespace POS.Library

@@ -18,7 +18,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
-using YetiStickerPrinter;
 using Microsoft.Win32;
 using ImsPosLibraryCore.DataValidationLayer;
 using ImsPosLibraryCore.DataAccessLayer;

@@ -1,7 +1,6 @@
 using System.Windows;
 using POS.ViewModel;
 using POS.BasicFunctionality;
-using System.Windows.Interactivity;
 
 namespace POS.UserInterfaces
 {

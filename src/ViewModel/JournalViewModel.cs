@@ -4,7 +4,6 @@ using ImsPosLibraryCore.Models;
 using ImsPosLibrary.Helpers;
 using ImsPosLibrary.Models;
 using POS.Library;
-using RPTFunction;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
