@@ -13,5 +13,11 @@ namespace POS
         public static bool debugMode = Debugger.IsAttached;
 
         public static Logger MainLogger = LogManager.GetLogger("POS");
+
+        public App()
+        {
+            // Excel files are read through ExcelDataReader, which needs the code-page encodings.
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+        }
     }
 }
