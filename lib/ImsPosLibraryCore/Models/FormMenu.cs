@@ -26,11 +26,15 @@ namespace ImsPosLibraryCore.Models
             get
             {
                 if (_MenuList == null)
-                    _MenuList = File.Exists(MenuFile)
-                        ? JsonConvert.DeserializeObject<List<FormMenu>>(File.ReadAllText(MenuFile)) ?? new List<FormMenu>()
-                        : new List<FormMenu>();
+                    _MenuList = ReadMenuFile<FormMenu>(MenuFile);
                 return _MenuList;
             }
+        }
+
+        /// <summary>The entries of a menu file; none when the file is missing.</summary>
+        protected static List<T> ReadMenuFile<T>(string file)
+        {
+            return File.Exists(file) ? JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(file)) ?? new List<T>() : new List<T>();
         }
     }
 }

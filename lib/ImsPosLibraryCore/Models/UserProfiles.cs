@@ -1,3 +1,4 @@
+using ImsPosLibraryCore.Helper;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -5,14 +6,18 @@ namespace ImsPosLibraryCore.Models
 {
     /// <summary>
     /// A row of the USERPROFILES table, with the divisions the user may log into (userDivision holds
-    /// their initials, separated by commas), the company and the user's menu rights.
+    /// their initials, separated by commas), the company and the user's menu rights. In the user
+    /// settings the users form a tree: groups (TYPE "G": the roles) hold users (TYPE "A"), each
+    /// naming its group in PARENT.
     /// </summary>
-    public class UserProfiles
+    public class UserProfiles : TreeNodeModel
     {
         public string UNAME { get; set; }
         public string PASSWORD { get; set; }
         public string ROLE { get; set; }
         public string userDivision { get; set; }
+        public string TYPE { get; set; }
+        public string PARENT { get; set; }
         public Company CompanyInfo { get; set; }
         public List<MenuRight> MenuRights { get; set; } = new List<MenuRight>();
 
@@ -20,5 +25,12 @@ namespace ImsPosLibraryCore.Models
         {
             get { return (userDivision ?? "").Split(',').Select(x => x.Trim()).Where(x => x != "").ToList(); }
         }
+
+        public override string NodeID => UNAME;
+        public override string NodeCode => UNAME;
+        public override string NodeName => UNAME;
+        public override string NodeAttr1 => ROLE;
+        public override string ParentID => PARENT;
+        public override bool IsGroup => TYPE == "G";
     }
 }
