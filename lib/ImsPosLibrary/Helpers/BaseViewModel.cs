@@ -249,7 +249,7 @@ namespace ImsPosLibrary.Helpers
         {
             if (string.IsNullOrEmpty(MenuName) || GlobalClass.CurUser == null)
                 return true;
-            MenuRight rights = GlobalClass.CurUser.MenuRights.FirstOrDefault(x => x.MID == MenuName);
+            MenuRight rights = GlobalClass.CurUser.MenuRights?.FirstOrDefault(x => x.MID == MenuName);
             return rights != null && right(rights) == 1;
         }
 
@@ -400,6 +400,7 @@ namespace ImsPosLibrary.Helpers
         public ObservableCollection<Barcode> BarcodeList => Shared(() => StaticCollection.BarcodeList);
         public ObservableCollection<AlternateUnit> AltUnitList => Shared(() => StaticCollection.AltUnitList);
         public ObservableCollection<string> Units => Shared(() => StaticCollection.Units);
+        public ObservableCollection<ProductType> PTypeList => Shared(() => StaticCollection.PTypeList);
 
         #endregion
     }

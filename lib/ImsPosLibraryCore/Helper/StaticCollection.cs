@@ -34,7 +34,7 @@ namespace ImsPosLibraryCore.Helper
         private static readonly Dictionary<string, string[]> RefreshGroups = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
         {
             { "account", new[] { nameof(AllAccountList), nameof(CustomerList), nameof(SupplierList), nameof(CashList), nameof(BankList), nameof(PurchaseAccountList) } },
-            { "product", new[] { nameof(ProductList), nameof(ItemList), nameof(MGroupList), nameof(ProductGroupList), nameof(BarcodeList), nameof(AltUnitList), nameof(Units) } },
+            { "product", new[] { nameof(ProductList), nameof(ItemList), nameof(MGroupList), nameof(ProductGroupList), nameof(BarcodeList), nameof(AltUnitList), nameof(Units), nameof(PTypeList) } },
             { "unit", new[] { nameof(Units), nameof(AltUnitList) } },
             { "warehouse", new[] { nameof(WarehouseList) } },
             { "division", new[] { nameof(DivisionList) } },
@@ -70,6 +70,10 @@ namespace ImsPosLibraryCore.Helper
         /// <summary>The ledger (non-party) accounts a bill may be booked to as its sales or purchase account.</summary>
         public static List<TAcList> PurchaseAccountList => Get<TAcList>("SELECT * FROM RMD_ACLIST WHERE LEFT(ACID, 2) <> 'PA' AND TYPE = 'A'" + accountActiveCondition + " ORDER BY ACNAME");
 
+        public static List<TCostCenter> CostcenterList => Get<TCostCenter>("SELECT * FROM COSTCENTER ORDER BY CostCenterName");
+        public static List<TSettlementMode> SettlementModeList => Get<TSettlementMode>("SELECT * FROM SETTLEMENTMODE ORDER BY DESCRIPTION");
+        public static List<TSubLedger> SubledgerList => Get<TSubLedger>("SELECT * FROM RMD_SUBLEDGER ORDER BY ACNAME");
+
         /// <summary>The products (MENUITEM rows that are not groups).</summary>
         public static List<TMenuitem> ProductList => Get<TMenuitem>("SELECT * FROM MENUITEM WHERE TYPE = 'A' ORDER BY DESCA");
         public static List<Item> ItemList => Get<Item>("SELECT * FROM MENUITEM WHERE TYPE = 'A' ORDER BY DESCA");
@@ -83,8 +87,14 @@ namespace ImsPosLibraryCore.Helper
         public static List<Barcode> BarcodeList => Get<Barcode>("SELECT * FROM BARCODE");
         public static List<AlternateUnit> AltUnitList => Get<AlternateUnit>("SELECT * FROM MULTIALTUNIT");
 
+        /// <summary>The detail columns of BARCODE_DETAIL (all but its keys BARCODE and MCODE), with no values.</summary>
+        public static List<BarcodeDetail> BCodeDetails => Get<BarcodeDetail>("SELECT COLUMN_NAME, DATA_TYPE, ISNULL(CHARACTER_MAXIMUM_LENGTH, 0) COL_LENGTH FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'BARCODE_DETAIL' AND COLUMN_NAME NOT IN ('BARCODE', 'MCODE') ORDER BY ORDINAL_POSITION");
+
         /// <summary>The unit names in use: the products' base units and their alternate units.</summary>
         public static List<string> Units => Get<string>("SELECT BASEUNIT FROM MENUITEM WHERE ISNULL(BASEUNIT, '') <> '' UNION SELECT ALTUNIT FROM MULTIALTUNIT WHERE ISNULL(ALTUNIT, '') <> ''");
+
+        /// <summary>The kinds of product in use (the PTYPE codes of MENUITEM).</summary>
+        public static List<ProductType> PTypeList => Get<ProductType>("SELECT DISTINCT ISNULL(PTYPE, 0) PTYPEID FROM MENUITEM ORDER BY PTYPEID");
 
         /// <summary>The item categories (MENUCAT) of MCAT.</summary>
         public static List<string> MCatList => Get<string>("SELECT MENUCAT FROM MCAT ORDER BY MENUCAT");
