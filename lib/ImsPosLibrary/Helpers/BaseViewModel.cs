@@ -66,17 +66,18 @@ namespace ImsPosLibrary.Helpers
 
         /// <summary>
         /// Puts the screen into a mode and enables the buttons of that mode: Init and View allow
-        /// New (and View also Edit, Delete and Print); New and Edit open the entry panel and allow
-        /// Save and Import. The object names the record concerned; the mode does not depend on it.
+        /// New; New and Edit open the entry panel and allow Save and Import; Edit and View, which
+        /// have a record on screen, allow Edit, Delete and Print. The object names the record
+        /// concerned; the mode does not depend on it.
         /// </summary>
         public virtual void SetAction(ButtonAction action, object obj = null)
         {
             _action = action;
             bool entering = action == ButtonAction.New || action == ButtonAction.Edit;
-            bool viewing = action == ButtonAction.View;
-            Tmode = entering ? (action == ButtonAction.New ? "NEW" : "EDIT") : (viewing ? "LOADED" : "NOTHING");
+            bool recordShown = action == ButtonAction.Edit || action == ButtonAction.View;
+            Tmode = entering ? (action == ButtonAction.New ? "NEW" : "EDIT") : (recordShown ? "LOADED" : "NOTHING");
             NewEnabled = NewItemEnabled = NewGroupEnabled = !entering;
-            EditEnabled = DeleteEnabled = PrintEnabled = viewing;
+            EditEnabled = DeleteEnabled = PrintEnabled = recordShown;
             SaveEnabled = ImportEnabled = EntryPanelEnabled = entering;
             OnPropertyChanged("_action");
         }

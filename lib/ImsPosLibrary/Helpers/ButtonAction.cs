@@ -2,9 +2,10 @@ namespace ImsPosLibrary.Helpers
 {
     /// <summary>
     /// The mode a screen is in, which decides the buttons it enables (BaseViewModel.SetAction).
-    /// There are four modes: Init (nothing open), New (entering a new record), Edit (changing the
-    /// record on screen) and View (a record is shown or selected). The screens name them in many
-    /// ways, so every other name is another name of one of the four.
+    /// There are four modes: Init (nothing open), New (entering a new record), Edit (the record
+    /// on screen is chosen for changing, or being changed) and View (a record is shown or
+    /// selected). The screens name them in many ways, so every other name is another name of one
+    /// of the four.
     /// </summary>
     public enum ButtonAction
     {
@@ -40,7 +41,7 @@ namespace ImsPosLibrary.Helpers
         VoucherNew = New,
         CounterToView = New,
 
-        // Other names of Edit: the record on screen is being changed and can be saved.
+        // Other names of Edit: the record on screen is chosen for changing or being changed.
         EDIT = Edit,
         ActionEdit = Edit,
         AllowEdit = Edit,
