@@ -19,7 +19,6 @@ using MessageBox = System.Windows.MessageBox;
 using RadioButton = System.Windows.Controls.RadioButton;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
 using ImsPosLibrary.InventoryClasses.Class;
-using Syncfusion.Windows.Shared;
 using System.Windows.Markup;
 using ImsPosLibrary.GlobalReports.Views;
 

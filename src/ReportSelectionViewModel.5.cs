@@ -14,7 +14,6 @@ using POS.UserInterfaces.Reports;
 using System.Collections;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System.IO;
 
 using System.Windows.Documents;
@@ -23,13 +22,11 @@ using System.Drawing.Printing;
 using System.Drawing;
 
 using System.Windows.Media;
-using Syncfusion.Printing;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Grid;
 using Newtonsoft.Json;
 using System.Data.SqlTypes;
-using Syncfusion.Windows.Shared;
 using System.Data;
 using ExtendedComboBox;
 using ImsPosLibraryCore.Models;

@@ -13,7 +13,6 @@ using ImsPosLibraryCore.Models;
 using ImsPosLibrary.Queries;
 using ImsPosLibraryCore.DAL;
 using ImsPosLibraryCore;
-using Syncfusion.Windows.Shared;
 using ImsPosLibraryCore.Helper;
 using ExtendedComboBox;
 

@@ -15,7 +15,6 @@ using POS.UserControls.ucPOS;
 using POS.Utility;
 using POS.View;
 using POS.View.Entry_Forms;
-using Syncfusion.SfGrid.WPF;
 
 namespace POS.Library
 {

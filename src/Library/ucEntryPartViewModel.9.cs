@@ -7,7 +7,6 @@ using POS.Library.PopUpWindow;
 using POS.Library.SearchCollection;
 using POS.Models;
 using POS.Report.ReportViewer;
-using Syncfusion.SfGridConverter;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -6,7 +6,6 @@ using POS.Core.LoadingEffect;
 using POS.Core.Service.Report;
 using POS.Core.Service.Synchronize;
 using POS.Helper;
-using Syncfusion.Windows.Shared;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ImsPosLibraryCore.Helper;
 using Dapper;
-using Syncfusion.Windows.Shared;
 
 namespace POS.ReportMaster
 {

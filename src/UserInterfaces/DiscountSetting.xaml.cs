@@ -1,5 +1,4 @@
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Windows.Shared;
 using POS.ViewModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -8,7 +8,6 @@ using ImsPosLibraryCore.Helper;
 using POS.Controls;
 using POS.Library.Helpers;
 using POS.ViewModel;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using ImsPosLibraryCore.Models;
 
 namespace POS.UserInterfaces

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Syncfusion.Windows.Controls.Grid;
-using Syncfusion.Windows.Styles;
 using POS.ViewModel;
 
 namespace POS.UserInterfaces

@@ -2,7 +2,6 @@ using POS.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using ImsPosLibraryCore.Helper;
-using Syncfusion.SfGrid.WPF;
 
 namespace POS.UserInterfaces
 {

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using ImsPosLibraryCore.Helper;
-using Syncfusion.SfGrid.WPF;
 namespace POS.UserInterfaces
 {
     /// <summary>

@@ -9,7 +9,6 @@ using System.Windows.Threading;
 using System.Windows;
 using System.ComponentModel;
 
-using Syncfusion.Windows.Shared;
 
 using System.Data;
 

@@ -2,7 +2,6 @@ using Dapper;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,5 +1,4 @@
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.ScrollAxis;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -14,7 +14,6 @@ using ImsPosLibraryCore.DataAccessLayer;
 using System.Windows;
 using System.Data;
 using ExcelDataReader;
-using Syncfusion.XlsIO.Implementation;
 using Syncfusion.XlsIO;
 using Newtonsoft.Json;
 using POS.Library;

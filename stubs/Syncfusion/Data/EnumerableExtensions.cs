@@ -1,0 +1,16 @@
+// Stands in for Syncfusion.Data.Extensions' ForEach extension over any sequence.
+using System;
+using System.Collections.Generic;
+
+namespace Syncfusion.Data.Extensions
+{
+    public static class EnumerableExtensions
+    {
+        /// <summary>Runs the action on each element in order.</summary>
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (T item in source)
+                action(item);
+        }
+    }
+}
