@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using static POS.MainWindow;
 using System.Windows;
 using System.Windows.Input;
-using Util = ImsPosLibraryCore.Helper.Util;
 using ExcelDataReader;
 using System.Windows.Xps;
 using System.IO.Packaging;

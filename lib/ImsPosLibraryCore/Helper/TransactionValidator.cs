@@ -1,0 +1,46 @@
+namespace ImsPosLibraryCore.Helper
+{
+    /// <summary>The groups of voucher types that the entry screens price and list items by.</summary>
+    public static class TransactionValidator
+    {
+        /// <summary>Vouchers priced at the selling rate: sales, returns, orders, quotations, deliveries.</summary>
+        public static readonly VoucherTypeEnum[] SRateVouchers =
+        {
+            VoucherTypeEnum.Sales, VoucherTypeEnum.SalesInvoiceVoucher, VoucherTypeEnum.TaxInvoice, VoucherTypeEnum.Sales_Invoice,
+            VoucherTypeEnum.SalesVatBill, VoucherTypeEnum.LocalSaleInvoice, VoucherTypeEnum.BillPreview, VoucherTypeEnum.SalesInvoice,
+            VoucherTypeEnum.Billing, VoucherTypeEnum.CashSaleInvoice, VoucherTypeEnum.SalesExchange,
+            VoucherTypeEnum.SalesReturnVoucher, VoucherTypeEnum.SalesReturn, VoucherTypeEnum.CreditNote, VoucherTypeEnum.CreditNoteItemBase,
+            VoucherTypeEnum.DeliveryVoucher, VoucherTypeEnum.Delivery, VoucherTypeEnum.SalesDelivery, VoucherTypeEnum.SalesChallan,
+            VoucherTypeEnum.OrderDelivery, VoucherTypeEnum.DeliveryOrder, VoucherTypeEnum.DeliveryReturn, VoucherTypeEnum.ChallanReturn,
+            VoucherTypeEnum.SalesReturn_OutSide, VoucherTypeEnum.SalesOrder, VoucherTypeEnum.OrderVoucher,
+            VoucherTypeEnum.ProformaInvoice, VoucherTypeEnum.PerformaInvoice, VoucherTypeEnum.Performa,
+            VoucherTypeEnum.QuotationOut, VoucherTypeEnum.SalesQuotation
+        };
+
+        /// <summary>Vouchers priced at the purchase rate: purchases, their returns, orders and receipts, opening stock.</summary>
+        public static readonly VoucherTypeEnum[] PRateVouchers =
+        {
+            VoucherTypeEnum.Purchase, VoucherTypeEnum.PurchaseInvoiceVoucher, VoucherTypeEnum.Purchases, VoucherTypeEnum.PurchaseInvoice,
+            VoucherTypeEnum.LocalPurchaseInvoice, VoucherTypeEnum.LocalPurchase, VoucherTypeEnum.PI, VoucherTypeEnum.CapitalPurchaseInvoiceVoucher,
+            VoucherTypeEnum.PurchasesReturnVoucher, VoucherTypeEnum.PurchaseReturn, VoucherTypeEnum.PurReturn, VoucherTypeEnum.PR,
+            VoucherTypeEnum.DebitNote, VoucherTypeEnum.PurchaseOrder, VoucherTypeEnum.GoodsReceivedPO, VoucherTypeEnum.PurchaseChallan,
+            VoucherTypeEnum.QuotationIn, VoucherTypeEnum.OpeningStockEntry, VoucherTypeEnum.OpeningStockBalance,
+            VoucherTypeEnum.OpeningStockBaseList, VoucherTypeEnum.StockUploadOpening, VoucherTypeEnum.ConversionStock,
+            VoucherTypeEnum.StockConversion, VoucherTypeEnum.StockConversion_Issue, VoucherTypeEnum.NewStock
+        };
+
+        /// <summary>The purchase invoices proper (where service items are not listed when the setting says so).</summary>
+        public static readonly VoucherTypeEnum[] PurchaseVouchers =
+        {
+            VoucherTypeEnum.Purchase, VoucherTypeEnum.PurchaseInvoiceVoucher, VoucherTypeEnum.Purchases, VoucherTypeEnum.PurchaseInvoice,
+            VoucherTypeEnum.LocalPurchaseInvoice, VoucherTypeEnum.LocalPurchase, VoucherTypeEnum.PI
+        };
+
+        /// <summary>Stock moved between branches and warehouses, valued at the FIFO cost rate when BTransferByCRate is on.</summary>
+        public static readonly VoucherTypeEnum[] FifoCRateVouchers =
+        {
+            VoucherTypeEnum.BranchTransferOut, VoucherTypeEnum.BranchTransfer, VoucherTypeEnum.StockOutWardVoucher,
+            VoucherTypeEnum.StockIssue, VoucherTypeEnum.StockIssueVoucher, VoucherTypeEnum.StockSettlement
+        };
+    }
+}
