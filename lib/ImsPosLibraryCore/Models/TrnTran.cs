@@ -1,4 +1,3 @@
-using ImsPosLibraryCore.Helper;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -6,38 +5,15 @@ using System.ComponentModel;
 namespace ImsPosLibraryCore.Models
 {
     /// <summary>
-    /// An account line of a voucher, a row of RMD_TRNTRAN: A_ACID is debited (DRAMNT) or credited
-    /// (CRAMNT) against B_ACID, with the sub-ledger lines that split it. Error tells what keeps the
-    /// line from being saved, empty when nothing does.
+    /// An account line of a voucher, a row of RMD_TRNTRAN, with the sub-ledger lines that split
+    /// it. Error tells what keeps the line from being saved, empty when nothing does.
     /// </summary>
-    public class TrnTran : BaseModel, IDataErrorInfo
+    public class TrnTran : AccountLine, IDataErrorInfo
     {
-        private string _VCHRNO;
-        public string VCHRNO { get { return _VCHRNO; } set { _VCHRNO = value; OnPropertyChanged("VCHRNO"); } }
-        private string _DIVISION;
-        public string DIVISION { get { return _DIVISION; } set { _DIVISION = value; OnPropertyChanged("DIVISION"); } }
-        private string _PhiscalID;
-        public string PhiscalID { get { return _PhiscalID; } set { _PhiscalID = value; OnPropertyChanged("PhiscalID"); } }
-        private string _CHALANNO;
-        public string CHALANNO { get { return _CHALANNO; } set { _CHALANNO = value; OnPropertyChanged("CHALANNO"); } }
-        private VoucherTypeEnum _VoucherType;
-        public VoucherTypeEnum VoucherType { get { return _VoucherType; } set { _VoucherType = value; OnPropertyChanged("VoucherType"); } }
-        private string _A_ACID;
-        public string A_ACID { get { return _A_ACID; } set { _A_ACID = value; OnPropertyChanged("A_ACID"); } }
-        private string _B_ACID;
-        public string B_ACID { get { return _B_ACID; } set { _B_ACID = value; OnPropertyChanged("B_ACID"); } }
         private string _TOACID;
         public string TOACID { get { return _TOACID; } set { _TOACID = value; OnPropertyChanged("TOACID"); } }
         private string _ACCODE;
         public string ACCODE { get { return _ACCODE; } set { _ACCODE = value; OnPropertyChanged("ACCODE"); } }
-        private string _ACNAME;
-        public string ACNAME { get { return _ACNAME; } set { _ACNAME = value; OnPropertyChanged("ACNAME"); } }
-        private decimal _DRAMNT;
-        public decimal DRAMNT { get { return _DRAMNT; } set { _DRAMNT = value; OnPropertyChanged("DRAMNT"); } }
-        private decimal _CRAMNT;
-        public decimal CRAMNT { get { return _CRAMNT; } set { _CRAMNT = value; OnPropertyChanged("CRAMNT"); } }
-        private string _NARATION;
-        public string NARATION { get { return _NARATION; } set { _NARATION = value; OnPropertyChanged("NARATION"); } }
         private string _NARATION1;
         public string NARATION1 { get { return _NARATION1; } set { _NARATION1 = value; OnPropertyChanged("NARATION1"); } }
         private string _CostCenter;
@@ -53,7 +29,7 @@ namespace ImsPosLibraryCore.Models
         private ObservableCollection<TSubLedgerTran> _SubledgerTranList = new ObservableCollection<TSubLedgerTran>();
         public ObservableCollection<TSubLedgerTran> SubledgerTranList { get { return _SubledgerTranList; } set { _SubledgerTranList = value; OnPropertyChanged("SubledgerTranList"); } }
 
-        /// <summary>The first fault of the line: no account, a negative amount, or both a debit and a credit.</summary>
+        /// <summary>What is wrong with the line: no account, a negative amount, or both a debit and a credit.</summary>
         public string Error
         {
             get { return this["A_ACID"] + this["DRAMNT"]; }
