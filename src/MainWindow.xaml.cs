@@ -1,3 +1,4 @@
+using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using System;
@@ -55,8 +56,9 @@ namespace POS
         }
 
         /// <summary>
-        /// Creates the screen that the chosen entry's FORMPATH names: a window opens on its own,
-        /// anything else is shown as a document in LayDocPane.
+        /// Creates the screen that the chosen entry's FORMPATH names, its view model limited to the
+        /// user's rights on the entry: a window opens on its own, anything else is shown as a
+        /// document in LayDocPane.
         /// </summary>
         private void OpenSelected()
         {
@@ -72,6 +74,8 @@ namespace POS
                     return;
                 }
                 object form = Activator.CreateInstance(type);
+                if ((form as FrameworkElement)?.DataContext is BaseViewModel viewModel)
+                    viewModel.MenuName = node.Menu.MENUNAME;
                 if (form is Window window)
                 {
                     window.Owner = this;

@@ -176,6 +176,7 @@ namespace POS.UserInterfaces
                   return;
                 }
                 GlobalClass.company = GlobalClass.CurUser.CompanyInfo;
+                GlobalSetting.Load();
                 
                 if (UpdateModule.LicenseExpired)
                 {

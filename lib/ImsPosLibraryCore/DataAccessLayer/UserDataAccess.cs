@@ -36,6 +36,7 @@ namespace ImsPosLibraryCore.DataAccessLayer
                     user.CompanyInfo = conn.QueryFirstOrDefault<Company>("SELECT TOP 1 * FROM COMPANY");
                     user.MenuRights = conn.Query<MenuRight>("SELECT * FROM MENURIGHTS WHERE UNAME = @username", new { login.username }).ToList();
                     GlobalClass.CurFiscalYear = fiscalYear;
+                    GlobalClass.CurWarehouse = user.userWarehouse;
                     GlobalClass.CurDivision = conn.QueryFirstOrDefault<TDivision>("SELECT * FROM DIVISION WHERE INITIAL = @DIVISION", new { GlobalClass.DIVISION });
 
                     if (PasswordValidator.CheckPasswordStrength(login.password) == "Weak")

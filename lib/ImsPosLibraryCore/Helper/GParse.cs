@@ -32,7 +32,7 @@ namespace ImsPosLibraryCore.Helper
         }
 
         /// <summary>GlobalClass.CopyPropertyValues for callers that cast the copy themselves.</summary>
-        public static object CopyPropertyValues(object source, object destination)
+        public static object CopyPropertyValues(this object source, object destination)
         {
             return GlobalClass.CopyPropertyValues(source, destination);
         }

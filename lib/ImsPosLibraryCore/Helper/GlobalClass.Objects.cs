@@ -58,7 +58,7 @@ namespace ImsPosLibraryCore.Helper
         }
 
         /// <summary>A deep copy made through JSON.</summary>
-        public static T CloneJson<T>(T source)
+        public static T CloneJson<T>(this T source)
         {
             return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(source, CopySettings));
         }

@@ -6,7 +6,8 @@ namespace ImsPosLibraryCore.Models
 {
     /// <summary>
     /// A row of the USERPROFILES table, with the divisions the user may log into (userDivision holds
-    /// their initials, separated by commas), the company and the user's menu rights. In the user
+    /// their initials, separated by commas), the user's warehouse, the company and the user's menu
+    /// rights. In the user
     /// settings the users form a tree: groups (TYPE "G": the roles) hold users (TYPE "A"), each
     /// naming its group in PARENT.
     /// </summary>
@@ -16,6 +17,7 @@ namespace ImsPosLibraryCore.Models
         public string PASSWORD { get; set; }
         public string ROLE { get; set; }
         public string userDivision { get; set; }
+        public string userWarehouse { get; set; }
         public string TYPE { get; set; }
         public string PARENT { get; set; }
         public Company CompanyInfo { get; set; }
