@@ -9,13 +9,13 @@ namespace ImsPosLibraryCore.Helper
     /// </summary>
     public static class GParse
     {
-        public static decimal ToDecimal(object value)
+        public static decimal ToDecimal(this object value)
         {
             return decimal.TryParse(Text(value), NumberStyles.Any, CultureInfo.CurrentCulture, out var d) ? d : 0m;
         }
 
         /// <summary>The whole part of the value (12.7 gives 12); 0 for bad input or a value out of int's range.</summary>
-        public static int ToInteger(object value)
+        public static int ToInteger(this object value)
         {
             var d = Math.Truncate(ToDecimal(value));
             return d < int.MinValue || d > int.MaxValue ? 0 : (int)d;
