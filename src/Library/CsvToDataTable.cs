@@ -92,7 +92,7 @@ namespace POS.Library
 
                 string password = @"KEY_HERE"; // Your Key Here
 
-                UnicodeEncoding UE = new UnicodeEncoding();
+                System.Text.UnicodeEncoding UE = new System.Text.UnicodeEncoding();
                 byte[] key = UE.GetBytes(password);
 
                 FileStream fsCrypt = new FileStream(inputFile, FileMode.Open);

@@ -4,7 +4,6 @@ using Dapper;
 using System.Data.SqlClient;
 
 
-using POS.Model;
 using ImsPosLibraryCore.Models;
 using Newtonsoft.Json.Linq;
 using ImsPosLibraryCore.Helper;

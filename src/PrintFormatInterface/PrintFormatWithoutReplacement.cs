@@ -17,7 +17,7 @@ namespace POS.PrintFormatInterface
         /// Returns a TextPrinting with paper width, header, footer and table; the company
         /// parameters and voucher data gathered here do not reach it.
         /// </summary>
-        public  object getRawPrintFormat(string ConnStr,VoucherTypeEnum vtype,string vchrno,string division,string phiscalid,string vname,string title,string caption )
+        public  TextPrinting getRawPrintFormat(string ConnStr,VoucherTypeEnum vtype,string vchrno,string division,string phiscalid,string vname,string title,string caption )
         {
             var paperwidth =0;
             var header = "";

@@ -403,6 +403,12 @@ namespace ImsPosLibrary.Helpers
         public ObservableCollection<string> Units => Shared(() => StaticCollection.Units);
         public ObservableCollection<ProductType> PTypeList => Shared(() => StaticCollection.PTypeList);
 
+        /// <summary>The sales terminals of every division.</summary>
+        public ObservableCollection<SalesTerminal> TerminalList => Shared(() => StaticCollection.TerminalList);
+
+        /// <summary>The rates of every item by rate group and unit.</summary>
+        public ObservableCollection<ItemRate> IRateList => Shared(() => StaticCollection.IRateList);
+
         #endregion
     }
 }

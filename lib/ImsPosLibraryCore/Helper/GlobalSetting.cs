@@ -89,7 +89,7 @@ namespace ImsPosLibraryCore.Helper
         public static int EnableContractPrice { get; set; }
         public static int DonotListServiceItemInPurchase { get; set; }
         public static int DiscountAmtIncVat { get; set; }
-        public static int AltRateByDiscount { get; set; }
+        public static bool AltRateByDiscount { get; set; }
         public static int EnableVoucherSeries { get; set; }
         public static int EnableRateChangeInPODelProcessing { get; set; }
         public static int EnablePackagingDetail { get; set; }

@@ -34,11 +34,12 @@ namespace ImsPosLibraryCore.Helper
         private static readonly Dictionary<string, string[]> RefreshGroups = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
         {
             { "account", new[] { nameof(AllAccountList), nameof(CustomerList), nameof(SupplierList), nameof(CashList), nameof(BankList), nameof(PurchaseAccountList) } },
-            { "product", new[] { nameof(ProductList), nameof(ItemList), nameof(MGroupList), nameof(ProductGroupList), nameof(BarcodeList), nameof(AltUnitList), nameof(Units), nameof(PTypeList) } },
+            { "product", new[] { nameof(ProductList), nameof(ItemList), nameof(MGroupList), nameof(ProductGroupList), nameof(BarcodeList), nameof(AltUnitList), nameof(Units), nameof(PTypeList), nameof(IRateList), nameof(BrandList), nameof(ModelList) } },
             { "unit", new[] { nameof(Units), nameof(AltUnitList) } },
             { "warehouse", new[] { nameof(WarehouseList) } },
             { "division", new[] { nameof(DivisionList) } },
-            { "mcat", new[] { nameof(MCatList) } }
+            { "mcat", new[] { nameof(MCatList) } },
+            { "terminal", new[] { nameof(TerminalList) } }
         };
 
         private static readonly Dictionary<string, object> Lists = new Dictionary<string, object>();
@@ -99,6 +100,18 @@ namespace ImsPosLibraryCore.Helper
         /// <summary>The item categories (MENUCAT) of MCAT.</summary>
         public static List<string> MCatList => Get<string>("SELECT MENUCAT FROM MCAT ORDER BY MENUCAT");
 
+        /// <summary>The sales terminals (counters) of every division.</summary>
+        public static List<SalesTerminal> TerminalList => Get<SalesTerminal>("SELECT * FROM SALESTERMINAL ORDER BY NAME");
+
+        /// <summary>The rates of the items by rate group and unit (ITEMRATE).</summary>
+        public static List<ItemRate> IRateList => Get<ItemRate>("SELECT * FROM ITEMRATE");
+
+        /// <summary>The brands items are sold under; screens that save a brand add it here.</summary>
+        public static List<Brand> BrandList => Get<Brand>("SELECT * FROM BRAND ORDER BY BrandName");
+
+        /// <summary>The models of the brands; screens that save a model add it here.</summary>
+        public static List<Model> ModelList => Get<Model>("SELECT * FROM MODEL ORDER BY ModelName");
+
         /// <summary>The groups one level below the main groups (read afresh on every call).</summary>
         public static List<TMenuitem> GetGroupListLevel2Async()
         {
@@ -139,6 +152,11 @@ namespace ImsPosLibraryCore.Helper
         public static void RefreshProductList()
         {
             Refresh("product");
+        }
+
+        public static void RefreshTerminalList()
+        {
+            Refresh("terminal");
         }
 
         public static void RefreshMCatList()

@@ -3,7 +3,7 @@ using ImsPosLibraryCore.Helper;
 namespace ImsPosLibraryCore.Models
 {
     /// <summary>A row of the DIVISION table (a branch).</summary>
-    public class TDivision
+    public class TDivision : BaseModel
     {
         public string INITIAL { get; set; }
         public string NAME { get; set; }
