@@ -517,9 +517,9 @@ namespace POS.ViewModel
                     throw new Exception("One or More required fields are missing." + Environment.NewLine + string.Join(",", missingHeaders));
                 foreach (var i in dt.AsEnumerable().Select(i => new
                 {
-                    MENUCODE = CsvToDataTable.GetFieldValue<string>(i, "ItemCode"),
-                    DISRATE = CsvToDataTable.GetFieldValue<decimal>(i, "DiscountRate"),
-                    DISAMOUNT=CsvToDataTable.GetFieldValue<decimal>(i,"DiscountAmount"),
+                    MENUCODE = CsvToDataTable.GetFieldValue<string>(i, "ItemCode", ""),
+                    DISRATE = CsvToDataTable.GetFieldValue<decimal>(i, "DiscountRate", 0),
+                    DISAMOUNT=CsvToDataTable.GetFieldValue<decimal>(i,"DiscountAmount", 0),
                 }))
                 {
                     // Each import row is matched on MENUCODE against ProductList; the first match

@@ -4,7 +4,6 @@ using ImsPosLibraryCore.Models;
 using System.Data.SqlClient;
 using System.Windows;
 
-using ImsPosLibraryCore.Repository;
 using System.Collections.ObjectModel;
 using ImsPosLibrary.Helpers;
 

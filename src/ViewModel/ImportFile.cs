@@ -2,7 +2,6 @@ using Dapper;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.ReportAccessLayer;
 using POS.UserInterfaces.Transaction;
 using System;
 using System.Collections;

@@ -2,7 +2,6 @@ using Dapper;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.Repository;
 using System.Data.SqlClient;
 
 using System.Windows;

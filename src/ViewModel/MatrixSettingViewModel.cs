@@ -251,10 +251,10 @@ namespace POS.ViewModel
                 return;
             try
             {
-                MatrixDataAccess obj = new MatrixDataAccess();
+                MatrixDataAccess dataAccess = new MatrixDataAccess();
                 // Deletes the matrix currently held in the model, then resets the screen only on
                 // success.
-                if (obj.DeleteMatrix(matrix))
+                if (dataAccess.DeleteMatrix(matrix))
                 {
                     MessageBox.Show("Deleted successfully.", "Delete Data", MessageBoxButton.OK, MessageBoxImage.Information);
                     UndoMethod(null);

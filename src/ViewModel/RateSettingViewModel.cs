@@ -9,9 +9,7 @@ using NPOI.SS.UserModel;
 using POS.Library;
 using System.Windows;
 using System.Diagnostics;
-using POS.Model;
 using ImsPosLibrary.Helpers;
-using ImsPosLibraryCore.MResources;
 
 namespace POS.ViewModel
 {

@@ -108,7 +108,7 @@ namespace POS.ViewModel
 
                 // The removed entry is copied back into the entry form, so removing works as "take
                 // out to edit": the user can change it and add it again.
-                MRPrice = CloneJson(obj as MultipleRetailPrice);
+                MRPrice = (obj as MultipleRetailPrice).CloneJson();
                 MRPriceList.Remove(obj as MultipleRetailPrice);
             }
             catch (Exception ex)

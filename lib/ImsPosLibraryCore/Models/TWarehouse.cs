@@ -9,5 +9,8 @@ namespace ImsPosLibraryCore.Models
         public byte ISDELWARE { get; set; }
         public byte ISVIRTUAL { get; set; }
         public string VIRTUAL_PARENT { get; set; }
+        public string ADDRESS { get; set; }
+        public string PHONE { get; set; }
+        public string REMARKS { get; set; }
     }
 }
