@@ -14,6 +14,10 @@ namespace ImsPosLibraryCore.Models
     public class UserProfiles : TreeNodeModel
     {
         public string UNAME { get; set; }
+
+        /// <summary>The user's name (UNAME), as the vouchers record who entered or posted them.</summary>
+        public string username => UNAME;
+
         public string PASSWORD { get; set; }
         public string ROLE { get; set; }
         public string userDivision { get; set; }
