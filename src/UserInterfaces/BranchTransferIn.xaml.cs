@@ -1,4 +1,3 @@
-using ImsPosLibrary.CommandBehavior;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Models;
 using NLog;

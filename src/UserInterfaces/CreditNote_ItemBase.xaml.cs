@@ -1,4 +1,3 @@
-using ImsPosLibrary.CommandBehavior;
 using ImsPosLibraryCore.Models;
 using POS.UserInterfaces;
 using POS.ViewModel;

@@ -1,8 +1,6 @@
-using ImsPosLibraryCore.DataModels;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using POS.Library;
-using POS.Localization;
 using POS.ViewModel;
 using System.Dynamic;
 using System.Windows;

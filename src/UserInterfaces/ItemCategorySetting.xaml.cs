@@ -1,6 +1,5 @@
 using System.Windows;
 using POS.ViewModel;
-using POS.BasicFunctionality;
 
 namespace POS.UserInterfaces
 {

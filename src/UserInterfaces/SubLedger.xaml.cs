@@ -1,4 +1,3 @@
-using ImsPosLibraryCore.Security;
 using POS.Library;
 using System.Windows;
 using System.Windows.Controls;

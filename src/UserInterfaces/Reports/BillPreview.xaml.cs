@@ -1,4 +1,3 @@
-using POS.Domain;
 using POS.ViewModel.Report;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,4 @@
 using Microsoft.Win32;
-using POS.Common;
-using POS.Domain;
-using POS.Resources;
 using POS.ViewModel;
 using POS.ViewModel.Transaction;
 using System.Windows;

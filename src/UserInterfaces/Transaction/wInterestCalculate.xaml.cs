@@ -1,4 +1,3 @@
-using POS.Domain;
 using POS.ViewModel.Transaction;
 using System.Windows;
 using System.Windows.Controls;
