@@ -402,6 +402,7 @@ namespace ImsPosLibrary.Helpers
         public ObservableCollection<AlternateUnit> AltUnitList => Shared(() => StaticCollection.AltUnitList);
         public ObservableCollection<string> Units => Shared(() => StaticCollection.Units);
         public ObservableCollection<ProductType> PTypeList => Shared(() => StaticCollection.PTypeList);
+        public ObservableCollection<Location> LocationList => Shared(() => StaticCollection.LocationList);
 
         /// <summary>The sales terminals of every division.</summary>
         public ObservableCollection<SalesTerminal> TerminalList => Shared(() => StaticCollection.TerminalList);

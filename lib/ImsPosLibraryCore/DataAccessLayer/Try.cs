@@ -1,5 +1,6 @@
 using ImsPosLibraryCore.Models;
 using System;
+using System.Data.SqlClient;
 
 namespace ImsPosLibraryCore.DataAccessLayer
 {
@@ -16,6 +17,24 @@ namespace ImsPosLibraryCore.DataAccessLayer
             {
                 return new FunctionResponse { status = "error", result = ex.GetBaseException().Message };
             }
+        }
+
+        /// <summary>As Run, with the work done in one transaction on a new connection, committed when it returns.</summary>
+        internal static FunctionResponse InTransaction(string connString, Func<SqlConnection, SqlTransaction, object> work)
+        {
+            return Run(() =>
+            {
+                using (var conn = new SqlConnection(connString))
+                {
+                    conn.Open();
+                    using (var tran = conn.BeginTransaction())
+                    {
+                        object result = work(conn, tran);
+                        tran.Commit();
+                        return result;
+                    }
+                }
+            });
         }
     }
 }

@@ -38,6 +38,7 @@ namespace ImsPosLibraryCore.Helper
             { "unit", new[] { nameof(Units), nameof(AltUnitList) } },
             { "warehouse", new[] { nameof(WarehouseList) } },
             { "division", new[] { nameof(DivisionList) } },
+            { "location", new[] { nameof(LocationList) } },
             { "mcat", new[] { nameof(MCatList) } },
             { "terminal", new[] { nameof(TerminalList) } }
         };
@@ -100,6 +101,9 @@ namespace ImsPosLibraryCore.Helper
         /// <summary>The item categories (MENUCAT) of MCAT.</summary>
         public static List<string> MCatList => Get<string>("SELECT MENUCAT FROM MCAT ORDER BY MENUCAT");
 
+        /// <summary>The storage locations, racks and shelves (LOCATION).</summary>
+        public static List<Location> LocationList => Get<Location>("SELECT * FROM LOCATION ORDER BY NAME");
+
         /// <summary>The sales terminals (counters) of every division.</summary>
         public static List<SalesTerminal> TerminalList => Get<SalesTerminal>("SELECT * FROM SALESTERMINAL ORDER BY NAME");
 
@@ -120,7 +124,7 @@ namespace ImsPosLibraryCore.Helper
 
         /// <summary>
         /// Drops the lists that name stands for ("account", "product", "unit", "warehouse",
-        /// "division", "mcat"; any other name drops every list), so they are read again when next
+        /// "division", "mcat", "location"; any other name drops every list), so they are read again when next
         /// asked for, and tells the screens.
         /// </summary>
         public static void Refresh(string name)
@@ -162,6 +166,11 @@ namespace ImsPosLibraryCore.Helper
         public static void RefreshMCatList()
         {
             Refresh("mcat");
+        }
+
+        public static void RefreshLocationList()
+        {
+            Refresh("location");
         }
 
         private static List<T> Get<T>(string sql, [CallerMemberName] string name = null)

@@ -8,5 +8,8 @@ namespace ImsPosLibraryCore.Models
     {
         public string status { get; set; }
         public object result { get; set; }
+
+        /// <summary>The reference (number or id) a call made, e.g. the next customer id.</summary>
+        public string RefNo { get; set; }
     }
 }

@@ -5,10 +5,7 @@ using Syncfusion.Windows.Controls.Grid;
 
 using POS.ViewModel.Configuration;
 using POS.UserInterfaces.Configuration;
-using POS.Model;
 using System.Data.Odbc;
-using POS.Properties;
-using POS.Resources;
 using System.Windows.Threading;
 namespace POS.UserInterfaces.Configuration
 {

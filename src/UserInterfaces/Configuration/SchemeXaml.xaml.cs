@@ -5,8 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using POS.ViewModel.Configuration;
 using POS.UserInterfaces.Configuration;
-using POS.Classes;
-using POS.Model;
 namespace POS.UserInterfaces.Configuration
 {
     /// <summary>

@@ -2,11 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 
 
-using POS.Resources;
-using POS.Properties;
 
 using POS.ViewModel;
-using POS.Model;
 
 using Syncfusion.UI.Xaml.Grid;
 namespace POS.UserInterfaces.Configuration

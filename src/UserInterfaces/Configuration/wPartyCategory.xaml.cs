@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using POS.Properties;
-using POS.Resources;
 using POS.ViewModel;
-using POS.Model;
 using System.Data.Odbc;
 namespace POS.UserInterfaces.Configuration
 {

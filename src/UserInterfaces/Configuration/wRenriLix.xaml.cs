@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using POS.Properties;
-using POS.Resources;
 using POS.ViewModel;
-using POS.Model;
 using POS.ViewModel.Configuration;
 
 namespace POS.UserInterfaces.Configuration

@@ -177,7 +177,7 @@ namespace POS.ViewModel.Configuration
         {
             // Throws if no entry in DivisionList matches the current GlobalClass.DIVISION.
             Division = DivisionList.First(x => x.INITIAL == GlobalClass.DIVISION);
-            OnPropertyChanged(nameof(SelectedDivision));
+            OnPropertyChanged(nameof(Division));
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using Dapper;
-using VellenoPosLibraryCore.Helper;
-using VellenoPosLibrary.Helpers;
+using ImsPosLibraryCore.Helper;
+using ImsPosLibrary.Helpers;
 using Newtonsoft.Json;
 using POS.Controls;
 using POS.Models;

@@ -1,7 +1,7 @@
-using VellenoPosLibrary.Helpers;
-using VellenoPosLibraryCore.DataAccessLayer;
-using VellenoPosLibraryCore.Helper;
-using VellenoPosLibraryCore.Models;
+using ImsPosLibrary.Helpers;
+using ImsPosLibraryCore.DataAccessLayer;
+using ImsPosLibraryCore.Helper;
+using ImsPosLibraryCore.Models;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

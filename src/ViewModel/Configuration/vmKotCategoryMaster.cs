@@ -1,7 +1,7 @@
 using Dapper;
-using VellenoPosLibrary.Helpers;
-using VellenoPosLibraryCore.Helper;
-using VellenoPosLibraryCore.Models;
+using ImsPosLibrary.Helpers;
+using ImsPosLibraryCore.Helper;
+using ImsPosLibraryCore.Models;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

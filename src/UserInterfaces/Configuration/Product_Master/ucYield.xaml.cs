@@ -1,4 +1,3 @@
-using POS.Resources;
 using System.Windows;
 using System.Windows.Controls;
 
