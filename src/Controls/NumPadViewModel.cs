@@ -1,5 +1,4 @@
 using ImsPosLibrary.Helpers;
-using ImsPosLibraryCore.Events;
 using System;
 using System.Linq;
 

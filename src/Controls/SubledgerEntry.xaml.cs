@@ -10,8 +10,6 @@ using System.Data;
 using ImsPosLibrary.Helpers;
 using Syncfusion.Windows.Controls.Grid;
 using ImsPosLibraryCore.Models;
-using ImsPosLibrary.Queries;
-using ImsPosLibraryCore.DAL;
 using ImsPosLibraryCore;
 using ImsPosLibraryCore.Helper;
 using ExtendedComboBox;

@@ -1,5 +1,4 @@
 using ImsPosLibrary;
-using ImsPosLibraryCore.Bll;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Reflection;
-using POS.ViewModels;
-using POS.Resources;
 
 namespace POS.Controls
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using POS.Resources;
-using POS.ViewModels;
 
 namespace POS.Controls
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Reflection;
-using ImsPosLibrary.Domains.Company;
 
 namespace POS.Controls
 {

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using POS.Resources;
-using POS.ViewModels;
 
 namespace POS.Controls
 {

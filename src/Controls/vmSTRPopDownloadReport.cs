@@ -10,7 +10,6 @@ using System.Data;
 using System.Runtime.CompilerServices;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Helper;
-using ImsPosLibrary.Annotations;
 
 namespace POS.Controls
 {

@@ -32,5 +32,11 @@ namespace POS.Controls
                 this.Close();
             }
         }
+
+        /// <summary>Ok: closes the dialog with true, so the caller reads txtBatchCode.</summary>
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
     }
 }

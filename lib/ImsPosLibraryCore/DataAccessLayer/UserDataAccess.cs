@@ -25,7 +25,7 @@ namespace ImsPosLibraryCore.DataAccessLayer
                 using (var conn = new SqlConnection(ConnString))
                 {
                     conn.Open();
-                    var user = conn.QueryFirstOrDefault<UserProfiles>("SELECT * FROM USERPROFILES WHERE UNAME = @username", new { login.username });
+                    var user = conn.QueryFirstOrDefault<UserProfile>("SELECT * FROM USERPROFILES WHERE UNAME = @username", new { login.username });
                     if (user == null || user.PASSWORD != GlobalClass.Encrypt(login.password, GlobalClass.PasswordKey))
                         return new FunctionResponse { status = "401", result = "Invalid Username or Password." };
 
@@ -35,6 +35,7 @@ namespace ImsPosLibraryCore.DataAccessLayer
 
                     user.CompanyInfo = conn.QueryFirstOrDefault<Company>("SELECT TOP 1 * FROM COMPANY");
                     user.MenuRights = conn.Query<MenuRight>("SELECT * FROM MENURIGHTS WHERE UNAME = @username", new { login.username }).ToList();
+                    user.PhiscalYearInfo = fiscalYear;
                     GlobalClass.CurFiscalYear = fiscalYear;
                     GlobalClass.CurWarehouse = user.userWarehouse;
                     GlobalClass.CurDivision = conn.QueryFirstOrDefault<TDivision>("SELECT * FROM DIVISION WHERE INITIAL = @DIVISION", new { GlobalClass.DIVISION });

@@ -40,6 +40,8 @@ namespace ImsPosLibraryCore.Helper
         public static string ItemImportDefaultSupGroup { get; set; }
         public static string xmlInvoicePath { get; set; }
         public static string ServerIpAddress { get; set; }
+        /// <summary>The shared secret (base32) of the one-time passwords that guard the settings.</summary>
+        public static string OtpSecret { get; set; }
 
         // On/off switches
         public static bool EnableDashboard { get; set; }

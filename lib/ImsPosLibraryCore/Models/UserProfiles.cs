@@ -26,6 +26,7 @@ namespace ImsPosLibraryCore.Models
         public string PARENT { get; set; }
         public Company CompanyInfo { get; set; }
         public List<MenuRight> MenuRights { get; set; } = new List<MenuRight>();
+        public List<userRight> userRights { get; set; } = new List<userRight>();
 
         public List<string> divisions
         {

@@ -2,13 +2,11 @@ using System;
 using System.Data.SqlClient;
 using System.Windows;
 using POS;
-using POS.Controls.Helper;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using POS.Models;
 using System.Data.Odbc;
 using System.Windows.Controls;
-using POS.Controls.OrderBrowser;
 using Dapper;
 using POS.Controls.PartyWiseItemList;
 
