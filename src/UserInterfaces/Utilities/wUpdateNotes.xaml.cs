@@ -1,13 +1,7 @@
 using System.Windows;
-using ImsPos;
-using ImsPos.Interfaces;
 using POS.UserInterfaces.Transaction;
 using Microsoft.Win32;
-using POS.Core.Model;
-using POS.Core.Utilities;
-using POS.UserInterfaces.Core;
 using POS.ViewModel;
-using POS.ViewModel.Inventory;
 using POS.ViewModel.Transaction;
 using System.Windows.Controls;
 using POS.ViewModel.Utilities;

@@ -650,14 +650,13 @@ namespace POS.ViewModel.Utilities
 
                 if (data.DISCOUNT != 0.00M)
                 {
-                    // Imported rows get these type strings, which differ from the "FLAT" and
-                    // "DISCOUNT" mode values the entry fields check.
-                    data.DISCOUNTTYPE = "Discount";
+                    // Imported rows get the "DISCOUNT" and "FLAT" mode values the entry fields check.
+                    data.DISCOUNTTYPE = "DISCOUNT";
                 }
 
                 if (data.FLATRATEDISCOUNT != 0.00M)
                 {
-                    data.DISCOUNTTYPE = "Flat Rate Discount";
+                    data.DISCOUNTTYPE = "FLAT";
                 }
             }
         }

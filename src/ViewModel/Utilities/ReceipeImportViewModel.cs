@@ -291,7 +291,7 @@ namespace POS.ViewModel.Utilities
             }
 
             // Opens the saved file with the default program registered for .xlsx.
-            Process.Start(sfd.FileName);
+            Process.Start(new ProcessStartInfo(sfd.FileName) { UseShellExecute = true });
 
 
 

@@ -94,7 +94,7 @@ namespace POS.ViewModel.Utilities
                 }
                 FileName = string.Empty;
                 // Opens the saved template in the program associated with .xlsx files.
-                Process.Start(sfd.FileName);
+                Process.Start(new ProcessStartInfo(sfd.FileName) { UseShellExecute = true });
 
             }
             catch (Exception ex)

@@ -24,9 +24,7 @@ namespace POS.ViewModel.Utilities
         public List<Qsn> qsns
         {
             get { return _qsn; }
-            // The change notification uses the name "Qsn", not "qsns", so a binding to qsns is not
-            // told about the new list.
-            set { _qsn = value; OnPropertyChanged("Qsn"); }
+            set { _qsn = value; OnPropertyChanged("qsns"); }
         }
 
         public void LoadMethod()
