@@ -2,9 +2,6 @@ using Dapper;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using Newtonsoft.Json;
-using POS.Core.LoadingEffect;
-using POS.Core.Service.Report;
-using POS.Core.Service.Synchronize;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,5 @@
 using Dapper;
 using ImsPosLibraryCore.Helper;
-using POS.Core.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -2,11 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ImsPosLibraryCore.Helper;
 using Dapper;
-using ImsPosLibraryCore.DTOs.EmailDTO;
 using Newtonsoft.Json;
-using ImsPosLibraryCore.DTOs.LoginSessions.Request;
-using POS.Core.Helper;
-using ImsPosLibraryCore.Models.OnlineUserLogin;
 
 namespace POS.ReportMaster
 {

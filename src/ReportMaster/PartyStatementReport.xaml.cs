@@ -1,11 +1,6 @@
 using ExtendedComboBox;
-using ImsPosLibraryCore.DTOs;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using POS.Core.LoadingEffect;
-using POS.Core.Service.Report;
-using POS.Core.Service.Synchronize;
-using POS.Helper;
 using System;
 using System.Windows;
 using System.Windows.Controls;

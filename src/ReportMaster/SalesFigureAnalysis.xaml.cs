@@ -1,9 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using POS.Classes;
-using POS.Resources;
-using POS.dailogs;
-using POS.BAL;
 
 namespace POS.ReportMaster
 {

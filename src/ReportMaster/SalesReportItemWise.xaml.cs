@@ -1,7 +1,6 @@
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using POS.BAL;
 
 namespace POS.ReportMaster
 {

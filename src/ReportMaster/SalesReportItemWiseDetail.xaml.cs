@@ -1,4 +1,3 @@
-using POS.BAL;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using POS.Classes;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,5 +1,3 @@
-using POS.BAL;
-using POS.Classes;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,4 +1,3 @@
-using POS.Class;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -46,6 +46,12 @@ namespace ImsPosLibraryCore.Helper
             SaConnectionString = string.IsNullOrEmpty(connection.SAUSER) ? ConnectionString : GetConnectionString(connection.SAUSER, connection.SAPASSWORD);
         }
 
+        /// <summary>The connection string of the company the login chose.</summary>
+        public static string GetConnectionString()
+        {
+            return ConnectionString;
+        }
+
         /// <summary>A connection string to the current company's database; with no user, Windows authentication.</summary>
         public static string GetConnectionString(string user, string password)
         {

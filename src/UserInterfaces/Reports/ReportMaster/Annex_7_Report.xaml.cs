@@ -1,8 +1,5 @@
-using POS.Core.CustomMessageBox;
 using System.Windows;
 using System.Windows.Controls;
-using POS.Classes;
-using POS.Resources;
 using NPOI.XSSF.UserModel;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;

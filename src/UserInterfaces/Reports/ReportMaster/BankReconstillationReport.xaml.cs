@@ -1,8 +1,5 @@
-using POS.Core.CustomMessageBox;
 using System.Windows;
 using System.Windows.Controls;
-using POS.Classes;
-using POS.Resources;
 
 namespace POS.UserInterfaces.Reports.ReportMaster
 {

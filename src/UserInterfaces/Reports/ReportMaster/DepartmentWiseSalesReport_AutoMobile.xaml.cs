@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using POS.Classes;
 using MessageBox = System.Windows.MessageBox;
-using POS.Domain.ReportEngine;
 
 namespace POS.UserInterfaces.Reports.ReportMaster
 {

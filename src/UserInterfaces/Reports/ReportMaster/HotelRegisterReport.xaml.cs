@@ -1,6 +1,3 @@
-using POS.Classes;
-using POS.Core.CustomMessageBox;
-using POS.Resources;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,9 +1,6 @@
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
-using POS.Classes;
-using POS.Core.CustomMessageBox;
-using POS.Resources;
 using System.Windows;
 using System.Windows.Controls;
 

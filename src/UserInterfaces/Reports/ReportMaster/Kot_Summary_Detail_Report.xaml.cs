@@ -1,10 +1,7 @@
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
-using POS.Classes;
 using POS.Controls;
-using POS.Core.CustomMessageBox;
-using POS.Resources;
 using System.Windows;
 using System.Windows.Controls;
 

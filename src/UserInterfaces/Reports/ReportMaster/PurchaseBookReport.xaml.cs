@@ -1,10 +1,7 @@
-using POS.Core.CustomMessageBox;
 using System.Windows;
 using System.Windows.Controls;
-using POS.Classes;
 using NPOI.XSSF.UserModel;
 using NPOI.HSSF.Util;
-using POS.Resources;
 using NPOI.SS.UserModel;
 
 namespace POS.UserInterfaces.Reports.ReportMaster

@@ -1,12 +1,9 @@
-using POS.Core.CustomMessageBox;
 using System.Windows;
 using System.Windows.Controls;
-using POS.Classes;
 using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
-using POS.Resources;
 
 namespace POS.UserInterfaces.Reports.ReportMaster
 {

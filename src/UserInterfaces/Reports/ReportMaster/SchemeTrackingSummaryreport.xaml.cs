@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using POS.Classes;
 using POS.Controls;
-using POS.Domain.ReportEngine;
 
 namespace POS.UserInterfaces.Reports.ReportMaster
 {

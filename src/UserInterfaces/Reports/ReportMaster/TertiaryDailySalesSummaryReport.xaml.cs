@@ -1,6 +1,4 @@
 using System.Windows;
-using POS.Classes;
-using POS.Domain.ReportEngine;
 
 namespace POS.UserInterfaces.Reports.ReportMaster
 {

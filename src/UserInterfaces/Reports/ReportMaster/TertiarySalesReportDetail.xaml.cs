@@ -1,11 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using POS.Classes;
 using MessageBox = System.Windows.MessageBox;
 using Keys = System.Windows.Input.Key;
-using POS.Controls.Spreadsheet;
-using POS.Domain.ReportEngine;
 
 namespace POS.UserInterfaces.Reports.ReportMaster
 {

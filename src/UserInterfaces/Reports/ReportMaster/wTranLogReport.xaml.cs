@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using POS.Classes;
 using Keys = System.Windows.Input.Key;
-using POS.Controls.Spreadsheet;
-using POS.Domain.ReportEngine;
 
 namespace POS.UserInterfaces.Reports.ReportMaster
 {
