@@ -1590,7 +1590,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
         {
             if (VellenoPosLibraryCore.Helper.Extensions.ValidateInPdfPrintConfig(ConnectionDbInfo.ConnectionString, GlobalClass.GetVoucherDefaultPrefix(TrnMainBaseModelObj.VoucherType)).status == "ok")
             {
-                VellenoPosLibrary.ViewModel.PrintFunction.PdfDesignerPrint(TrnMainBaseModelObj.VCHRNO,
+                ImsPosLibrary.ViewModel.PrintFunction.PdfDesignerPrint(TrnMainBaseModelObj.VCHRNO,
                     TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, GlobalClass.GetVoucherDefaultPrefix(TrnMainBaseModelObj.VoucherType), "", "");
             }
             else
@@ -1598,13 +1598,13 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
                 if (obj != null && obj.ToString().Equals("Original", StringComparison.CurrentCultureIgnoreCase))
                 {
                     string printCaption = "original";
-                    VellenoPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
+                    ImsPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
                         TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, "", printCaption, TrnMainBaseModelObj.VoucherType, false, "Tax Invoice");
-                    VellenoPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
+                    ImsPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
                          TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, "", printCaption, TrnMainBaseModelObj.VoucherType, false, "Invoice");
                     if (GlobalSetting.EnableThirdCopyInTi == 1)
                     {
-                        VellenoPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
+                        ImsPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
                         TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, "", printCaption, TrnMainBaseModelObj.VoucherType, false, "Invoice");
                     }
                 }
@@ -1612,7 +1612,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
                 {
                     var printTag = GlobalClass.GetReprintCaption(TrnMainBaseModelObj.VCHRNO, TrnMainBaseModelObj.PhiscalID, TrnMainBaseModelObj.DIVISION);
 
-                    VellenoPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
+                    ImsPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
                         TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, string.Empty, printTag, TrnMainBaseModelObj.VoucherType, false, "Invoice");
                     ActivityLog.SavePrintLog(TrnMainBaseModelObj.VCHRNO, TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.TRNUSER,
                         TrnMainBaseModelObj.PhiscalID);
@@ -1625,10 +1625,10 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
         /// </summary>
         public void PrintGatePass(object obj)
         {
-            VellenoPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
+            ImsPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO,
                 TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, string.Empty, "original", VoucherTypeEnum.SalesDelivery, false, "Invoice");
-            VellenoPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO, TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, string.Empty, "original", VoucherTypeEnum.TransferJournalVoucher, false, "Invoice");
-            VellenoPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO, TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, string.Empty, "original", VoucherTypeEnum.TransferJournalVoucher, false, "Invoice");
+            ImsPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO, TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, string.Empty, "original", VoucherTypeEnum.TransferJournalVoucher, false, "Invoice");
+            ImsPosLibrary.Helpers.PrintRdlcHelper.PrintRdlTIBill(TrnMainBaseModelObj.VCHRNO, TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, string.Empty, "original", VoucherTypeEnum.TransferJournalVoucher, false, "Invoice");
 
         }
         public override void RepositoryChanged()
