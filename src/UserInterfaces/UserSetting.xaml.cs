@@ -26,6 +26,12 @@ namespace POS.UserInterfaces
             LocalSettings.TreeComboSearch((sender as ComboBox), e.Key, vmUserSetting, "NodeName");
         }
 
+        private void DefaultRights_Click(object sender, RoutedEventArgs e)
+        {
+            // Opens the default rights of the user types (for the admin account only).
+            ViewModel.UserSettingViewModel.DefaultUserRightsSetting();
+        }
+
         private void TextBox_GotFocus(object sender, RoutedEventArgs e)
         {
             (sender as TextBox).SelectionStart = 0;

@@ -96,7 +96,7 @@ namespace POS.ViewModel
             set
             {
                 _UserBillMenuRights = value;
-                OnPropertyChanged("_UserBillMenuRights");
+                OnPropertyChanged("UserBillMenuRights");
             }
         }
  
@@ -144,8 +144,8 @@ namespace POS.ViewModel
             _AdditionalInfoList = new ObservableCollection<userRight>();      
             _UserRights = new ObservableCollection<MenuRight>();
             _UserBillMenuRights = new ObservableCollection<MenuRight>();
-            // User is subscribed before any User is assigned in this constructor.
-            User.PropertyChanged += User_PropertyChanged;
+            // Starts from a cleared form: a new User, subscribed, and the user tree loaded.
+            UndoMethod(null);
             // An empty user name is passed to load the list of additional-info rights.
             AdditionalInfoList = new ObservableCollection<userRight>(uda.getUserRightList(""));            
             LoadMenuTree();
@@ -264,6 +264,7 @@ namespace POS.ViewModel
                             userDivision = item.userDivision,
                             userWarehouse = item.userWarehouse,
                             DISLIMIT = item.DISLIMIT,
+                            Discontinue = item.Discontinue,
                         };
 
                         Parent.Children.Add(p1);
@@ -340,10 +341,12 @@ namespace POS.ViewModel
                         DISLIMIT = SelectedUser.DISLIMIT,
                         ACCOUNT = SelectedUser.ACCOUNT,
                         TYPE = SelectedUser.TYPE,
+                        PARENT = SelectedUser.PARENT,
                         Parent =SelectedUser.Parent,
                         userDivision = SelectedUser.userDivision
 
                     };
+                    isdeactive = SelectedUser.Discontinue;
                     AdditionalInfoList = new ObservableCollection<userRight>(uda.getUserRightList(User.UNAME));
 
                     UserDivisions = uda.getUserDivision(User.UNAME);
@@ -573,7 +576,7 @@ namespace POS.ViewModel
                 User.MenuRights = UserRights.ToList();
                 User.BillMenuRights = UserBillMenuRights.ToList();
                 // Only the dictionary values (division initials) are sent.
-                User.divisions = UserDivisions.Select(x => x.Value).ToArray();
+                User.divisions = UserDivisions?.Select(x => x.Value).ToArray();
 
                 User.Discontinue = isdeactive;
                 // The mode is "add" only when the screen is in New state and "edit" otherwise. The

@@ -13,10 +13,11 @@ namespace ImsPosLibraryCore.DataAccessLayer
         public string ConnString { get; set; }
 
         /// <summary>
-        /// Checks a user's name and password and loads the user for the chosen fiscal year. The
-        /// status is "401" for a wrong name or password, "Weak Password" where the password no
-        /// longer meets the strength rule, "QsnAns" where the user has no security answers yet,
-        /// else "ok"; past the password check, result is the UserProfiles.
+        /// Checks a user's name and password and loads the user for the chosen fiscal year, with
+        /// the menu and additional rights. The status is "401" for a wrong name or password or a
+        /// discontinued user, "Weak Password" where the password no longer meets the strength rule,
+        /// "QsnAns" where the user has no security answers yet, else "ok"; past the password
+        /// check, result is the UserProfiles.
         /// </summary>
         public FunctionResponse GetLoginInfo(ApplicationUser login)
         {
@@ -26,7 +27,7 @@ namespace ImsPosLibraryCore.DataAccessLayer
                 {
                     conn.Open();
                     var user = conn.QueryFirstOrDefault<UserProfile>("SELECT * FROM USERPROFILES WHERE UNAME = @username", new { login.username });
-                    if (user == null || user.PASSWORD != GlobalClass.Encrypt(login.password, GlobalClass.PasswordKey))
+                    if (user == null || user.Discontinue != 0 || user.PASSWORD != GlobalClass.Encrypt(login.password, GlobalClass.PasswordKey))
                         return new FunctionResponse { status = "401", result = "Invalid Username or Password." };
 
                     var fiscalYear = conn.QueryFirstOrDefault<FiscalYear>("SELECT * FROM PhiscalYear WHERE PhiscalID = @FiscalYear", new { login.FiscalYear });
@@ -35,6 +36,7 @@ namespace ImsPosLibraryCore.DataAccessLayer
 
                     user.CompanyInfo = conn.QueryFirstOrDefault<Company>("SELECT TOP 1 * FROM COMPANY");
                     user.MenuRights = conn.Query<MenuRight>("SELECT * FROM MENURIGHTS WHERE UNAME = @username", new { login.username }).ToList();
+                    user.userRights = ReadUserRights(conn, login.username);
                     user.PhiscalYearInfo = fiscalYear;
                     GlobalClass.CurFiscalYear = fiscalYear;
                     GlobalClass.CurWarehouse = user.userWarehouse;

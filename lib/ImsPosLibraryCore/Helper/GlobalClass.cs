@@ -1,4 +1,5 @@
 using Dapper;
+using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Models;
 using System;
 using System.Data.SqlClient;
@@ -37,7 +38,7 @@ namespace ImsPosLibraryCore.Helper
 
         /// <summary>
         /// Creates the tables of the login's security questions where the database lacks them,
-        /// with the questions a user answers.
+        /// with the questions a user answers, and those of the user settings.
         /// </summary>
         public static void UpdateDatabase()
         {
@@ -55,6 +56,7 @@ BEGIN
 END
 IF OBJECT_ID('tbl_answer') IS NULL
     CREATE TABLE tbl_answer (username NVARCHAR(50) NOT NULL, questionid INT NOT NULL, answer NVARCHAR(100) NOT NULL);");
+                UserDataAccess.CreateRightsTables(conn);
             }
         }
 

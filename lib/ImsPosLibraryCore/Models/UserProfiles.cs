@@ -24,13 +24,31 @@ namespace ImsPosLibraryCore.Models
         public string userWarehouse { get; set; }
         public string TYPE { get; set; }
         public string PARENT { get; set; }
+        public decimal DISLIMIT { get; set; }
+        public string DESCRIPTION { get; set; }
+        public string ACCOUNT { get; set; }
+        public string email { get; set; }
+
+        /// <summary>1 for a user who may no longer log in.</summary>
+        public byte Discontinue { get; set; }
+
+        /// <summary>The password as typed in the user settings; only its encryption (PASSWORD) is stored.</summary>
+        public string FLATPASSWORD { get; set; }
         public Company CompanyInfo { get; set; }
         public List<MenuRight> MenuRights { get; set; } = new List<MenuRight>();
         public List<userRight> userRights { get; set; } = new List<userRight>();
 
-        public List<string> divisions
+        /// <summary>The user's rights on the entries of the bill screen's menu.</summary>
+        public List<MenuRight> BillMenuRights { get; set; } = new List<MenuRight>();
+
+        /// <summary>
+        /// The initials in userDivision. Setting them writes userDivision: the division it names
+        /// first (the default) stays first, then the given ones.
+        /// </summary>
+        public IEnumerable<string> divisions
         {
             get { return (userDivision ?? "").Split(',').Select(x => x.Trim()).Where(x => x != "").ToList(); }
+            set { userDivision = string.Join(",", divisions.Take(1).Concat(value ?? Enumerable.Empty<string>()).Distinct()); }
         }
 
         public override string NodeID => UNAME;

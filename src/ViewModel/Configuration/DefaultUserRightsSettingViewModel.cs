@@ -65,7 +65,7 @@ namespace POS.ViewModel.Configuration
             set
             {
                 _UserBillMenuRights = value;
-                base.OnPropertyChanged(nameof(_UserBillMenuRights));
+                base.OnPropertyChanged(nameof(UserBillMenuRights));
             }
         }
 
@@ -382,6 +382,8 @@ namespace POS.ViewModel.Configuration
         public void ExecuteUndo(object obj)
         {
             AdditionalInfoList = new ObservableCollection<userRight>(uda.getUserRightList(""));
+            menurights.Clear(); UserRights.Clear();
+            billmenurights.Clear(); UserBillMenuRights.Clear();
             LoadMenuTree();
             LoadBillMenuTree();
         }
