@@ -9,7 +9,8 @@ namespace ImsPosLibraryCore.Models
     /// Real ones the base UNIT (alternate quantity × CONFACTOR). Quantity is the base quantity the
     /// line moves and RATE the base-unit rate, so AMOUNT is ALTRATE × alternate quantity.
     /// The text fields the entry panel edits (AltQtyStr, ALTQTY_INSTR, ALTRATESTR) fill their
-    /// numbers; IDIS holds the line discount as an amount ("10") or a percentage ("10%").
+    /// numbers; left null (a line read back from JSON that was never typed) they leave them.
+    /// IDIS holds the line discount as an amount ("10") or a percentage ("10%").
     /// </summary>
     public class TTrnProd : BaseModel
     {
@@ -144,8 +145,11 @@ namespace ImsPosLibraryCore.Models
             set
             {
                 _AltQtyStr = value;
-                AltQty = GParse.ToDecimal(value);
-                Quantity = RealQty = AltQty * Factor;
+                if (value != null)
+                {
+                    AltQty = GParse.ToDecimal(value);
+                    Quantity = RealQty = AltQty * Factor;
+                }
                 OnPropertyChanged("AltQtyStr");
             }
         }
@@ -158,8 +162,11 @@ namespace ImsPosLibraryCore.Models
             set
             {
                 _ALTQTY_INSTR = value;
-                ALTQTY_IN = GParse.ToDecimal(value);
-                Quantity = REALQTY_IN = ALTQTY_IN * Factor;
+                if (value != null)
+                {
+                    ALTQTY_IN = GParse.ToDecimal(value);
+                    Quantity = REALQTY_IN = ALTQTY_IN * Factor;
+                }
                 OnPropertyChanged("ALTQTY_INSTR");
             }
         }
@@ -172,8 +179,11 @@ namespace ImsPosLibraryCore.Models
             set
             {
                 _ALTRATESTR = value;
-                ALTRATE = GParse.ToDecimal(value);
-                RATE = REALRATE = ALTRATE / Factor;
+                if (value != null)
+                {
+                    ALTRATE = GParse.ToDecimal(value);
+                    RATE = REALRATE = ALTRATE / Factor;
+                }
                 OnPropertyChanged("ALTRATESTR");
             }
         }
