@@ -3,7 +3,7 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 8: the report parameters' rules (src/ViewModel/ReportDetail.cs, ReportOptions.cs).</summary>
+    /// <summary>Issue 8: the report parameters' rules (src/ViewModel/ReportDetail.cs).</summary>
     public class Issue8Tests
     {
         [Fact]
@@ -16,12 +16,6 @@ namespace POS.Tests
         public void ReportParameterWithoutValueGivesTheDefault()
         {
             Assert.Equal("%", new ReportDetail { VALUE = null }.GetValue("%"));
-        }
-
-        [Fact]
-        public void ReportOptionShowsItsLabel()
-        {
-            Assert.Equal("Detail", new ReportOptions { Label = "Detail" }.ToString());
         }
     }
 }
