@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;
+using System.Linq;
 
 namespace ImsPosLibraryCore.Helper
 {
@@ -51,6 +52,27 @@ namespace ImsPosLibraryCore.Helper
             {
                 return new FunctionResponse { status = "error", result = ex.Message };
             }
+        }
+
+        /// <summary>
+        /// Adds a discontinued account to an account list (which holds active accounts only) when a
+        /// loaded voucher refers to it, so the voucher still shows its account.
+        /// </summary>
+        public static void CheckDiscontinuedAccount(this IList<TAcList> list, string acid)
+        {
+            if (list == null || string.IsNullOrEmpty(acid) || list.Any(x => x.ACID == acid)) return;
+            using (var conn = new SqlConnection(GlobalClass.DataConnectionString))
+            {
+                var account = conn.QueryFirstOrDefault<TAcList>("SELECT * FROM RMD_ACLIST WHERE ACID = @acid", new { acid });
+                if (account != null) list.Add(account);
+            }
+        }
+
+        /// <summary>Takes the discontinued accounts that CheckDiscontinuedAccount added out of the list again.</summary>
+        public static void RemoveDiscontinuedAccount(this IList<TAcList> list)
+        {
+            foreach (var account in list.Where(x => x.ISACTIVE == 0).ToList())
+                list.Remove(account);
         }
     }
 }

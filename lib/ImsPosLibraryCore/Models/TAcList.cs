@@ -32,6 +32,8 @@ namespace ImsPosLibraryCore.Models
         public decimal BALANCE { get { return _BALANCE; } set { _BALANCE = value; OnPropertyChanged("BALANCE"); } }
         private string _PMODE;
         public string PMODE { get { return _PMODE; } set { _PMODE = value; OnPropertyChanged("PMODE"); } }
+        /// <summary>RMD_ACLIST.ISACTIVE: 0 for a discontinued account (null counts as active).</summary>
+        public byte? ISACTIVE { get; set; }
 
         public override string NodeID => ACID;
         public override string NodeCode => ACCODE;
