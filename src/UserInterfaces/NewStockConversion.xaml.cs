@@ -1,9 +1,6 @@
-using ImsPosLibrary.CommandBehavior;
 using ImsPosLibrary.Helpers;
-using ImsPosLibrary.SelectionHelpers;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.Services;
 using NLog;
 using POS.ViewModel;
 using Syncfusion.UI.Xaml.Grid;

@@ -1,8 +1,6 @@
-using ImsPosLibrary.CommandBehavior;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.Services;
 using POS.ViewModel;
 using System.Windows;
 using System.Windows.Controls;

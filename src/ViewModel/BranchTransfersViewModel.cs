@@ -8,7 +8,6 @@ using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using ImsPosLibrary.Helpers;
 using System.Windows;
-using ImsPosLibrary.Helper;
 using POS.Controls;
 using System.Data;
 using Dapper;

@@ -7,7 +7,6 @@ using ImsPosLibraryCore.Models;
 using NLog;
 using Dapper;
 using POS.Library;
-using POS.Library.Authentication;
 using POS.Models;
 using System;
 using System.Linq;

@@ -1,5 +1,4 @@
 using ImsPosLibrary.Helpers;
-using ImsPosLibraryCore.ApplicationExceptions;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;

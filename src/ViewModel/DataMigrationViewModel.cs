@@ -5,18 +5,9 @@ using ImsPosLibraryCore;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.Service;
 using Newtonsoft.Json;
-using POS.DataAccess;
-using POS.Helpers;
 using POS.Library;
 using POS.Models;
-using POS.View;
-using POS.View.Reports;
-using POS.View.Reports.HouseSales;
-using POS.View.Sales;
-using POS.View.Sales.SalesInvoice;
-using POS.View.Sales.Wholesales;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -146,7 +137,7 @@ namespace POS.ViewModel
                         VoucherType = VoucherType(order.InvoiceType),
                         TRN_DATE = order.TrnDate.Date,
                         TRNDATE = order.TrnDate.Date,
-                        BSDATE = BS_DATE = GlobalClass.Calendar[order.TrnDate.Date],
+                        BSDATE = GlobalClass.Calendar[order.TrnDate.Date],
                         DIVISION = order.DIVISION,
                         PhiscalID = order.PhiscalId,
                         TRNAC = GlobalSetting.CashAc,

@@ -1,5 +1,4 @@
 using ExcelDataReader;
-using ImsPosLibrary.Helper;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
@@ -7,9 +6,6 @@ using ImsPosLibraryCore.Models;
 using POS.Controls.PartyWiseItemList;
 using POS.Library;
 using POS.Models;
-using POS.View.Sales;
-using POS.Views.Purchase;
-using POS.ViewsModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

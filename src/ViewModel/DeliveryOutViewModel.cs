@@ -11,16 +11,10 @@ using ImsPosLibrary.ViewModel;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Models;
-using POS.Controls.InputView;
 using POS.Models;
 using VoucherType = ImsPosLibraryCore.Helper.VoucherTypeEnum;
-using ImsPosLibraryCore.Validation;
 using System.Windows.Controls;
-using POS.Controls.GIDetailsGird;
-using POS.View;
 using POS.Controls;
-using POS.Controls.DeliveryDetails;
-using POS.Controls.DeliveryDetailsForInOut;
 
 namespace POS.ViewModel
 {

@@ -1,7 +1,6 @@
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using POS.Library;
-using POS.ViewModel.Account_Transaction;
 using System.Windows;
 
 namespace POS.ViewModel

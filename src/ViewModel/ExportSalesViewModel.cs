@@ -2,10 +2,7 @@ using System;
 using System.Windows;
 using Dapper;
 using ImsPosLibraryCore.Helper;
-using POS.Helper;
-using POS.Model;
 using ImsPosLibraryCore.Models;
-using POS.Commands;
 using ImsPosLibrary;
 using ImsPosLibraryCore.Helper;
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using ImsPosLibraryCore.Helper;
-using POS.Commands;
 using ImsPosLibraryCore.Helper;
 
 

@@ -1,18 +1,11 @@
 using System.Windows;
-using POS.Helper;
 using Dapper;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using NLog;
-using POS.Resources;
-using POS.Services;
 using POS.Controls.PartyWiseItemList;
-using static POS.Controls.Toast;
-using ImsPosLibrary.Report;
-using POS.Report;
-using ImsPosLibrary.Properties;
 
 namespace POS.ViewModel
 {

@@ -1,17 +1,11 @@
 using ImsPosLibrary;
 using ImsPosLibrary.Helpers;
-using ImsPosLibrary.Properties;
-using ImsPosLibrary.Report;
 using ImsPosLibraryCore;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using NLog;
 using POS.Controls;
 using POS.Controls.PartyWiseItemList;
-using POS.Helper;
-using POS.Report;
-using POS.Resources;
-using POS.Services;
 using Syncfusion.XlsIO;
 using System.Collections.ObjectModel;
 using System.Data;
@@ -19,7 +13,6 @@ using System.Linq;
 using System.Printing;
 using System.Windows;
 using System.Windows.Threading;
-using static POS.Services.ImsService;
 
 namespace POS.ViewModel
 {

@@ -1,6 +1,5 @@
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.StreamLinedServices;
 using POS.Library;
 using POS.Models;
 using System;
@@ -12,7 +11,6 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using ImsPosLibraryCore.Helper;
-using ImsPosLibraryCore.DataValidationLayer;
 using System.Diagnostics;
 using System.IO;
 using System.Collections.ObjectModel;

@@ -1,8 +1,40 @@
+using ImsPosLibraryCore.Models;
+using System;
+using System.Linq;
+
 namespace ImsPosLibraryCore.Helper
 {
-    /// <summary>The groups of voucher types that the entry screens price and list items by.</summary>
-    public static class TransactionValidator
+    /// <summary>
+    /// The groups of voucher types that the entry screens price and list items by; an instance
+    /// checks a voucher that comes in without a screen (an uploaded invoice) before it is saved.
+    /// </summary>
+    public class TransactionValidator
     {
+        private readonly TrnMainBaseModel trnMain;
+        private readonly ConnectingUser user;
+
+        public TransactionValidator(TrnMainBaseModel trnMain, ConnectingUser user)
+        {
+            this.trnMain = trnMain;
+            this.user = user;
+        }
+
+        /// <summary>
+        /// Throws when the voucher can't be saved: no lines, a line without an item or quantity,
+        /// or a date outside the user's fiscal year.
+        /// </summary>
+        public void ValidateTransaction()
+        {
+            if (trnMain.ProdList == null || trnMain.ProdList.Count == 0)
+                throw new Exception("Voucher " + trnMain.VCHRNO + " has no items.");
+            var bad = trnMain.ProdList.FirstOrDefault(x => string.IsNullOrEmpty(x.MCODE) || x.Quantity == 0);
+            if (bad != null)
+                throw new Exception("Voucher " + trnMain.VCHRNO + ": line " + bad.SNO + " has no item or no quantity.");
+            var year = user.userProfile.PhiscalYearInfo;
+            if (year != null && (trnMain.TRNDATE.Date < year.BeginDate.Date || trnMain.TRNDATE.Date > year.EndDate.Date))
+                throw new Exception("Voucher " + trnMain.VCHRNO + ": date " + trnMain.TRNDATE.ToShortDateString() + " is outside the fiscal year " + year.PhiscalID + ".");
+        }
+
         /// <summary>Vouchers priced at the selling rate: sales, returns, orders, quotations, deliveries.</summary>
         public static readonly VoucherTypeEnum[] SRateVouchers =
         {

@@ -1,0 +1,37 @@
+using Dapper;
+using ImsPosLibraryCore.Helper;
+using ImsPosLibraryCore.Models;
+
+namespace ImsPosLibraryCore.DataAccessLayer
+{
+    /// <summary>Stores a migrated sales voucher: its head in RMD_TRNMAIN and its lines in RMD_TRNPROD, in one transaction.</summary>
+    public class DataMigrationDataAccess
+    {
+        private readonly MTrnMain trnMain;
+
+        public DataMigrationDataAccess(MTrnMain trnMain)
+        {
+            this.trnMain = trnMain;
+        }
+
+        /// <summary>
+        /// Saves the voucher as it came (the lines go out of stock as sold); status "ok" with the
+        /// VCHRNO, else "error" with the message. The mode is not used by a migration save.
+        /// </summary>
+        public FunctionResponse SaveData(string mode)
+        {
+            return Try.InTransaction(ConnectionDbInfo.ConnectionString, (conn, tran) =>
+            {
+                conn.Execute(@"INSERT INTO RMD_TRNMAIN (guid, VCHRNO, VoucherType, TRN_DATE, TRNDATE, BSDATE, DIVISION, PhiscalID, TRNAC, PARAC, TRNMODE, TRNUSER, TERMINAL, TRNTIME,
+    BILLTO, BILLTOADD, BILLTOTEL, REFBILL, VNUM, EXPORT, TOTAMNT, DCAMNT, STAX, TAXABLE, NONTAXABLE, VATAMNT, ROUNDOFF, NETAMNT, TENDER, EDATE)
+VALUES (@guid, @VCHRNO, @VoucherType, @TRN_DATE, @TRNDATE, @BSDATE, @DIVISION, @PhiscalID, @TRNAC, @PARAC, @TRNMODE, @TRNUSER, @TERMINAL, @TRNTIME,
+    @BILLTO, @BILLTOADD, @BILLTOTEL, @REFBILL, @VNUM, @EXPORT, @TOTAMNT, @DCAMNT, @STAX, @TAXABLE, @NONTAXABLE, @VATAMNT, @ROUNDOFF, @NETAMNT, @TENDER, @Edate)", trnMain, tran);
+                conn.Execute(@"INSERT INTO RMD_TRNPROD (VCHRNO, DIVISION, PhiscalID, VoucherType, SNO, MCODE, ITEMDESC, UNIT, ALTUNIT, WAREHOUSE, BC, Quantity, REALQTY, ALTQTY,
+    EXRATE, RATE, REALRATE, ALTRATE, AMOUNT, ISVAT, DISCOUNT, SERVICETAX, TAXABLE, NONTAXABLE, VAT, NETAMOUNT)
+VALUES (@VCHRNO, @DIVISION, @PhiscalID, @VoucherType, @SNO, @MCODE, @ITEMDESC, @UNIT, @ALTUNIT, @WAREHOUSE, @BC, @Quantity, @RealQty, @AltQty,
+    @EXRATE, @RATE, @REALRATE, @ALTRATE, @AMOUNT, @ISVAT, @DISCOUNT, @SERVICETAX, @TAXABLE, @NONTAXABLE, @VAT, @NETAMOUNT)", trnMain.ProdList, tran);
+                return trnMain.VCHRNO;
+            });
+        }
+    }
+}
