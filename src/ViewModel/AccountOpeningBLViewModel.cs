@@ -2,7 +2,6 @@ using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using POS.Classes;
 using POS.Controls;
 using POS.Library;
 using System;
@@ -509,7 +508,7 @@ GROUP BY A_ACID HAVING SUM(DRAMNT) - SUM(CRAMNT) < 0
                 dc.DoSaveTran = true;
                 CommonValuesForSaveTrnmain();
 
-                var res = dc.SaveData(H.ApiUrl);
+                var res = dc.SaveData();
 
                 if (res.status == "ok")
                 {

@@ -15,8 +15,7 @@ using System.Windows.Input;
 
 using System.Windows.Xps.Packaging;
 using System.ComponentModel;
-using POS.Library.LocalSettings;
-using ImsPosLibraryCore.Interfaces;
+using static POS.Library.LocalSettings;
 using ImsPosLibraryCore.Enums;
 using System.Threading.Tasks;
 

@@ -1,7 +1,6 @@
 using Dapper;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.DataAccessLayer;
-using ImsPosLibraryCore.DataValidationLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using POS.Controls;

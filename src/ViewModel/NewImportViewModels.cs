@@ -1,7 +1,6 @@
 using Dapper;
 using ExcelDataReader;
 using ImsPosLibrary.Helpers;
-using ImsPosLibrary.Reports.Reports.StockReport;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
@@ -12,7 +11,6 @@ using NPOI.XSSF.UserModel;
 using POS.Library;
 using POS.Library.Helpers;
 using POS.Models;
-using POS.View;
 using Syncfusion.Windows.Tools.Controls;
 using System;
 using System.Collections.Generic;

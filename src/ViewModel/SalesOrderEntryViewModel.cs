@@ -225,7 +225,7 @@ namespace POS.ViewModel
                     MessageBox.Show("Order deleted successfully.", "IMS - POS", MessageBoxButton.OK, MessageBoxImage.Information);
                     // First throws if the voucher is not in the list. The catch below then shows
                     // that error, after the order was already deleted.
-                    voucharList.Remove(voucharList.First(x => x.VCHRNO == TrnMainBaseModelObj.VCHRNO));
+                    voucharList.Remove(voucharList.First(x => ((dynamic)x).VCHRNO == TrnMainBaseModelObj.VCHRNO));
                     UndoMethod(null);
                 }
                 else if (d == 2)

@@ -1,6 +1,5 @@
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.DataAccessLayer;
-using ImsPosLibraryCore.DataValidationLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using IMS_POS.UserInterfaces.Dialog;

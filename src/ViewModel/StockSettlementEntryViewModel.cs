@@ -1,5 +1,4 @@
 using ImsPosLibrary.Helpers;
-using ImsPosLibrary.Views;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;

@@ -301,9 +301,9 @@ namespace POS.ViewModel
                                     // First throws when a RefList row has no product row with the
                                     // same MCODE and SNO; the exception ends the whole import in
                                     // the catch below, after ProdList has already been reset.
-                                    var obj = qList.First(x => x.MCODE == i.MCODE && x.SNO == i.SNO);
-                                    obj.REFBILLQTY = i.Qty;
-                                    TrnMainBaseModelObj.ProdList.Add(obj);
+                                    var line = qList.First(x => x.MCODE == i.MCODE && x.SNO == i.SNO);
+                                    line.REFBILLQTY = i.Qty;
+                                    TrnMainBaseModelObj.ProdList.Add(line);
                                 }
                             }
                         }

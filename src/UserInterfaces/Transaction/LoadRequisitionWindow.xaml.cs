@@ -1,9 +1,3 @@
-using ImsPos;
-using ImsPos.Interfaces;
-using ImsPos.UserControls;
-using POS.Core.Model;
-using POS.Core.Utilities;
-using POS.UserInterfaces.Inventory;
 using POS.ViewModel;
 using System.Printing;
 using System.Windows;

@@ -2,7 +2,6 @@ using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using POS.View.Transaction.Bill_Transaction;
 using POS.ViewModel.Transaction;
 using POS.ViewModel.Transaction.Bill_Transaction;
 using System;
