@@ -494,6 +494,16 @@ OUTER APPLY (SELECT SUM(ISNULL(REALQTY_IN, 0) - ISNULL(REALQTY, 0)) STOCK FROM R
 WHERE B.MCODE = @mcode AND B.BATCHCODE = @batchCode", new { mcode, batchCode, warehouse, GlobalClass.DIVISION, GlobalClass.CurFiscalYear?.PhiscalID });
         }
 
+        /// <summary>The batches of an item with stock in a warehouse, with their prices and stock, the earliest expiry first.</summary>
+        public List<TBatch> GetBatchList(string mcode, string warehouse)
+        {
+            using (var conn = Open())
+                return conn.Query<TBatch>(@"SELECT B.*, S.STOCK FROM BATCHPRICE_MASTER B
+CROSS APPLY (SELECT SUM(ISNULL(REALQTY_IN, 0) - ISNULL(REALQTY, 0)) STOCK FROM RMD_TRNPROD P
+    WHERE P.MCODE = B.MCODE AND P.BATCH = B.BATCHCODE AND P.WAREHOUSE = @warehouse AND P.DIVISION = @DIVISION AND P.PhiscalID = @PhiscalID) S
+WHERE B.MCODE = @mcode AND S.STOCK > 0 ORDER BY B.EXPDATE, B.BATCHCODE", new { mcode, warehouse, GlobalClass.DIVISION, GlobalClass.CurFiscalYear?.PhiscalID }).ToList();
+        }
+
         /// <summary>
         /// The average cost of an item's stock in the division and fiscal year: what the stock
         /// that came in cost over the quantity that came in; 0 when nothing came in.
