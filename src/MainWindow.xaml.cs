@@ -1,6 +1,7 @@
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
+using POS.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,6 +68,11 @@ namespace POS
                 return;
             try
             {
+                if (!string.IsNullOrEmpty(node.Menu.REPORTNAME))
+                {
+                    OpenReport(node.Menu);
+                    return;
+                }
                 Type type = Type.GetType(node.Menu.FORMPATH);
                 if (type == null)
                 {
@@ -90,6 +96,23 @@ namespace POS
             {
                 MessageBox.Show(ex.GetBaseException().Message, GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
             }
+        }
+
+        /// <summary>
+        /// A report opens its parameter window (FORMPATH) over a ReportSelectionViewModel of its
+        /// catalogue entry; the result is shown in LayDocPane.
+        /// </summary>
+        private void OpenReport(FormMenu menu)
+        {
+            Window window = new ContextMenuRepository().GenerateReportUI(menu.REPORTNAME, LayDocPane);
+            if (window == null)
+            {
+                MessageBox.Show("Report '" + menu.REPORTNAME + "' not found.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
+            ((BaseViewModel)window.DataContext).MenuName = menu.MENUNAME;
+            window.Owner = this;
+            window.Show();
         }
     }
 }

@@ -326,12 +326,12 @@ namespace POS
                     // their children are found where ParentID equals "BS" or "PL".
                     Root = new Account { ACNAME = "Accounts", ACID = "", TYPE = "G", IsExpanded = true, IsMatch = true, LEVELS = 0 };
 
-                    var BalanceAc = new Account { ACID = "BS", ACNAME = "Balance Sheet", TYPE = "G", IsExpanded = true, LEVELS = 0, Parent = Root };
+                    var BalanceAc = new Account { ACID = "BS", ACNAME = "Balance Sheet", TYPE = "G", IsExpanded = true, LEVELS = 0, Parent = Root as Account };
                     LoadChild(BalanceAc, null, true);
                     BalanceAc.PropertyChanged += ATree_PropertyChanged;
                     Root.Children.Add(BalanceAc);
 
-                    var PLAc = new Account { ACID = "PL", ACNAME = "Profil Loss", TYPE = "G", IsExpanded = true, LEVELS = 0, Parent = Root };
+                    var PLAc = new Account { ACID = "PL", ACNAME = "Profil Loss", TYPE = "G", IsExpanded = true, LEVELS = 0, Parent = Root as Account };
                     LoadChild(PLAc, null, true);
                     PLAc.PropertyChanged += ATree_PropertyChanged;
                     Root.Children.Add(PLAc);

@@ -3,8 +3,6 @@ using ExtendedComboBox;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using POS.Areas.Report.ViewModel;
-using POS.ReportViewer;
 using POS.ViewModel;
 using System;
 using System.Collections;
@@ -18,8 +16,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using static POS.ReportViewerViewModel;
-using Contor = ImsPosLibraryCore.Helper.Contoroller;
 
 namespace POS
 {

@@ -17,9 +17,7 @@ using DataTable = System.Data.DataTable;
 using MessageBox = System.Windows.MessageBox;
 using RadioButton = System.Windows.Controls.RadioButton;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
-using ImsPosLibrary.InventoryClasses.Class;
 using System.Windows.Markup;
-using ImsPosLibrary.GlobalReports.Views;
 
 namespace POS
 {

@@ -1,6 +1,5 @@
 using Dapper;
 using ImsPosLibrary.Helpers;
-using ImsPosLibrary.Model;
 using ImsPosLibraryCore.Helper;
 using POS.UserInterfaces.Reports;
 using POS.ViewModel;

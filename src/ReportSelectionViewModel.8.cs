@@ -1,12 +1,7 @@
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.ViewModels;
-using ImsPosLibrary.Handler;
 using ImsPosLibrary.Helpers;
-using ImsPosLibrary.Repositories;
-using ImsPosLibrary.Services;
 using ImsPosLibrary.ViewModels;
-using POS.Helper;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using ImsPosLibraryCore.Models;
 using ImsPosLibraryCore.Helper;
-using ImsPosLibraryCore.ReportEngine;
 using POS.Models;
 using System.Windows;
 using NLog;
@@ -14,21 +13,15 @@ using Xceed.Wpf.AvalonDock.Layout;
 using NPOI.HPSF;
 using Syncfusion.UI.Xaml.Grid;
 using POS.ViewModel;
-using ImsPosLibraryCore.Authentication;
 using Dapper;
 using System.Windows.Threading;
 using Syncfusion.Pdf.Graphics;
-using ImsPosLibraryCore.AccessRights;
 using System.ComponentModel;
 using Syncfusion.XlsIO;
 using NPOI.POIFS.Storage;
-using static ImsPosLibraryCore.ReportEngine.Report;
 using System.Data.SqlClient;
 using NPOI.DDF;
 using Xceed.Wpf.AvalonDock;
-using ImsPosLibraryCore.Helpers;
-using POS.Helper;
-using POS.Views.Pages;
 
 namespace POS
 {

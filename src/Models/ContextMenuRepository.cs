@@ -109,7 +109,7 @@ namespace POS.Models
 
             // The selected row is read only after the dialog has been created, so if no row is
             // selected the exception is thrown after the window already exists.
-            DataRowView drvSource = sourceViewmodel.SelectedItem;
+            DataRowView drvSource = sourceViewmodel.SelectedItem as DataRowView;
 
             if (drvSource == null)
             {
@@ -557,7 +557,7 @@ namespace POS.Models
         /// effect. Context menus default to an empty JSON array when none are stored. Every
         /// failure, including a missing menu entry, results in null.
         /// </summary>
-        private Window GenerateReportUI(string ReportName, LayoutDocumentPane LayDocPane)
+        public Window GenerateReportUI(string ReportName, LayoutDocumentPane LayDocPane)
         {
             try
             {
@@ -600,7 +600,11 @@ namespace POS.Models
                     else
                     {
                         // When the report is not in the database, the cached master list is used,
-                        // which must contain it.
+                        // which must contain it (built here when no report has built it yet).
+                        if (ReportMasters.ReportMasterDataList == null)
+                        {
+                            ReportMasters.InitializeReportMasterList();
+                        }
                         var reportMasterItem = ReportMasters.ReportMasterDataList.First(x => x.REPORTNAME == ReportName);
                         var submenu = FormMenu.MenuList.First(x => x.REPORTNAME == ReportName);
                         var formObj = GetUserControl(submenu.FORMPATH);

@@ -22,5 +22,14 @@ namespace LicenseServer
                 Message = "The licence server refused the request: no licence is registered for " + appName + " at " + company + "."
             });
         }
+
+        /// <summary>
+        /// The published column format (a JSON array of ReportColumnFormat rows) of a report; the
+        /// request is refused like every other, so the task fails with the server's message.
+        /// </summary>
+        public static Task<string> RequestReportFormatAsync(string appName, string reportName)
+        {
+            return Task.FromException<string>(new InvalidOperationException("The update server refused the request: no format of '" + reportName + "' is published for " + appName + "."));
+        }
     }
 }

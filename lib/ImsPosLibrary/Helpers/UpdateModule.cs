@@ -38,6 +38,15 @@ namespace ImsPosLibrary.Helpers
             Evaluate();
         }
 
+        /// <summary>
+        /// Downloads the column format (JSON array) published for a report under the given
+        /// application name.
+        /// </summary>
+        public static Task<string> GetReportFormat(string reportName, string appName)
+        {
+            return LicenseServerClient.RequestReportFormatAsync(appName, reportName);
+        }
+
         private static void Evaluate()
         {
             int daysLeft = LicenseExpiry.HasValue ? (LicenseExpiry.Value.Date - DateTime.Today).Days : -1;

@@ -1,0 +1,77 @@
+using ImsPosLibraryCore.Models;
+using POS.Library;
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using Xceed.Wpf.AvalonDock.Layout;
+
+namespace POS.Models
+{
+    public partial class ContextMenuRepository
+    {
+        /// <summary>
+        /// Drill to the voucher of the selected row: the VCHRNO parameter names the row's column
+        /// that holds the voucher number, whose leading letters (its prefix) give the menu entry of
+        /// the voucher's form. The form is opened in the pane (a window on its own) with the
+        /// voucher loaded, in the division of the row's DIVISION column when it has one.
+        /// </summary>
+        private void GenerateVoucher(ContextMenuDynamic ctxMenu, string ReportName, ReportSelectionViewModel sourceViewmodel, LayoutDocumentPane laydocpane)
+        {
+            try
+            {
+                DataRowView drvSource = sourceViewmodel.SelectedItem as DataRowView;
+                ContextMenuParameter param = ctxMenu.Parameters?.FirstOrDefault(x => x.ParameterName == "VCHRNO");
+                if (drvSource == null || param == null)
+                {
+                    throw new Exception("Row is not selected properly");
+                }
+                if (!drvSource.Row.Table.Columns.Contains(param.ColumnName))
+                {
+                    MessageBox.Show("Report does not contain the Key Column '" + param.ColumnName + "'. Please check if the key column is hidden in Report Formatting", "Report Viewer", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return;
+                }
+                string vchrno = Convert.ToString(drvSource[param.ColumnName]);
+                string prefix = new string(vchrno.TakeWhile(char.IsLetter).ToArray());
+                FormMenu menu = GetFormFromVoucher(prefix);
+                if (menu == null || string.IsNullOrEmpty(menu.FORMPATH))
+                {
+                    MessageBox.Show("No screen opens the voucher '" + vchrno + "'.", ReportName, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return;
+                }
+                FrameworkElement form = GetUserControl(menu.FORMPATH, prefix) as FrameworkElement;
+                ucEntryPartViewModel voucherViewModel = form?.DataContext as ucEntryPartViewModel;
+                if (voucherViewModel == null)
+                {
+                    MessageBox.Show("Screen '" + menu.FORMPATH + "' not found.", ReportName, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return;
+                }
+                voucherViewModel.MenuName = menu.MENUNAME;
+                voucherViewModel.TrnMainBaseModelObj.VCHRNO = vchrno;
+                if (drvSource.Row.Table.Columns.Contains("DIVISION"))
+                {
+                    voucherViewModel.TrnMainBaseModelObj.DIVISION = Convert.ToString(drvSource["DIVISION"]);
+                }
+                voucherViewModel.forLoad();
+                ShowForm(form, vchrno, laydocpane);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.GetBaseException().Message, ReportName, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+
+        /// <summary>A window opens on its own; any other form becomes a document of the pane.</summary>
+        private static void ShowForm(FrameworkElement form, string title, LayoutDocumentPane laydocpane)
+        {
+            if (form is Window window)
+            {
+                window.Show();
+                return;
+            }
+            var document = new LayoutDocument { Title = title, Content = form };
+            laydocpane.Children.Add(document);
+            document.IsActive = true;
+        }
+    }
+}
