@@ -161,6 +161,11 @@ namespace POS.ViewModel
         private string _takenBy;
         private string _remarks;
         private bool _IsVatBill;
+        private bool _EnableVatAndPanBill;
+        /// <summary>Whether the VAT/PAN bill choice can be changed; off on a new or undone voucher.</summary>
+        public bool EnableVatAndPanBill { get { return _EnableVatAndPanBill; } set { _EnableVatAndPanBill = value; OnPropertyChanged("EnableVatAndPanBill"); } }
+        /// <summary>The Excel file last chosen in OpenFile.</summary>
+        public string AppDataPath { get; set; }
         public string _TRNUSER;
         public string _tooltipsforVat;
         private bool _GoodsReceivedWiseIsChecked;
