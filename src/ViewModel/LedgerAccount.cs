@@ -12,7 +12,6 @@ using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.Models.DapperStruct;
 using Dapper;
 
 namespace POS.ViewModel
@@ -132,7 +131,7 @@ namespace POS.ViewModel
                     string ReportName = this.GetType() == typeof(PartyMasterViewModel) ? "Party Ledger" : "Account Ledger";
                     var rptM = cn.Query<ReportMasters>("SELECT * FROM REPORTMASTER WHERE " +
                       "REPORTNAME = @LedgerType", new { LedgerType = ReportName }).FirstOrDefault();
-                    ReportSelectionViewModel r = new ReportSelectionViewModel(rptM, MainWindow.Instance.LayDocPane);
+                    ReportSelectionViewModel r = new ReportSelectionViewModel(rptM, MainWindow.Instance.LayDocPane, null);
                     r.PLEDGER_ACID = account.ACID;
                     // The detail report replaces every optional parameter with a single summary
                     // option set to "Detail".

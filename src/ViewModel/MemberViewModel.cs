@@ -9,6 +9,7 @@ using POS.Controls;
 using POS.Library;
 using POS.UserInterfaces.Configuration;
 using POS.ViewModel.Configuration;
+using POS.ViewModel.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -260,7 +261,7 @@ namespace POS.ViewModel
             {
                 _SelectedMemberScheme = value;
                 OnPropertyChanged("SelectedMemberScheme");
-                if (_SelectedMemberScheme != null && member != null) member.SCHEMEID = _SelectedMemberScheme.SCHEMEID;
+                if (_SelectedMemberScheme != null && member != null) member.SCHEMEID = _SelectedMemberScheme.SchemeId;
             }
         }
 
@@ -600,7 +601,7 @@ namespace POS.ViewModel
             // The backing fields are set directly so the setters do not write back into `member`.
             // The notifications below then refresh the combos.
             _SelectedSalesMan = SalesManList.SingleOrDefault(x => x.SALESMANID == member.SALESMANID);
-            _SelectedMemberScheme = MemberSchemeList.SingleOrDefault(x => x.SCHEMEID == member.SCHEMEID);
+            _SelectedMemberScheme = MemberSchemeList.SingleOrDefault(x => x.SchemeId == member.SCHEMEID);
 
             OnPropertyChanged("SelectedOccupation");
             OnPropertyChanged("SelectedDesignation");

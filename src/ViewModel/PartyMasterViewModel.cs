@@ -14,8 +14,6 @@ using ImsPosLibraryCore.Models;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.DataAccessLayer;
 using System.Windows.Controls;
-using ImsPosLibraryCore.Printing;
-using ImsPosLibraryCore.Information;
 using ImsPosLibrary;
 using POS.UserInterfaces.Configuration;
 using POS.Models;
@@ -209,6 +207,7 @@ namespace POS.ViewModel
             GenerateCommand = new RelayCommand(ExecuteGenerate);
             ExportCommand = new RelayCommand(ExportFormat);
             RateGroupList = asu.getRateGroupList();
+            GetBankList();
             PartyCategoryList = getPartyCategoryList();
             AreaCategoryList = getAreaCategoryList();
             // Contract price names are loaded only when the global setting is exactly 1; any other
@@ -693,7 +692,7 @@ namespace POS.ViewModel
             catch (Exception ex)
             {
                 IMSErrorHandler.OnErrorCaught(
-                                            new ImsExceptionArgs("Update Account", ex.Message, ex),true);
+                                            new ImsExceptionArgs("Update Account", ex.Message, ex, true));
                 return false;
             }
         }

@@ -4,7 +4,6 @@ using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using POS.Models;
-using POS.View.AppView;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,4 +1,3 @@
-using ImsPosLibraryCore.BusinessLogic;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;

@@ -1,9 +1,13 @@
 using Dapper;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
+using Newtonsoft.Json;
+using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
 
 namespace ImsPosLibraryCore.DataAccessLayer
@@ -96,6 +100,26 @@ namespace ImsPosLibraryCore.DataAccessLayer
                     return new FunctionResponse { status = "error", result = "Member " + memberNo + " is already linked to another customer." };
                 return new FunctionResponse { status = "ok" };
             }
+        }
+
+        /// <summary>
+        /// Registers a new member with the loyalty server (GlobalSetting.LoyaltyServerUrl) as JSON;
+        /// the member id the server answers with is the result.
+        /// </summary>
+        public FunctionResponse PostCrmMemberInfo(TMember member)
+        {
+            return Try.Run(() =>
+            {
+                using (var client = new HttpClient())
+                {
+                    var content = new StringContent(JsonConvert.SerializeObject(member), Encoding.UTF8, "application/json");
+                    HttpResponseMessage response = client.PostAsync(GlobalSetting.LoyaltyServerUrl, content).Result;
+                    string body = response.Content.ReadAsStringAsync().Result;
+                    if (!response.IsSuccessStatusCode)
+                        throw new InvalidOperationException("The loyalty server refused the member: " + body);
+                    return body.Trim().Trim('"');
+                }
+            });
         }
 
         /// <summary>Adds (mode "add") or updates the profile by CUSTID, and logs it.</summary>

@@ -82,6 +82,8 @@ namespace ImsPosLibraryCore.Helper
         public static int ENABLEDOCUMENTMANAGEMENT { get; set; }
         public static int AutoUpdateSRateInPurchaseAsRecRate { get; set; }
         public static int SyncLoyalty { get; set; }
+        /// <summary>Where members are registered when SyncLoyalty is 1 (the loyalty/CRM server).</summary>
+        public static string LoyaltyServerUrl { get; set; }
         public static int EnableECS { get; set; }
         public static int SalesBillFlow { get; set; }
         public static int PurchaseInvoiceFlow { get; set; }

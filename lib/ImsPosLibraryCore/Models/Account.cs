@@ -46,6 +46,14 @@ namespace ImsPosLibraryCore.Models
         public string NCDA_NO { get { return _NCDA_NO; } set { _NCDA_NO = value; OnPropertyChanged("NCDA_NO"); } }
         private int _LEADTIME;
         public int LEADTIME { get { return _LEADTIME; } set { _LEADTIME = value; OnPropertyChanged("LEADTIME"); } }
+        private string _PHONE;
+        public string PHONE { get { return _PHONE; } set { _PHONE = value; OnPropertyChanged("PHONE"); } }
+        private string _EMAIL;
+        public string EMAIL { get { return _EMAIL; } set { _EMAIL = value; OnPropertyChanged("EMAIL"); } }
+        private string _FAX;
+        public string FAX { get { return _FAX; } set { _FAX = value; OnPropertyChanged("FAX"); } }
+        private decimal _CRLIMIT;
+        public decimal CRLIMIT { get { return _CRLIMIT; } set { _CRLIMIT = value; OnPropertyChanged("CRLIMIT"); } }
         private Account _AccountType;
         public Account AccountType { get { return _AccountType; } set { _AccountType = value; OnPropertyChanged("AccountType"); } }
 
@@ -56,10 +64,25 @@ namespace ImsPosLibraryCore.Models
             set { PARENT = value; }
         }
 
+        /// <summary>The group node the account hangs from in the tree.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public new Account Parent
+        {
+            get { return base.Parent as Account; }
+            set { base.Parent = value; }
+        }
+
         /// <summary>A copy of the account with the same values and place in the tree.</summary>
         public object Clone()
         {
             return MemberwiseClone();
+        }
+
+        /// <summary>A row of TblBankList: a bank a party's payments go to.</summary>
+        public class Bank
+        {
+            public string BANKID { get; set; }
+            public string BANK { get; set; }
         }
     }
 }

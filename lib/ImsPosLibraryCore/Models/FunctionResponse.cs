@@ -11,5 +11,8 @@ namespace ImsPosLibraryCore.Models
 
         /// <summary>The reference (number or id) a call made, e.g. the next customer id.</summary>
         public string RefNo { get; set; }
+
+        /// <summary>The exception a failed call caught, for the caller to report.</summary>
+        public System.Exception Ex { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace ImsPosLibraryCore.Models
     /// <summary>A row of CUSTOMERPROFILE: a customer known by id, optionally linked to a member.</summary>
     public class TCustomerProfile : BaseModel
     {
-        private string _CUSTID, _CUSTNAME, _ADDRESS, _PANNO, _PHONE, _MOBILENO, _CUSTACCOUNT, _MEMBERNO;
+        private string _CUSTID, _CUSTNAME, _ADDRESS, _PANNO, _PHONE, _MOBILENO, _CUSTACCOUNT, _MEMBERNO, _BARCODE;
 
         public string CUSTID { get { return _CUSTID; } set { _CUSTID = value; OnPropertyChanged("CUSTID"); } }
         public string CUSTNAME { get { return _CUSTNAME; } set { _CUSTNAME = value; OnPropertyChanged("CUSTNAME"); } }
@@ -15,5 +15,6 @@ namespace ImsPosLibraryCore.Models
         public string MOBILENO { get { return _MOBILENO; } set { _MOBILENO = value; OnPropertyChanged("MOBILENO"); } }
         public string CUSTACCOUNT { get { return _CUSTACCOUNT; } set { _CUSTACCOUNT = value; OnPropertyChanged("CUSTACCOUNT"); } }
         public string MEMBERNO { get { return _MEMBERNO; } set { _MEMBERNO = value; OnPropertyChanged("MEMBERNO"); } }
+        public string BARCODE { get { return _BARCODE; } set { _BARCODE = value; OnPropertyChanged("BARCODE"); } }
     }
 }

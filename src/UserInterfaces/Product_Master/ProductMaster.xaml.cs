@@ -2,12 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ImsPosLibrary.Models;
-using POS.Classes;
-using POS.Domain.ProductHierarchy;
 using POS.ViewModel;
 using System.Windows.Forms.VisualStyles;
 using POS.Controls;
-using POS.Classes.AppEnum;
 
 namespace POS.UserInterfaces.Product_Master
 {

@@ -1,4 +1,3 @@
-using POS.UserInterfaces.ProductMaster;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
