@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ImsPosLibraryCore;
-using ImsPosLibraryCore.DAL;
 using POS.Library;
 using ImsPosLibraryCore.Helper;
 

@@ -28,7 +28,7 @@ namespace POS.Controls
             {
                 FileName = SFD.FileName;
             }
-            ((this.DataContext as ReportSelectionViewModel).SaveAllLedgerCommand.Execute(FileName));
+            (this.DataContext as ReportSelectionViewModel).SaveAllLedgerCommand.Execute(FileName);
         }
 
     }

@@ -4,17 +4,6 @@ using ImsPosLibraryCore;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using POS.Handlers;
-using POS.Helper;
-using POS.Reports;
-using POS.Reports.viewModel;
-using POS.Report.viewModel;
-using POS.ScreenFactory;
-using POS.UserControls.ucKitchen;
-using POS.UserControls.ucPOS;
-using POS.Utility;
-using POS.View;
-using POS.View.Entry_Forms;
 
 namespace POS.Library
 {

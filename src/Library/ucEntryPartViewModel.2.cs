@@ -4,10 +4,8 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using POS.Library.Delegate;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.Models.ModelClass;
 using ImsPosLibrary.ViewModel;
 using ImsPosLibraryCore.DataAccessLayer;
 

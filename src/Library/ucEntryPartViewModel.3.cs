@@ -2,9 +2,6 @@ using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
-using ImsPosLibraryCore.Report;
-using POS.UtilityClasses;
-using POS.Utlities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -198,7 +195,7 @@ namespace POS.Library
             {
                 if (selectedVouchar != null)
                 {
-                    string VchrNo = daTran.GetVoucherByvchrNo(selectedVouchar.VCHRNO);
+                    string VchrNo = daTran.GetVoucherByvchrNo(((dynamic)selectedVouchar).VCHRNO);
                     // If the lookup returns null, this Replace throws before the later null check
                     // runs, and the catch below reports the error.
                     string __VchrNo = VchrNo.Replace("/", string.Empty);

@@ -2,7 +2,6 @@ using Dapper;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
-using ImsPosLibraryCore.HelperClass;
 using ImsPosLibraryCore.Models;
 using POS.ViewModel;
 using System;
@@ -23,7 +22,7 @@ namespace POS.Library
         {
             try
             {
-                List<GenericObject> ListOfMenuItems = CsvToDataTable.FromExcel();
+                List<GenericObject> ListOfMenuItems = CsvToDataTable.FromExcel().ToList();
                 foreach (var row in ListOfMenuItems)
                 {
                     // A row with no properties stops the whole import, not just that row, so any

@@ -8,8 +8,6 @@ using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using System.Windows;
-using ImsPosLibraryCore.DataValidationLayer;
-using ImsPosLibraryCore.BusinessLogicLayer;
 using NLog;
 
 namespace POS.Library

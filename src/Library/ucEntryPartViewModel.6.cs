@@ -3,17 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using POS.Resources;
 using CoreLib = ImsPosLibraryCore;
-using DA = ImsPosLibraryCore.DataAccessLayer.TrnDataAccess;
 using MOD = ImsPosLibraryCore.Models;
 using GC = ImsPosLibraryCore.Helper.GlobalClass;
 using GS = ImsPosLibraryCore.Helper.GlobalSetting;
 using Helper = ImsPosLibraryCore.Helper;
-using ImsPosLibraryCore.Config;
 using ImsPosLibraryCore.Helper;
 using Dapper;
-using ImsPosLibraryCore.DataValidationLayer;
 using System.Windows;
 namespace POS.Library
 {

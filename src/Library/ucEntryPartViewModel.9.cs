@@ -1,12 +1,9 @@
 using ExcelDataReader;
-using ImsPosLibraryCore.Filters;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using NPOI.XSSF.UserModel;
-using POS.Library.PopUpWindow;
-using POS.Library.SearchCollection;
 using POS.Models;
-using POS.Report.ReportViewer;
+using POS.UserInterfaces.Transaction;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,13 +15,11 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using Microsoft.Win32;
-using ImsPosLibraryCore.DataValidationLayer;
 using ImsPosLibraryCore.DataAccessLayer;
 using System.Xml.Linq;
 using Dapper;
 using System.Data.SqlClient;
 using ImsPosLibrary.Helpers;
-using ImsPosLibrary.Interfaces;
 using CommandType = System.Data.CommandType;
 
 namespace POS.Library

@@ -11,9 +11,7 @@ using ImsPosLibraryCore.Models;
 using ImsPosLibraryCore.Helper;
 using System.Windows;
 using System.Windows.Controls;
-using ImsPosLibrary.Views;
 using POS.ViewModel;
-using ImsPosLibraryCore.DataValidationLayer;
 
 namespace POS.Library
 {

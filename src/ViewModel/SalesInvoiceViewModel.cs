@@ -1,7 +1,7 @@
-using VellenoPosLibraryCore.DataAccessLayer;
-using VellenoPosLibraryCore.Helper;
-using VellenoPosLibraryCore.Models;
-using VellenoPosLibrary.Helpers;
+using ImsPosLibraryCore.DataAccessLayer;
+using ImsPosLibraryCore.Helper;
+using ImsPosLibraryCore.Models;
+using ImsPosLibrary.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,19 +16,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using POS.Controls.PartyWiseItemList;
-using POS.Controls.ProductSearch;
-using POS.Helpers;
-using VellenoPosLibraryCore.DataAccessLayer.Interfaces;
-using VellenoPosLibraryCore.DataAccessLayer.Repositories;
 using POS.Library;
 using POS.UserInterfaces.Transaction;
-using VellenoPosLibrary.ViewModel;
+using ImsPosLibrary.ViewModel;
 using Syncfusion.Data;
 using Application = System.Windows.Application;
-using POS.Helpers.ReadOnlyModels;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using VellenoPosLibraryCore.DataAccessLayer.DbRawAccess;
 using Dapper;
 
 namespace POS.ViewModel
@@ -39,8 +33,8 @@ namespace POS.ViewModel
         public static bool _ExcludeVAT = false;
         public static bool BooleanTrue = true;
         public static bool BooleanFalse = false;
-        public VellenoPosLibrary.Helpers.RelayCommand LoadOrderCommand { get; set; }
-        public VellenoPosLibrary.Helpers.RelayCommand LoadShippingDataCommand { get; set; }
+        public ImsPosLibrary.Helpers.RelayCommand LoadOrderCommand { get; set; }
+        public ImsPosLibrary.Helpers.RelayCommand LoadShippingDataCommand { get; set; }
 
         public override bool AllowBackDateEntry
         {
@@ -57,7 +51,7 @@ namespace POS.ViewModel
         {
             try
             {
-                using(var conn=new SqlConnection(VellenoPosLibraryCore.Helper.GlobalClass.DataConnectionString)) 
+                using(var conn=new SqlConnection(ImsPosLibraryCore.Helper.GlobalClass.DataConnectionString)) 
                 {
                     TrnMainBaseModelObj.ProdList = new ObservableCollection<TrnProd>();
                     var acid = conn.ExecuteScalar<string>("SELECT BILLTO FROM RMD_KOTMAIN WHERE TABLENO = @REFORDBILL AND DIVISION = @DIVISION", new { REFORDBILL = TrnMainBaseModelObj.REFORDBILL, DIVISION = GlobalClass.DIVISION });
@@ -84,7 +78,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
                         TrnProdObj.ALTQTY_IN = 0;
                         TrnProdObj.REALRATE = prod.REALRATE;
                         TrnProdObj.PRATE = prod.REALRATE;
-                        TrnProdObj.VoucherType = VellenoPosLibraryCore.Helper.VoucherTypeEnum.Sales;
+                        TrnProdObj.VoucherType = ImsPosLibraryCore.Helper.VoucherTypeEnum.Sales;
                         TrnProdObj.COSTCENTER = TrnMainBaseModelObj.COSTCENTER;
                         // GENERIC holds the net line amount as text with two decimals. For
                         // example, AMOUNT 500 with DISCOUNT 50 gives "450.00". The running total
@@ -156,7 +150,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             {
                 if (_costCenters == null)
                 {
-                    _costCenters = new ObservableCollection<TCostCenter>(VellenoPosLibraryCore.Helper.StaticCollection.CostcenterList);
+                    _costCenters = new ObservableCollection<TCostCenter>(ImsPosLibraryCore.Helper.StaticCollection.CostcenterList);
                 }
                 return _costCenters;
             }
@@ -175,7 +169,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
                 // and ignores the stored field.
                 if (TrnMainBaseModelObj.RETTO != null)
                 {
-                    _selectedSalesAccount = VellenoPosLibraryCore.Helper.StaticCollection.PurchaseAccountList.Where
+                    _selectedSalesAccount = ImsPosLibraryCore.Helper.StaticCollection.PurchaseAccountList.Where
                         (x => x.ACID == TrnMainBaseModelObj.RETTO).FirstOrDefault();
                 }
                 return _selectedSalesAccount;
@@ -494,19 +488,19 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             purchaseTypeAccountVisibility = GlobalSetting.GblShowPurchaseTypeAccount == 1;
             CostCenterVisibility = GlobalSetting.GblShowCostCenter == 1;
             // Delivery import is offered for SalesBillFlow 1 or 3, and order import for flow 2.
-            CheckBoxDeliveryVisibility = VellenoPosLibraryCore.Helper.GlobalSetting.SalesBillFlow == 1 || VellenoPosLibraryCore.Helper.GlobalSetting.SalesBillFlow == 3;
-            CheckBoxOrderVisibility = VellenoPosLibraryCore.Helper.GlobalSetting.SalesBillFlow == 2;
-            CanteenKotLoadVisibility = VellenoPosLibraryCore.Helper.GlobalSetting.EnableCanteenKotBilling == 1;
+            CheckBoxDeliveryVisibility = ImsPosLibraryCore.Helper.GlobalSetting.SalesBillFlow == 1 || ImsPosLibraryCore.Helper.GlobalSetting.SalesBillFlow == 3;
+            CheckBoxOrderVisibility = ImsPosLibraryCore.Helper.GlobalSetting.SalesBillFlow == 2;
+            CanteenKotLoadVisibility = ImsPosLibraryCore.Helper.GlobalSetting.EnableCanteenKotBilling == 1;
             TrnProdObj = new TrnProd();
             TrnMode = "Cash";
             productObj = new Product();
 
             SelectedCashParty = new TAcList();
-            AddCommand = new VellenoPosLibrary.Helpers.RelayCommand(ExecuteAdd);
-            OpenShipppingCommand = new VellenoPosLibrary.Helpers.RelayCommand(ExecuteOpenShippping);
-            AddShippingCommand = new VellenoPosLibrary.Helpers.RelayCommand(ExecuteAddShipping);
-            LoadOrderCommand = new VellenoPosLibrary.Helpers.RelayCommand(LoadOrder);
-            LoadShippingDataCommand = new VellenoPosLibrary.Helpers.RelayCommand(ExecuteLoadShippingData);
+            AddCommand = new ImsPosLibrary.Helpers.RelayCommand(ExecuteAdd);
+            OpenShipppingCommand = new ImsPosLibrary.Helpers.RelayCommand(ExecuteOpenShippping);
+            AddShippingCommand = new ImsPosLibrary.Helpers.RelayCommand(ExecuteAddShipping);
+            LoadOrderCommand = new ImsPosLibrary.Helpers.RelayCommand(LoadOrder);
+            LoadShippingDataCommand = new ImsPosLibrary.Helpers.RelayCommand(ExecuteLoadShippingData);
             ShippingAndLogistic = new ShippingAndLogistic();
 
             ProductList = GetItemlist();
@@ -531,7 +525,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             {
                 conn.Open();
                 var sql = @"select * from nsal where vchrno=@VCHRNO";
-                ShippingAndLogistic = conn.QueryFirstOrDefault<ShippingAndLogistic>(sql, new { VCHRNO = SelectedShippingVouchar.VCHRNO });
+                ShippingAndLogistic = conn.QueryFirstOrDefault<ShippingAndLogistic>(sql, new { VCHRNO = ((dynamic)SelectedShippingVouchar).VCHRNO });
 
             }
         }
@@ -559,23 +553,24 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             }
         }
 
-        public VellenoPosLibrary.Helpers.RelayCommand AddShippingCommand { get; set; }
+        public ImsPosLibrary.Helpers.RelayCommand AddShippingCommand { get; set; }
+        public ImsPosLibrary.Helpers.RelayCommand OpenShipppingCommand { get; set; }
 
-        public VellenoPosLibrary.Helpers.RelayCommand checkBoxCommand { get; set; }
+        public ImsPosLibrary.Helpers.RelayCommand checkBoxCommand { get; set; }
 
-        public VellenoPosLibrary.Helpers.RelayCommand LoadCanteenKotCommand
+        public ImsPosLibrary.Helpers.RelayCommand LoadCanteenKotCommand
         {
-            get { return new VellenoPosLibrary.Helpers.RelayCommand(LoadCanteenKot); }
+            get { return new ImsPosLibrary.Helpers.RelayCommand(LoadCanteenKot); }
         }
 
-        public VellenoPosLibrary.Helpers.RelayCommand PrintGatePassCommand
+        public ImsPosLibrary.Helpers.RelayCommand PrintGatePassCommand
         {
-            get { return new VellenoPosLibrary.Helpers.RelayCommand(PrintGatePass); }
+            get { return new ImsPosLibrary.Helpers.RelayCommand(PrintGatePass); }
         }
 
-        public VellenoPosLibrary.Helpers.RelayCommand AddCustomerCommand
+        public ImsPosLibrary.Helpers.RelayCommand AddCustomerCommand
         {
-            get { return new VellenoPosLibrary.Helpers.RelayCommand(ExecuteAddCustomerCommand); }
+            get { return new ImsPosLibrary.Helpers.RelayCommand(ExecuteAddCustomerCommand); }
         }
 
         public ObservableCollection<Item> GetItemlist()
@@ -1001,7 +996,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
                 // ExpandProdDetail may replace ProdList with expanded rows. The finally block puts
                 // the SummaryProdList view back whether the save succeeded, failed or threw.
                 TrnMainBaseModelObj.ExpandProdDetail();
-                if (!VellenoPosLibrary.Helpers.VellenoModelValidation.ValidateSRateAgainstCRate(TrnMainBaseModelObj.ProdList.ToList(), FormTitle, TrnMainBaseModelObj.guid))
+                if (!ImsPosLibrary.Helpers.ImsPosModelValidation.ValidateSRateAgainstCRate(TrnMainBaseModelObj.ProdList.ToList(), FormTitle, TrnMainBaseModelObj.guid))
                 {
                     return;
                 }
@@ -1588,7 +1583,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
         /// </summary>
         public override void PrintMethod(object obj)
         {
-            if (VellenoPosLibraryCore.Helper.Extensions.ValidateInPdfPrintConfig(ConnectionDbInfo.ConnectionString, GlobalClass.GetVoucherDefaultPrefix(TrnMainBaseModelObj.VoucherType)).status == "ok")
+            if (ImsPosLibraryCore.Helper.Extensions.ValidateInPdfPrintConfig(ConnectionDbInfo.ConnectionString, GlobalClass.GetVoucherDefaultPrefix(TrnMainBaseModelObj.VoucherType)).status == "ok")
             {
                 ImsPosLibrary.ViewModel.PrintFunction.PdfDesignerPrint(TrnMainBaseModelObj.VCHRNO,
                     TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID, GlobalClass.GetVoucherDefaultPrefix(TrnMainBaseModelObj.VoucherType), "", "");
@@ -1648,15 +1643,15 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             {
                 case "Credit":
 
-                    AccountList = new ObservableCollection<TAcList>(VellenoPosLibraryCore.Helper.StaticCollection.CustomerList);
+                    AccountList = new ObservableCollection<TAcList>(ImsPosLibraryCore.Helper.StaticCollection.CustomerList);
                     break;
 
                 case "Bank":
-                    AccountList = new ObservableCollection<TAcList>(VellenoPosLibraryCore.Helper.StaticCollection.BankList);
+                    AccountList = new ObservableCollection<TAcList>(ImsPosLibraryCore.Helper.StaticCollection.BankList);
                     break;
 
                 case "Cash":
-                    AccountList = new ObservableCollection<TAcList>(VellenoPosLibraryCore.Helper.StaticCollection.CashList);
+                    AccountList = new ObservableCollection<TAcList>(ImsPosLibraryCore.Helper.StaticCollection.CashList);
 
                     if (SelectDefaultAccount == true)
                     {
@@ -1747,7 +1742,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
                 // and PANNO fill ACID, ACNAME and VATNO.
                 CashCustomerList = conn.Query<TAcList>("SELECT ACID, ACNAME, ADDRESS, VATNO " +
                         " FROM RMD_ACLIST WHERE LEFT(ACID,2) = 'PA' AND TYPE='A' AND ( PTYPE = 'C' OR COMMON = 1) " +
-                        $"{VellenoPosLibraryCore.Helper.StaticCollection.accountActiveCondition} {VellenoPosLibraryCore.Helper.StaticCollection.divisionWiseAccountCondition}" +
+                        $"{ImsPosLibraryCore.Helper.StaticCollection.accountActiveCondition} {ImsPosLibraryCore.Helper.StaticCollection.divisionWiseAccountCondition}" +
                         " UNION SELECT CUSTID, CUSTNAME, ADDRESS, PANNO from CustomerProfile WHERE CUSTACCOUNT IS NULL", new { DIVISION = GlobalClass.DIVISION }).ToList();
             }
         }

@@ -1,0 +1,100 @@
+using ImsPosLibrary.Helpers;
+using ImsPosLibraryCore.DataAccessLayer;
+using ImsPosLibraryCore.Helper;
+using ImsPosLibraryCore.Models;
+using POS.Controls;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+
+namespace POS.Library
+{
+    public partial class ucEntryPartViewModel : BaseViewModel
+    {
+        /// <summary>
+        /// A voucher screen of the given type: a fresh voucher and entry line in the current
+        /// warehouse, and the commands of the entry part. FormInventoryMode is left to the screen.
+        /// </summary>
+        public ucEntryPartViewModel(VoucherTypeEnum voucherType)
+        {
+            JournalType = voucherType;
+            ieda = new importExportDataAccess();
+            psu = new ProductSaveAndUpdate();
+            TrnMainBaseModelObj = new TrnMainBaseModel(voucherType);
+            TrnProdObj = new TrnProd { WAREHOUSE = GlobalClass.CurWarehouse };
+            productObj = new Product();
+            AddCommand = new RelayCommand(ExecuteAdd);
+            IsTrn_dateEnableCommand = new RelayCommand(OnEnableTrn_date);
+            BrowseCommand = new RelayCommand(ExecuteBrowse);
+            ViewDocumentCommand = new RelayCommand(ExecuteViewDocument);
+            BarcodeFocusLostEvent = new RelayCommand(ExecuteBarcodeFocusLostEvent);
+            ItemCodeFocusLostEvent = new RelayCommand(ExecuteItemCodeFocusLostEvent);
+            VehiclesDetailEntryCommand = new RelayCommand(ExecuteVehiclesDetailEntryCommand);
+        }
+
+        /// <summary>A loaded voucher is shown with the same notice as a save when the database server's audit is off.</summary>
+        private void CheckIsAudited()
+        {
+            if (!GlobalClass.IsAuditEnabled)
+                MessageBox.Show("Database Server Audit is not Enabled. Please contact VELLENO Software for support.", "Configuration Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+        }
+
+        /// <summary>The entry line can be added when it has an item, a quantity and, where batches are kept, its batch.</summary>
+        private bool ValidateAddItem()
+        {
+            if (string.IsNullOrEmpty(TrnProdObj?.MCODE))
+            {
+                MessageBox.Show("Please select an item.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                FocusedElement = (short)FocusElements.ItemCode;
+                return false;
+            }
+            if (TrnProdObj.Quantity <= 0)
+            {
+                MessageBox.Show("Please enter the quantity.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                FocusedElement = (short)FocusElements.Quantity;
+                return false;
+            }
+            return ValidateBatch(TrnProdObj);
+        }
+
+        /// <summary>
+        /// The voucher's warehouse (MWAREHOUSE) follows its lines: the warehouse of the line just added
+        /// while every line is in it, none once the lines are in more than one.
+        /// </summary>
+        protected void GetMultiWarehousePerTransactionSetting(IEnumerable<TrnProd> prodList, string warehouse)
+        {
+            TrnMainBaseModelObj.MWAREHOUSE = prodList.All(x => x.WAREHOUSE == warehouse) ? warehouse : null;
+        }
+
+        /// <summary>
+        /// Batch of the entry line: a screen that moves stock out picks one of the item's batches in
+        /// stock in the line's warehouse; one that brings stock in names it, and a known batch brings
+        /// its dates and prices.
+        /// </summary>
+        private void ExecuteBatchEntry(object obj)
+        {
+            if (string.IsNullOrEmpty(TrnProdObj?.MCODE))
+                return;
+            if (FormInventoryMode == "Out")
+            {
+                BatchList = daTran.GetBatchList(TrnProdObj.MCODE, TrnProdObj.WAREHOUSE);
+                batch = null;
+                if (new wBatchSelection { DataContext = this }.ShowDialog() != true || batch == null)
+                    return;
+            }
+            else
+            {
+                var entry = new wBatchEntry();
+                if (entry.ShowDialog() != true || string.IsNullOrEmpty(entry.txtBatchCode.Text))
+                    return;
+                batch = new TBatch { MCODE = TrnProdObj.MCODE };
+                batch.PropertyChanged += Batch_PropertyChanged;
+                batch.BATCHCODE = entry.txtBatchCode.Text;
+            }
+            TrnProdObj.BatchDetails = batch;
+            TrnProdObj.BATCH = batch.BATCHCODE;
+            TrnProdObj.EXPDATE = batch.EXPDATE;
+            TrnProdObj.MFGDATE = batch.MFGDATE;
+        }
+    }
+}
