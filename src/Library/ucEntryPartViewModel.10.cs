@@ -4,6 +4,7 @@ using ImsPosLibraryCore;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
+using POS.ScreenFactory;
 
 namespace POS.Library
 {
