@@ -15,6 +15,18 @@ namespace ImsPosLibraryCore.Helper
             return new ObservableCollection<T>(source);
         }
 
+        /// <summary>The BS date of an AD date, as GlobalClass.GetBSDate.</summary>
+        public static string GetBSDate(this DateTime adDate)
+        {
+            return GlobalClass.GetBSDate(adDate);
+        }
+
+        /// <summary>The AD date of a BS date text, as GlobalClass.GetAdDate; null when it is not a date.</summary>
+        public static DateTime? GetAdDate(this string bsDate)
+        {
+            return GlobalClass.GetAdDate(bsDate);
+        }
+
         /// <summary>Whether the value is of a numeric type (integer, floating or decimal); text never is.</summary>
         public static bool IsNumericType(this object value)
         {

@@ -16,7 +16,7 @@ namespace ImsPosLibraryCore.Helper
         public static BsCalendar Calendar { get; } = new BsCalendar();
 
         /// <summary>The BS date of an AD date as dd/MM/yyyy; throws outside the calendar's years.</summary>
-        public static string GetBSDate(this DateTime adDate)
+        public static string GetBSDate(DateTime adDate)
         {
             return Calendar[adDate];
         }
@@ -25,7 +25,7 @@ namespace ImsPosLibraryCore.Helper
         /// The AD date of a BS date written dd/MM/yyyy (or yyyy/MM/dd; "-" and "." also separate);
         /// null for text that is not a date of the calendar.
         /// </summary>
-        public static DateTime? GetAdDate(this string bsDate)
+        public static DateTime? GetAdDate(string bsDate)
         {
             var parts = (bsDate ?? "").Split(new[] { '/', '-', '.' }, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length != 3 || !parts.All(p => int.TryParse(p.Trim(), out _)))
