@@ -67,6 +67,23 @@ namespace POS.Library
         }
 
         /// <summary>
+        /// Asks for the batch of a line that brings stock in (entry names the line, e.g.
+        /// "Production"): true with batch set to the named batch, whose details come from the
+        /// voucher or the line's warehouse where the batch is known.
+        /// </summary>
+        public bool GetBatchInfo(TBatch current, Product product, string entry)
+        {
+            var dialog = new wBatchEntry { Title = entry + " Batch" };
+            dialog.txtBatchCode.Text = current?.BATCHCODE;
+            if (dialog.ShowDialog() != true || string.IsNullOrEmpty(dialog.txtBatchCode.Text))
+                return false;
+            batch = new TBatch { MCODE = product.MCODE };
+            batch.PropertyChanged += Batch_PropertyChanged;
+            batch.BATCHCODE = dialog.txtBatchCode.Text;
+            return true;
+        }
+
+        /// <summary>
         /// Batch of the entry line: a screen that moves stock out picks one of the item's batches in
         /// stock in the line's warehouse; one that brings stock in names it, and a known batch brings
         /// its dates and prices.
@@ -82,15 +99,8 @@ namespace POS.Library
                 if (new wBatchSelection { DataContext = this }.ShowDialog() != true || batch == null)
                     return;
             }
-            else
-            {
-                var entry = new wBatchEntry();
-                if (entry.ShowDialog() != true || string.IsNullOrEmpty(entry.txtBatchCode.Text))
-                    return;
-                batch = new TBatch { MCODE = TrnProdObj.MCODE };
-                batch.PropertyChanged += Batch_PropertyChanged;
-                batch.BATCHCODE = entry.txtBatchCode.Text;
-            }
+            else if (!GetBatchInfo(TrnProdObj.BatchDetails, TrnProdObj.Product, FormInventoryMode))
+                return;
             TrnProdObj.BatchDetails = batch;
             TrnProdObj.BATCH = batch.BATCHCODE;
             TrnProdObj.EXPDATE = batch.EXPDATE;

@@ -407,6 +407,9 @@ namespace ImsPosLibrary.Helpers
         /// <summary>The sales terminals of every division.</summary>
         public ObservableCollection<SalesTerminal> TerminalList => Shared(() => StaticCollection.TerminalList);
 
+        /// <summary>The foreign currencies.</summary>
+        public ObservableCollection<TForex> ForexList => Shared(() => StaticCollection.ForexList);
+
         /// <summary>The rates of every item by rate group and unit.</summary>
         public ObservableCollection<ItemRate> IRateList => Shared(() => StaticCollection.IRateList);
 

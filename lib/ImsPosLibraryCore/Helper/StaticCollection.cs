@@ -116,6 +116,9 @@ namespace ImsPosLibraryCore.Helper
         /// <summary>The models of the brands; screens that save a model add it here.</summary>
         public static List<Model> ModelList => Get<Model>("SELECT * FROM MODEL ORDER BY ModelName");
 
+        /// <summary>The foreign currencies (FOREX).</summary>
+        public static List<TForex> ForexList => Get<TForex>("SELECT * FROM FOREX");
+
         /// <summary>The groups one level below the main groups (read afresh on every call).</summary>
         public static List<TMenuitem> GetGroupListLevel2Async()
         {
