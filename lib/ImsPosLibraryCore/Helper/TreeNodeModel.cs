@@ -32,48 +32,72 @@ namespace ImsPosLibraryCore.Helper
         [JsonIgnore]
         public ObservableCollection<ITreeNode> Children { get { return _Children; } set { _Children = value; OnPropertyChanged("Children"); } }
 
-        /// <summary>An empty criteria matches every node; otherwise the name must contain it, in any case.</summary>
         public bool IsCriteriaMatched(string criteria)
         {
-            return string.IsNullOrEmpty(criteria) || (NodeName ?? "").ToUpper().Contains(criteria.ToUpper());
+            return TreeSearch.IsCriteriaMatched(this, criteria);
+        }
+
+        public void ApplyCriteria(string criteria, Stack<ITreeNode> ancestors)
+        {
+            TreeSearch.ApplyCriteria(this, Children, criteria, ancestors);
+        }
+
+        public void Search(string criteria)
+        {
+            TreeSearch.Search(this, Children, criteria);
+        }
+
+        public void ExpandParent(ITreeNode CurItem)
+        {
+            TreeSearch.ExpandParent(CurItem);
+        }
+    }
+
+    /// <summary>The search of the trees, shared by every kind of node.</summary>
+    internal static class TreeSearch
+    {
+        /// <summary>An empty criteria matches every node; otherwise the name must contain it, in any case.</summary>
+        internal static bool IsCriteriaMatched(ITreeNode node, string criteria)
+        {
+            return string.IsNullOrEmpty(criteria) || (node.NodeName ?? "").ToUpper().Contains(criteria.ToUpper());
         }
 
         /// <summary>
-        /// Marks every node of this subtree; a match also marks the ancestors on the stack and,
+        /// Marks every node of the subtree; a match also marks the ancestors on the stack and,
         /// while a criteria is given, expands them.
         /// </summary>
-        public void ApplyCriteria(string criteria, Stack<ITreeNode> ancestors)
+        internal static void ApplyCriteria(ITreeNode node, IEnumerable<ITreeNode> children, string criteria, Stack<ITreeNode> ancestors)
         {
-            IsMatch = IsCriteriaMatched(criteria);
-            if (IsMatch)
+            node.IsMatch = node.IsCriteriaMatched(criteria);
+            if (node.IsMatch)
             {
-                foreach (ITreeNode node in ancestors)
+                foreach (ITreeNode ancestor in ancestors)
                 {
-                    node.IsMatch = true;
-                    node.IsExpanded = !string.IsNullOrEmpty(criteria);
+                    ancestor.IsMatch = true;
+                    ancestor.IsExpanded = !string.IsNullOrEmpty(criteria);
                 }
             }
-            ancestors.Push(this);
-            foreach (ITreeNode child in Children)
+            ancestors.Push(node);
+            foreach (ITreeNode child in children)
                 child.ApplyCriteria(criteria, ancestors);
             ancestors.Pop();
         }
 
-        /// <summary>Marks this node when it matches; otherwise searches its children.</summary>
-        public void Search(string criteria)
+        /// <summary>Marks the node when it matches and shows it; otherwise searches its children.</summary>
+        internal static void Search(ITreeNode node, IEnumerable<ITreeNode> children, string criteria)
         {
-            IsMatch = IsCriteriaMatched(criteria);
-            if (IsMatch)
-                ExpandParent(this);
+            node.IsMatch = node.IsCriteriaMatched(criteria);
+            if (node.IsMatch)
+                ExpandParent(node);
             else
-                foreach (ITreeNode child in Children)
+                foreach (ITreeNode child in children)
                     child.Search(criteria);
         }
 
         /// <summary>Marks and expands every ancestor of the node, so that it shows.</summary>
-        public void ExpandParent(ITreeNode CurItem)
+        internal static void ExpandParent(ITreeNode item)
         {
-            for (ITreeNode node = CurItem.Parent; node != null; node = node.Parent)
+            for (ITreeNode node = item.Parent; node != null; node = node.Parent)
             {
                 node.IsMatch = true;
                 node.IsExpanded = true;

@@ -149,47 +149,24 @@ namespace ImsPosLibraryCore.Models
             set { Children = new ObservableCollection<Product>(value.OfType<Product>()); }
         }
 
-        /// <summary>An empty criteria matches every product; otherwise the name must contain it, in any case.</summary>
         public bool IsCriteriaMatched(string criteria)
         {
-            return string.IsNullOrEmpty(criteria) || (DESCA ?? "").ToUpper().Contains(criteria.ToUpper());
+            return TreeSearch.IsCriteriaMatched(this, criteria);
         }
 
-        /// <summary>Marks the subtree; a match also marks and, for a criteria, expands the ancestors on the stack.</summary>
         public void ApplyCriteria(string criteria, Stack<ITreeNode> ancestors)
         {
-            IsMatch = IsCriteriaMatched(criteria);
-            if (IsMatch)
-                foreach (ITreeNode node in ancestors)
-                {
-                    node.IsMatch = true;
-                    node.IsExpanded = !string.IsNullOrEmpty(criteria);
-                }
-            ancestors.Push(this);
-            foreach (Product child in Children)
-                child.ApplyCriteria(criteria, ancestors);
-            ancestors.Pop();
+            TreeSearch.ApplyCriteria(this, Children, criteria, ancestors);
         }
 
-        /// <summary>Marks this product when it matches and shows it; otherwise searches its children.</summary>
         public void Search(string criteria)
         {
-            IsMatch = IsCriteriaMatched(criteria);
-            if (IsMatch)
-                ExpandParent(this);
-            else
-                foreach (Product child in Children)
-                    child.Search(criteria);
+            TreeSearch.Search(this, Children, criteria);
         }
 
-        /// <summary>Marks and expands every ancestor of the node.</summary>
         public void ExpandParent(ITreeNode CurItem)
         {
-            for (ITreeNode node = CurItem.Parent; node != null; node = node.Parent)
-            {
-                node.IsMatch = true;
-                node.IsExpanded = true;
-            }
+            TreeSearch.ExpandParent(CurItem);
         }
     }
 }
