@@ -324,6 +324,7 @@ namespace POS.ViewModel {
                 ShowSubledger = false;
             }
             _data = new System.Data.DataTable("tbl");
+            Items = new List<AddtionCostItem>();
             AdditionalCosts = new List<AddtionalCostAccount>();
             PropertyChanged -= AdditionalCostViewModel_PropertyChanged;
             PropertyChanged += AdditionalCostViewModel_PropertyChanged;

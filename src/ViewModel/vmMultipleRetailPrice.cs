@@ -71,6 +71,7 @@ namespace POS.ViewModel
         #region Constructor
         public vmMultipleRetailPrice() {
             MRPrice = new MultipleRetailPrice();
+            MRPriceList = new ObservableCollection<MultipleRetailPrice>();
         }
         #endregion
 
