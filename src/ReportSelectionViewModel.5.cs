@@ -358,7 +358,7 @@ VALUES(@RepName, @ColNo, @ColHeader, @ColPosition, @Size, @Visible, @MappingName
 
             if (System.Windows.MessageBox.Show("Do you want to view the File?", "PDF File has been created", System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Information) == System.Windows.MessageBoxResult.Yes)
             {
-                System.Diagnostics.Process.Start(sfd.FileName);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(sfd.FileName) { UseShellExecute = true });
             }
         }
 
@@ -476,7 +476,7 @@ VALUES(@RepName, @ColNo, @ColHeader, @ColPosition, @Size, @Visible, @MappingName
                 if (System.Windows.MessageBox.Show("Do you want to view the workbook?", "Workbook has been created", System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Information) == System.Windows.MessageBoxResult.Yes)
                 {
                     //Launching the Excel file using the default Application.[MS Excel Or Free ExcelViewer]
-                    System.Diagnostics.Process.Start(sfd.FileName);
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(sfd.FileName) { UseShellExecute = true });
                 }
             }
         }

@@ -21,12 +21,12 @@ namespace POS
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            new ReportFormatWindow().Show();
+            (DataContext as ReportSelectionViewModel).FormatCommand.Execute(Report);
         }
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            Report.ShowPrintPreview();
+            (DataContext as ReportSelectionViewModel).PrintPreviewCommand.Execute(Report);
         }
 
         private void Report_AutoGeneratingColumn(object sender, AutoGeneratingColumnArgs e)
