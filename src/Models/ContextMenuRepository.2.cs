@@ -14,7 +14,8 @@ namespace POS.Models
         /// Drill to the voucher of the selected row: the VCHRNO parameter names the row's column
         /// that holds the voucher number, whose leading letters (its prefix) give the menu entry of
         /// the voucher's form. The form is opened in the pane (a window on its own) with the
-        /// voucher loaded, in the division of the row's DIVISION column when it has one.
+        /// voucher loaded, in the division of the row's DIVISION column when it has one; a sales
+        /// bill opens in Bill Preview with the bill searched.
         /// </summary>
         private void GenerateVoucher(ContextMenuDynamic ctxMenu, string ReportName, ReportSelectionViewModel sourceViewmodel, LayoutDocumentPane laydocpane)
         {
@@ -40,6 +41,22 @@ namespace POS.Models
                     return;
                 }
                 FrameworkElement form = GetUserControl(menu.FORMPATH, prefix) as FrameworkElement;
+                // A sales bill opens in Bill Preview, which searches the bill by its number
+                // "front part-division-fiscal year".
+                if (form?.DataContext is POS.ViewModel.Report.BillPreviewReportViewModel billPreview)
+                {
+                    string[] parts = vchrno.Split(new[] { '-' }, 3);
+                    billPreview.FrontPart = parts[0];
+                    if (parts.Length > 1)
+                        billPreview.Division = parts[1];
+                    else if (drvSource.Row.Table.Columns.Contains("DIVISION"))
+                        billPreview.Division = Convert.ToString(drvSource["DIVISION"]);
+                    if (parts.Length > 2)
+                        billPreview.PhiscalYear = parts[2];
+                    billPreview.ExecuteSearchBillCommand(null);
+                    ShowForm(form, vchrno, laydocpane);
+                    return;
+                }
                 ucEntryPartViewModel voucherViewModel = form?.DataContext as ucEntryPartViewModel;
                 if (voucherViewModel == null)
                 {
