@@ -208,6 +208,10 @@ namespace POS
             // SP parameters are loaded before GetAllList and before the commands are created, so
             // the lists and commands see the parameters of this report.
             GetSPParameters(ReportName, "");
+            // A report never run before has no REPORTDETAILS rows yet: they are seeded from its
+            // procedure's parameters, so its lists (e.g. the divisions) are there on first open.
+            if (Parameters.Count == 0)
+                GetSPParameters(ReportName, GetStoredProcedure());
 
             GetAllList();
             #region ContextMenu 
