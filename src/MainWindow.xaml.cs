@@ -24,6 +24,15 @@ namespace POS
             InitializeComponent();
             Instance = this;
             MenuTree.ItemsSource = BuildMenu("", GlobalClass.CurUser.MenuRights);
+            POS.ViewModel.DivisionSelectionViewModel.CloseChildWindowsHandler += CloseDocuments;
+            Closed += (s, e) => POS.ViewModel.DivisionSelectionViewModel.CloseChildWindowsHandler -= CloseDocuments;
+        }
+
+        /// <summary>A change of branch closes the open documents, so none keeps working under the old one.</summary>
+        private void CloseDocuments(object sender, EventArgs e)
+        {
+            foreach (var document in LayDocPane.Children.ToList())
+                document.Close();
         }
 
         /// <summary>A menu entry in the tree, with the entries under it.</summary>
