@@ -848,8 +848,9 @@ namespace POS.PrintFormatInterface
                         this.VisibleTitle = false;
                     }
                     // Runs for every selected node. An exception anywhere above is swallowed, so a
-                    // failed load leaves the panels as they were.
-                    SetAction(ButtonAction.None);
+                    // failed load leaves the panels as they were. The loaded format is shown, so
+                    // it may be edited.
+                    SetAction(ButtonAction.View);
                 }
                 catch (Exception)
                 { }
