@@ -136,6 +136,8 @@ namespace POS.ViewModel
 
         private void ExecuteSave(object obj)
         {
+            try
+            {
             // Table names "setup", "barcode" and "text" must match the names the getters look up
             // when the file is read back.
             DataTable tblPaperDesign = ObjectToDataTable(PaperLayoutObj, "setup");
@@ -152,6 +154,11 @@ namespace POS.ViewModel
             // Every public property becomes an XML column named after the property, so renaming a
             // property breaks loading of files that were already saved.
             data.WriteXml(xmlPath);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.GetBaseException().Message, "Layout Design", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         private void ExecuteGrid(object obj)
         {
@@ -176,6 +183,8 @@ namespace POS.ViewModel
         }
         private void ExecuteLoad(object obj)
         {
+            try
+            {
             ds = new DataSet();
             ds.ReadXml(xmlPath);
 
@@ -185,14 +194,24 @@ namespace POS.ViewModel
 
             BarcodeObj = getBarcodeValueFromXml();
             PaperLayoutObj = getLayoutValueFromXml();
-            // This is null when the file has no "text" table, and CreateDocument and StickerLayout
-            // then throw when they enumerate the list.
             TextFieldList = getTextValueFromXml();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.GetBaseException().Message, "Layout Design", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         private void ExecutePreview(object obj)
         {
+            try
+            {
             PrintStickers obj1 = new PrintStickers(null, StickerQuantity, BarcodeObj, PaperLayoutObj, TextFieldList);
             obj1.Show();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.GetBaseException().Message, "Layout Design", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private FixedPage CreatePage()
@@ -396,12 +415,13 @@ namespace POS.ViewModel
         public ObservableCollection<TextField> getTextValueFromXml()
         {
             DataTable tbl = ds.Tables["text"]; //It will read specific table from your xml, you can pass some other parameter in this function basis of xml structure  
+            // A layout saved without text fields has no "text" table in the file: it has none.
+            ObservableCollection<TextField> txtList = new ObservableCollection<TextField>();
             if (tbl == null)
             {
-                return null;
+                return txtList;
             }
 
-            ObservableCollection<TextField> txtList = new ObservableCollection<TextField>();
             for (int row = 0; row < tbl.Rows.Count; row++)
             {
                 var textFieldObj = new TextField();
@@ -457,7 +477,8 @@ namespace POS.ViewModel
         }
         /// <summary>
         /// Builds a one-row table that holds every public property of obj, with all columns typed
-        /// as string.
+        /// as string. A null value is stored as an empty string: the XML would leave its column
+        /// out, and the getters could not read it back.
         /// </summary>
         private DataTable ObjectToDataTable(object obj, string tableName)
         {
@@ -470,7 +491,7 @@ namespace POS.ViewModel
             {
                 //Setting column names as Property names
                 dt.Columns.Add(prop.Name);
-                dr1[prop.Name] = prop.GetValue(obj, null);
+                dr1[prop.Name] = prop.GetValue(obj, null) ?? "";
             }
             dt.Rows.Add(dr1);
             return dt;
