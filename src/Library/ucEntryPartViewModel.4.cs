@@ -471,7 +471,7 @@ namespace POS.Library
             LedgerAccountViewModel viewModel = sender as LedgerAccountViewModel;
             // The cast gives null when the sender is not a LedgerAccountViewModel, and reading
             // _action would then throw.
-            if (e.PropertyName == "SelectedItem" && viewModel._action != ButtonAction.Save)
+            if (e.PropertyName == "SelectedItem" && viewModel._action.Mode() != ButtonAction.Edit)
             {
                 viewModel.ExecuteNew(null);
             }
@@ -546,7 +546,7 @@ namespace POS.Library
                     }
                 }
                 // The stock check on the batch runs only when saving, and in every batch mode.
-                if (prod.BatchDetails != null && prod.BatchDetails.STOCK < prod.RealQty && _action == ButtonAction.Save)
+                if (prod.BatchDetails != null && prod.BatchDetails.STOCK < prod.RealQty && _action.Mode() == ButtonAction.Edit)
                 {
                     MessageBox.Show("Entered Quantity exceeds Stock Qty for selected batch.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                     FocusedElement = 14;

@@ -308,7 +308,7 @@ namespace POS.Library
 			// The line entry is cleared only while editing a selling-rate voucher with contract
 			// prices on, and only when PARAC, TRNDATE, or TRNAC on a material issue changes. Each
 			// of these can change which contract price applies.
-			if (_action == ButtonAction.View || !TransactionValidator.SRateVouchers.Any((VoucherTypeEnum x) => x == ((TTrnMain)TrnMainBaseModelObj).VoucherType) || GlobalSetting.EnableContractPrice != 1 || (!(e.PropertyName == "PARAC") && (((TTrnMain)TrnMainBaseModelObj).VoucherType != VoucherTypeEnum.Material_Issue || !(e.PropertyName == "TRNAC")) && !(e.PropertyName == "TRNDATE")))
+			if (_action.Mode() == ButtonAction.View || !TransactionValidator.SRateVouchers.Any((VoucherTypeEnum x) => x == ((TTrnMain)TrnMainBaseModelObj).VoucherType) || GlobalSetting.EnableContractPrice != 1 || (!(e.PropertyName == "PARAC") && (((TTrnMain)TrnMainBaseModelObj).VoucherType != VoucherTypeEnum.Material_Issue || !(e.PropertyName == "TRNAC")) && !(e.PropertyName == "TRNDATE")))
 			{
 				return;
 			}

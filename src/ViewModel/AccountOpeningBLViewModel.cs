@@ -445,7 +445,7 @@ GROUP BY A_ACID HAVING SUM(DRAMNT) - SUM(CRAMNT) < 0
 
             // The voucher number is kept while a record is being loaded, so the load can still
             // find the voucher.
-            if (this._action != ButtonAction.LoadRecord)
+            if (this._action.Mode() != ButtonAction.View)
             {
                 vn = 0;
                 VnString = string.Empty;
@@ -661,7 +661,7 @@ GROUP BY A_ACID HAVING SUM(DRAMNT) - SUM(CRAMNT) < 0
         void TrnMainBaseModelObj_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Changing the voucher number while a record is loaded undoes the loaded state.
-            if (_action == ButtonAction.LoadRecord)
+            if (_action.Mode() == ButtonAction.View)
             {
                 if (e.PropertyName == "VoucherNumber")
                 {

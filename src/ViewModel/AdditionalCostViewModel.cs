@@ -1057,7 +1057,7 @@ namespace POS.ViewModel {
             Subledgers = new ObservableCollection<TSubLedgerTran>();
 
             // The voucher number is kept while editing, so the same voucher can be reloaded.
-            if (_action != ButtonAction.AtEdit) {
+            if (_action.Mode() != ButtonAction.Edit) {
                 vn = 0;
                 VnString = string.Empty;
             }

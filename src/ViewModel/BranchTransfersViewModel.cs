@@ -271,7 +271,7 @@ namespace POS.ViewModel
             Refno = null;
             SelectedProduct = null;
 
-            if (_action != ButtonAction.LineRemoved)
+            if (_action.Mode() != ButtonAction.Edit)
             {
                 vn = 0;
                 VnString = string.Empty;

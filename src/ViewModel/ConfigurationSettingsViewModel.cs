@@ -117,7 +117,7 @@ namespace POS.ViewModel
             subledgerObj.IsValid();
             // Only the Create and Edit states lead to a database write. In any other state, Save
             // does nothing.
-            if (_action == ButtonAction.Create)
+            if (_action.Mode() == ButtonAction.New)
             {
                 SaveSubLedger();
             }
@@ -241,7 +241,7 @@ namespace POS.ViewModel
         /// </summary>
         private void User_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (_action == ButtonAction.Undo)
+            if (_action.Mode() == ButtonAction.Init)
             {
                 ExecuteUndo(null);
             }

@@ -61,7 +61,7 @@ namespace POS.ViewModel
 
         protected override void ExecuteImport(object obj)
         {
-            if (_action != ButtonAction.New)
+            if (_action.Mode() != ButtonAction.New)
             {
                 MessageBox.Show("Please, Click New To Import.", ImsPosLibraryCore.Helper.GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;

@@ -395,7 +395,7 @@ namespace POS.ViewModel
         #endregion
         private void ExecuteImport(object obj)
         {
-            if (_action != ButtonAction.New) { MessageBox.Show("Please, Click New To Import... ", "ALERT"); return; }
+            if (_action.Mode() != ButtonAction.New) { MessageBox.Show("Please, Click New To Import... ", "ALERT"); return; }
             if (SelectedParty == null) { MessageBox.Show("Please choose the Party Name ..", "Alert Message", MessageBoxButton.OK, MessageBoxImage.Error); return; }
 
             if (_POrderWiseIsChecked)
@@ -431,7 +431,7 @@ namespace POS.ViewModel
         }
         private void ExecuteImportCSV(object obj)
         {
-            if (_action != ButtonAction.New) { MessageBox.Show("Please, Click New To Import... ", "ALERT"); return; }
+            if (_action.Mode() != ButtonAction.New) { MessageBox.Show("Please, Click New To Import... ", "ALERT"); return; }
             if (SelectedParty == null) { MessageBox.Show("Please insert the Party Name ..", "Alert Message", MessageBoxButton.OK, MessageBoxImage.Error); return; }
             this.CsvToProdList();
             foreach (TrnProd trnprod in TrnMainBaseModelObj.ProdList)

@@ -116,9 +116,9 @@ namespace POS.ViewModel
         void ExecuteSave(object obj)
         {
             // save the denominations
-            if (_action == ButtonAction.NEW)
+            if (_action.Mode() == ButtonAction.New)
                 SaveData();
-            else if (_action == ButtonAction.UPDATE)
+            else if (_action.Mode() == ButtonAction.Edit)
                 UpdateDenomination();
         }
 

@@ -390,7 +390,7 @@ namespace POS.ViewModel
 
             // The voucher number is kept when modifying, so undoing an edit of a loaded voucher
             // does not lose its number.
-            if (_action != ImsPosLibrary.Helpers.ButtonAction.Modify)
+            if (_action.Mode() != ImsPosLibrary.Helpers.ButtonAction.Edit)
             {
                 vn = 0;
                 VnString = string.Empty;

@@ -569,7 +569,7 @@ namespace POS.ViewModel
                     }
                 }
             }
-            if (_action == ButtonAction.AddNew)
+            if (_action.Mode() == ButtonAction.New)
             {
       
                 if (SaveLAccount())
@@ -589,7 +589,7 @@ namespace POS.ViewModel
                 }
               
             }
-            else if (_action == ButtonAction.Update)
+            else if (_action.Mode() == ButtonAction.Edit)
             {
                 if (UpdateLAccount())
                 {

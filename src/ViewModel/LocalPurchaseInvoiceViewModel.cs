@@ -448,7 +448,7 @@ namespace POS.ViewModel
 
         protected override void ExecuteImport(object obj)
         {
-            if (_action != ButtonAction.AllowNew)
+            if (_action.Mode() != ButtonAction.New)
             {
                 MessageBox.Show("Please, Click New To Import... ", "ALERT");
                 return;
@@ -463,7 +463,7 @@ namespace POS.ViewModel
 
         private void ExecuteImportCSV(object obj)
         {
-            if (_action != ButtonAction.AllowNew)
+            if (_action.Mode() != ButtonAction.New)
             {
                 MessageBox.Show("Please, Click New To Import... ", "ALERT");
                 return;
@@ -520,7 +520,7 @@ namespace POS.ViewModel
         protected void TrnMainBaseModelObj_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Changing the voucher number while editing discards the edit.
-            if (_action == ButtonAction.AllowEdit)
+            if (_action.Mode() == ButtonAction.Edit)
             {
                 if (e.PropertyName == "VoucherNumber")
                 {
@@ -963,7 +963,7 @@ namespace POS.ViewModel
                 MessageBox.Show("Default purchase account is not set");
             }
             // While editing, the voucher number is kept so the same voucher stays selected.
-            if (_action != ButtonAction.AllowEdit)
+            if (_action.Mode() != ButtonAction.Edit)
             {
                 vn = 0;
                 VnString = string.Empty;

@@ -182,7 +182,7 @@ namespace POS.ViewModel
         /// </summary>
         void matrix_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (_action == ButtonAction.EDIT && e.PropertyName == "ID")
+            if (_action.Mode() == ButtonAction.Edit && e.PropertyName == "ID")
                 ExecuteUndo(null);
         }
         /// <summary>
@@ -190,9 +190,9 @@ namespace POS.ViewModel
         /// </summary>
         public override void SaveMethod(object obj)
         {
-            if (_action == ButtonAction.NEW)
+            if (_action.Mode() == ButtonAction.New)
                 SaveNewMatrix();
-            else if (_action == ButtonAction.UPDATE)
+            else if (_action.Mode() == ButtonAction.Edit)
                 UpdateMatrix();
         }
         private void UpdateMatrix()

@@ -945,7 +945,7 @@ namespace POS.ViewModel
         {
             // In Update mode, changing the key fields abandons the loaded record and resets the
             // screen.
-            if (_action == ButtonAction.Update)
+            if (_action.Mode() == ButtonAction.Edit)
             {
                 if (e.PropertyName == "MEMID" || e.PropertyName == "BARCODE")
                     this.ExecuteUndo(null);
@@ -972,7 +972,7 @@ namespace POS.ViewModel
 
             // Outside Edit mode the barcode doubles as the member id. Typing a barcode overwrites
             // any MEMID already entered.
-            if (_action != ButtonAction.Edit)
+            if (_action.Mode() != ButtonAction.Edit)
             {
                 if (e.PropertyName == "BARCODE")
                 {

@@ -451,7 +451,7 @@ namespace POS.ViewModel
         {
             // The batch stock check runs only for new vouchers, not when an existing voucher is
             // being edited.
-            if (prod.BatchDetails != null && prod.BatchDetails.STOCK < prod.AltQty && _action == ButtonAction.Add)
+            if (prod.BatchDetails != null && prod.BatchDetails.STOCK < prod.AltQty && _action.Mode() == ButtonAction.New)
             {
                 MessageBox.Show("Entered Quantity exceeds Stock Qty for selected batch.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return false;

@@ -166,7 +166,7 @@ namespace POS.ViewModel
         {
             // Import is allowed only in New mode, since imported lines are merged into the current
             // voucher.
-            if (_action != ButtonAction.New)
+            if (_action.Mode() != ButtonAction.New)
             {
                 MessageBox.Show("Please, Click New To Import.", "Opening Stock Entry", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;

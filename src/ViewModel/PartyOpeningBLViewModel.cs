@@ -37,7 +37,7 @@ namespace POS.ViewModel {
             TrnTranList.CollectionChanged += TrnTranList_CollectionChanged;
             // When a voucher is selected, its number is kept so the shown voucher stays identified
             // after the reset.
-            if (_action != ButtonAction.Selected) {
+            if (_action.Mode() != ButtonAction.View) {
                 vn = 0;
                 VnString = string.Empty;
             }

@@ -687,7 +687,7 @@ namespace POS.ViewModel
                 RequisitionObj.TRNTIME = GlobalClass.ServerTime;
              
                 // Only Add and Edit modes save. In any other mode, confirming does nothing.
-                if (_action == ButtonAction.Add)
+                if (_action.Mode() == ButtonAction.New)
                 {
                     // On save the id is fetched again, replacing the one shown by NewMethod.
                     RequisitionObj.ReqId = GetNewReqId();
@@ -762,7 +762,7 @@ namespace POS.ViewModel
             try
             {
                 // Importing is allowed only in Add mode, after New has been clicked.
-                if (_action != ButtonAction.Add)
+                if (_action.Mode() != ButtonAction.New)
                 {
                     MessageBox.Show("Please create new Id By Clicking New And Then Import the file...");
                     return;

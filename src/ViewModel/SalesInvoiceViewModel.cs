@@ -1382,7 +1382,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             SelectedWarehouse = GlobalClass.CurUser.userWarehouse;
 
             SelectedSalesAccount = null;
-            if (_action != ButtonAction.LoadVoucher)
+            if (_action.Mode() != ButtonAction.View)
             {
                 vn = 0;
                 VnString = string.Empty;
@@ -1668,7 +1668,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
         /// </summary>
         protected override void ExecuteImport(object obj)
         {
-            if (_action != ButtonAction.New)
+            if (_action.Mode() != ButtonAction.New)
             {
                 MessageBox.Show("Please, Click New To Import.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;

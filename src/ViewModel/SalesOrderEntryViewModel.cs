@@ -85,7 +85,7 @@ namespace POS.ViewModel
         protected override void ExecuteImport(object obj)
         {
             // Import works only on a new order that already has a customer.
-            if (_action != ButtonAction.New)
+            if (_action.Mode() != ButtonAction.New)
             {
                 MessageBox.Show("Please, Click New To Import.", "IMS-POS", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
@@ -114,7 +114,7 @@ namespace POS.ViewModel
         public void forUndo()
         {
             // A requery keeps the current voucher number. Every other reset clears it.
-            if (_action != ButtonAction.Requery)
+            if (_action.Mode() != ButtonAction.Edit)
             {
                 vn = 0;
                 VnString = string.Empty;

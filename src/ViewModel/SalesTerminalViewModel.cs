@@ -185,7 +185,7 @@ namespace POS.ViewModel
             // In Undo mode, a change to INITIAL starts another undo, which resets the form.
             // Handlers added to terminal objects that are later replaced stay attached to those
             // objects.
-            if (_action == ButtonAction.Undo)
+            if (_action.Mode() == ButtonAction.Init)
             {
                 if (e.PropertyName == "INITIAL")
                 {

@@ -188,7 +188,7 @@ namespace POS.ViewModel
         private void TrnMainBaseModelObj_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // In edit mode, changing the voucher number resets the screen through undo.
-            if (_action == ButtonAction.ActionEdit && e.PropertyName == nameof(TrnMainBaseModelObj.VoucherNumber))
+            if (_action.Mode() == ButtonAction.Edit && e.PropertyName == nameof(TrnMainBaseModelObj.VoucherNumber))
             {
                 ExecuteUndo(null);
             }
@@ -211,7 +211,7 @@ namespace POS.ViewModel
             SelectedProduct = null;
             // In edit mode the voucher number is kept so that the voucher being edited stays
             // addressed.
-            if (_action != ButtonAction.ActionEdit)
+            if (_action.Mode() != ButtonAction.Edit)
             {
                 vn = 0;
                 VnString = string.Empty;

@@ -372,7 +372,7 @@ namespace POS.ViewModel
         {
             // The stock check applies only while adding. It compares the batch STOCK with AltQty,
             // which is in the selected unit and not the base unit.
-            if (prod.BatchDetails != null && prod.BatchDetails.STOCK < prod.AltQty && _action == ButtonAction.Add)
+            if (prod.BatchDetails != null && prod.BatchDetails.STOCK < prod.AltQty && _action.Mode() == ButtonAction.New)
             {
                 MessageBox.Show("Entered Quantity exceeds Stock Qty for selected batch.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return false;
@@ -568,7 +568,7 @@ namespace POS.ViewModel
             // Undo always rebuilds the voucher as a StockConversion_Issue. The voucher number is
             // kept only while modifying.
             TrnMainBaseModelObj = new TrnMainBaseModel(VoucherTypeEnum.StockConversion_Issue);
-            if (_action != ButtonAction.Modify)
+            if (_action.Mode() != ButtonAction.Edit)
             {
                 vn = 0;
                 VnString = string.Empty;

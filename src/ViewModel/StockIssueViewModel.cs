@@ -238,7 +238,7 @@ namespace POS.ViewModel
         private void ExecuteImport(object obj)
         {
             // Import is allowed only while adding a new voucher.
-            if (_action != ButtonAction.Add)
+            if (_action.Mode() != ButtonAction.New)
                 return;
             base.OnPropertyChanged("SelectedDivision");
             CsvToProdList();
@@ -262,7 +262,7 @@ namespace POS.ViewModel
             SelectedProduct = null;
 
             // After a save the voucher number is kept; any other reset clears it.
-            if (_action != ButtonAction.Save)
+            if (_action.Mode() != ButtonAction.Edit)
             {
                 vn = 0;
                 VnString = string.Empty;

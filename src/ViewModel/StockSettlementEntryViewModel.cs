@@ -327,7 +327,7 @@ namespace POS.ViewModel
 
             // In edit mode the voucher number is kept, so undo discards the line changes but not
             // the identity of the voucher being edited.
-            if (_action != ButtonAction.VoucherEdit)
+            if (_action.Mode() != ButtonAction.Edit)
             {
                 vn = 0;
                 VnString = string.Empty;
@@ -421,7 +421,7 @@ namespace POS.ViewModel
         {
             // Import is allowed only for a new voucher, so rows are never merged into a loaded or
             // edited voucher.
-            if (_action != ButtonAction.VoucherNew)
+            if (_action.Mode() != ButtonAction.New)
             {
                 MessageBox.Show("Please, Click New To Import... ", "ALERT");
                 return;

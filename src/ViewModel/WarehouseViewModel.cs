@@ -182,7 +182,7 @@ namespace POS.ViewModel
         {
             // Resets the form when the WID of the edited warehouse changes while the action is
             // Save.
-            if (_action == ButtonAction.Save && e.PropertyName == "WID")
+            if (_action.Mode() == ButtonAction.Edit && e.PropertyName == "WID")
             {
                 ExecuteUndo(null);
             }

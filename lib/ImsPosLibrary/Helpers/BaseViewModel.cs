@@ -42,7 +42,7 @@ namespace ImsPosLibrary.Helpers
             ImportCommand = new RelayCommand(ExecuteImport, obj => ImportEnabled);
             LoadDataCommand = new RelayCommand(ExecuteLoad);
             HoldCommand = new RelayCommand(HoldMethod, obj => EntryPanelEnabled);
-            ReverseCommand = new RelayCommand(ReverseMethod, obj => _action == ButtonAction.View && HasRight(r => r.DELETE));
+            ReverseCommand = new RelayCommand(ReverseMethod, obj => _action.Mode() == ButtonAction.View && HasRight(r => r.DELETE));
             DumpToFileCommand = new RelayCommand(ExecuteDumpToFile);
             RefreshCommand = new RelayCommand(obj => RefreshRepository());
             StaticCollection.RepositoryChanged += StaticCollection_RepositoryChanged;
@@ -65,17 +65,19 @@ namespace ImsPosLibrary.Helpers
         }
 
         /// <summary>
-        /// Puts the screen into a mode and enables the buttons of that mode: Init and View allow
-        /// New; New and Edit open the entry panel and allow Save and Import; Edit and View, which
-        /// have a record on screen, allow Edit, Delete and Print. The object names the record
-        /// concerned; the mode does not depend on it.
+        /// Puts the screen into the mode of the action (action.Mode(); _action keeps the name
+        /// given) and enables the buttons of that mode: Init and View allow New; New and Edit
+        /// open the entry panel and allow Save and Import; Edit and View, which have a record on
+        /// screen, allow Edit, Delete and Print. The object names the record concerned; the mode
+        /// does not depend on it.
         /// </summary>
         public virtual void SetAction(ButtonAction action, object obj = null)
         {
             _action = action;
-            bool entering = action == ButtonAction.New || action == ButtonAction.Edit;
-            bool recordShown = action == ButtonAction.Edit || action == ButtonAction.View;
-            Tmode = entering ? (action == ButtonAction.New ? "NEW" : "EDIT") : (recordShown ? "LOADED" : "NOTHING");
+            ButtonAction mode = action.Mode();
+            bool entering = mode == ButtonAction.New || mode == ButtonAction.Edit;
+            bool recordShown = mode == ButtonAction.Edit || mode == ButtonAction.View;
+            Tmode = entering ? (mode == ButtonAction.New ? "NEW" : "EDIT") : (recordShown ? "LOADED" : "NOTHING");
             NewEnabled = NewItemEnabled = NewGroupEnabled = !entering;
             EditEnabled = DeleteEnabled = PrintEnabled = recordShown;
             SaveEnabled = ImportEnabled = EntryPanelEnabled = entering;
@@ -216,13 +218,13 @@ namespace ImsPosLibrary.Helpers
         /// <summary>Save needs the right to create in New mode and the right to edit in Edit mode.</summary>
         public virtual bool CanExecuteSave(object obj)
         {
-            return SaveEnabled && HasRight(r => _action == ButtonAction.New ? r.NEW : r.EDIT);
+            return SaveEnabled && HasRight(r => _action.Mode() == ButtonAction.New ? r.NEW : r.EDIT);
         }
 
         /// <summary>There is something to undo once the screen has left Init.</summary>
         public virtual bool CanExecuteUndo(object obj)
         {
-            return _action != ButtonAction.Init;
+            return _action.Mode() != ButtonAction.Init;
         }
 
         public virtual bool CanExecuteDelete(object obj)
@@ -238,7 +240,7 @@ namespace ImsPosLibrary.Helpers
         /// <summary>A record on screen may be posted by a user with the right to post.</summary>
         public virtual bool CanExecutePost(object obj)
         {
-            return _action == ButtonAction.View && HasRight(r => r.POST);
+            return _action.Mode() == ButtonAction.View && HasRight(r => r.POST);
         }
 
         /// <summary>

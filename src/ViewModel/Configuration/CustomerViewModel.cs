@@ -9,6 +9,7 @@ using POS.ViewModel;
 using System.Collections.ObjectModel;
 using System.Linq;
 using POS.Library;
+using ImsPosLibrary.Helpers;
 
 namespace POS.ViewModel.Configuration
 {
@@ -115,12 +116,12 @@ namespace POS.ViewModel.Configuration
         {
             // The button action chooses the path: Save adds a new profile, Update edits the
             // existing one. The form resets only on success.
-            if (_action == ImsPosLibrary.Helpers.ButtonAction.Save)
+            if (_action.Mode() == ImsPosLibrary.Helpers.ButtonAction.Edit)
             {
                 if (SaveCustomer())
                     ExecuteUndo(null);
             }
-            else if (_action == ImsPosLibrary.Helpers.ButtonAction.Update)
+            else if (_action.Mode() == ImsPosLibrary.Helpers.ButtonAction.Edit)
             {
                 if (UpdateMember())
                     ExecuteUndo(null);

@@ -220,7 +220,7 @@ namespace POS.ViewModel.Configuration
         void location_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Writing WID during a delete resets the form.
-            if (this._action == ButtonAction.Delete && e.PropertyName == "WID")
+            if (this._action.Mode() == ButtonAction.View && e.PropertyName == "WID")
                 this.ExecuteUndo(null);
         }
 
@@ -293,7 +293,7 @@ namespace POS.ViewModel.Configuration
 
             // Names are checked for duplicates only when adding. Edits cannot rename because the
             // name box is disabled.
-            if (this._action == ButtonAction.Add)
+            if (this._action.Mode() == ButtonAction.New)
                 if (this.LocationList.Any(x => x.NAME == this.location.NAME))
                 {
 
@@ -302,7 +302,7 @@ namespace POS.ViewModel.Configuration
                     return;
 
                 }
-            if (MessageBox.Show("You are about to " + (this._action == ButtonAction.Add ? "save new" : "update selected") + " Location. Do you want to proceed?",
+            if (MessageBox.Show("You are about to " + (this._action.Mode() == ButtonAction.New ? "save new" : "update selected") + " Location. Do you want to proceed?",
            "Location Setup", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
             {
 
@@ -314,7 +314,7 @@ namespace POS.ViewModel.Configuration
                 LocationDataAccess pda = new LocationDataAccess { ConnString = GlobalClass.TConnectionString };
                 var result = pda.saveLocation(new RequstData<TLocation>
                 {
-                    mode = (this._action == ButtonAction.Add ? "add" : "edit"),
+                    mode = (this._action.Mode() == ButtonAction.New ? "add" : "edit"),
                     requestUser = GlobalClass.CurUser.UNAME,
                     requestSession = Session.SessionId,
                     data = location.getBaseObject<TLocation>(new TLocation())

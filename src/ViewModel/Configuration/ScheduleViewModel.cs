@@ -130,7 +130,7 @@ namespace POS.ViewModel.Configuration
         private void schedule_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Writing DisID during a delete resets the form.
-            if (_action == ButtonAction.Delete && e.PropertyName == "DisID")
+            if (_action.Mode() == ButtonAction.View && e.PropertyName == "DisID")
                 ExecuteUndo(null);
         }
 
@@ -199,7 +199,7 @@ namespace POS.ViewModel.Configuration
                 System.Windows.MessageBox.Show("Select the date properly!!", "Invalid Data", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
-            if (this._action == ImsPosLibrary.Helpers.ButtonAction.Add)
+            if (this._action.Mode() == ImsPosLibrary.Helpers.ButtonAction.New)
                 if (this.ScheduleList.Any(x => x.ScheduleName == this.ScheduleObj.ScheduleName))
                 {
 
@@ -207,7 +207,7 @@ namespace POS.ViewModel.Configuration
                     return;
 
                 }
-            if (MessageBox.Show("You are about to " + (this._action == ButtonAction.Add ? "save new" : "update selected") + " Schedule. Do you want to proceed?",
+            if (MessageBox.Show("You are about to " + (this._action.Mode() == ButtonAction.New ? "save new" : "update selected") + " Schedule. Do you want to proceed?",
            "Schedule Setup", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
             {
 
@@ -218,7 +218,7 @@ namespace POS.ViewModel.Configuration
             {
                 FunctionResponse result = sda.saveNewSchedule(new RequstData<Schedule>
                 {
-                    mode = (this._action == ButtonAction.Add ? "add" : "edit"),
+                    mode = (this._action.Mode() == ButtonAction.New ? "add" : "edit"),
                     requestUser = GlobalClass.CurUser.UNAME,
                     requestSession = Session.SessionId,
                     data = ScheduleObj.getBaseObject<Schedule>(new Schedule())

@@ -2219,11 +2219,11 @@ namespace POS.ViewModel.Configuration
             {
                 // The branch depends on the current button action. In any other state, Save does
                 // nothing.
-                if (_action == ButtonAction.SAVE)
+                if (_action.Mode() == ButtonAction.Edit)
                 {
                     SaveScheme("New");
                 }
-                else if (_action == ButtonAction.UPDATE)
+                else if (_action.Mode() == ButtonAction.Edit)
                 {
                     UpdateScheme();
                 }

@@ -94,7 +94,7 @@ namespace POS.ViewModel.Configuration
             }
             // The duplicate-initial check is skipped when modifying, because the record being
             // edited already holds its own initial.
-            if (_action != ButtonAction.ViewToModify)
+            if (_action.Mode() != ButtonAction.Edit)
             {
                 // DivisionList is filled by UndoMethod, so this check relies on that having run
                 // first.
@@ -109,7 +109,7 @@ namespace POS.ViewModel.Configuration
 
             // CounterToView is taken to mean a new record, which is sent with mode "add"; any
             // other action sends "edit".
-            if (MessageBox.Show("You are about to " + (_action == ButtonAction.CounterToView ? "save new" : "update selected") +
+            if (MessageBox.Show("You are about to " + (_action.Mode() == ButtonAction.New ? "save new" : "update selected") +
             " Division. Do you want to proceed?", "Division Setup", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 try
@@ -117,7 +117,7 @@ namespace POS.ViewModel.Configuration
                     var response = dda.SaveDivision(
                  new RequstData<TDivision>
                  {
-                     mode = _action == ButtonAction.CounterToView ? "add" : "edit",
+                     mode = _action.Mode() == ButtonAction.New ? "add" : "edit",
                      requestUser = GlobalClass.CurUser.UNAME,
                      requestSession = Session.SessionId,
                      data = DivObj.getBaseObject(new TDivision())

@@ -55,7 +55,7 @@ namespace POS.ViewModel.Configuration
         {
             // The ID can only be typed for a new record; for an existing one it is the key used by
             // UPDATE and DELETE.
-            get {return _action== ButtonAction.CounterToView; }
+            get {return _action.Mode() == ButtonAction.New; }
         }
 
         public vmKotCategoryMaster()
@@ -101,11 +101,11 @@ namespace POS.ViewModel.Configuration
                 {
                     return;
                 }
-                if (_action == ButtonAction.CounterToView)
+                if (_action.Mode() == ButtonAction.New)
                 {
                     SaveKotCategory(kot);
                 }
-                else if (_action == ButtonAction.ViewToModify)
+                else if (_action.Mode() == ButtonAction.Edit)
                 {
                     UpdateKotCategory(kot);
                 }
@@ -231,7 +231,7 @@ namespace POS.ViewModel.Configuration
         {
             try
             {
-                if (_action != ButtonAction.CounterToView)
+                if (_action.Mode() != ButtonAction.New)
                 {
                     this.SetAction(ButtonAction.Selected);
                     // Gives null when the ID is not in kotList, which can happen after the list

@@ -208,7 +208,7 @@ namespace POS.ViewModel.Configuration
                                 return;
                             }
 
-                            if (_action == ButtonAction.Edit)
+                            if (_action.Mode() == ButtonAction.Edit)
                             {
                                 // In Edit mode the stored colours are deleted, and the full list
                                 // is inserted again below. The database ends up matching the
@@ -216,7 +216,7 @@ namespace POS.ViewModel.Configuration
                                 dbConnection.Execute("DELETE FROM ProductColor WHERE GroupId = @GroupId", colorGroup, Tran);
                             }
 
-                            if (_action == ButtonAction.Add)
+                            if (_action.Mode() == ButtonAction.New)
                             {
                                 // Re-reads the next id inside the transaction rather than trusting
                                 // the value shown since New.

@@ -210,7 +210,7 @@ namespace POS.ViewModel.Configuration
                                 return;
                             }
 
-                            if (_action == ButtonAction.Edit)
+                            if (_action.Mode() == ButtonAction.Edit)
                             {
                                 // In Edit mode the stored sizes are deleted, and the full list is
                                 // inserted again below. The database ends up matching the screen
@@ -218,7 +218,7 @@ namespace POS.ViewModel.Configuration
                                 dbConnection.Execute("DELETE FROM ProductSize WHERE GroupId = @GroupId", sizeGroup, Tran);
                             }
 
-                            if (_action == ButtonAction.Add)
+                            if (_action.Mode() == ButtonAction.New)
                             {
                                 // Re-reads the next id inside the transaction rather than trusting
                                 // the value shown since New.

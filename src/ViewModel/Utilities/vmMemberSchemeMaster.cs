@@ -66,7 +66,7 @@ namespace POS.ViewModel.Utilities
             get
             {
                 // The id can be typed only while creating; editing changes the name alone.
-                return _action == ButtonAction.NewMode;
+                return _action.Mode() == ButtonAction.New;
             }
         }
        
@@ -114,11 +114,11 @@ namespace POS.ViewModel.Utilities
                 // connection.
                 if (!ValidateMemberScheme())return;
 
-                if (_action == ButtonAction.NewMode )
+                if (_action.Mode() == ButtonAction.New )
                 {
                     SaveMemberScheme();
                 }
-                if (_action == ButtonAction.EditMode )
+                if (_action.Mode() == ButtonAction.Edit )
                 {
                     EditMemberScheme();
                 }
@@ -221,7 +221,7 @@ namespace POS.ViewModel.Utilities
                 }
                 // Uniqueness is tested only outside edit mode, because an edited scheme always
                 // matches its own id in the list.
-                if (_action != ButtonAction.EditMode && SchemeList.Any(x => x.SchemeId == scheme.SchemeId))
+                if (_action.Mode() != ButtonAction.Edit && SchemeList.Any(x => x.SchemeId == scheme.SchemeId))
                 {
                     MessageBox.Show("The value of SchemeId should be unique.", "Member Scheme", MessageBoxButton.OK, MessageBoxImage.Information);
                     return false;
@@ -245,7 +245,7 @@ namespace POS.ViewModel.Utilities
         {
             // Ignored while creating, so choosing from the list cannot replace a scheme being
             // entered.
-            if (!string.IsNullOrEmpty(SelectedSchemeId) && _action != ButtonAction.NewMode)
+            if (!string.IsNullOrEmpty(SelectedSchemeId) && _action.Mode() != ButtonAction.New)
             {
                 _action = ButtonAction.Selected;
                 NewEnabled = false;
