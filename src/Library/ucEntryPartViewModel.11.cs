@@ -13,7 +13,8 @@ namespace POS.Library
     {
         /// <summary>
         /// A voucher screen of the given type: a fresh voucher and entry line in the current
-        /// warehouse, and the commands of the entry part. FormInventoryMode is left to the screen.
+        /// warehouse, the items it lists, the stock direction of its type (FormInventoryMode) and
+        /// the commands of the entry part.
         /// </summary>
         public ucEntryPartViewModel(VoucherTypeEnum voucherType)
         {
@@ -23,6 +24,8 @@ namespace POS.Library
             TrnMainBaseModelObj = new TrnMainBaseModel(voucherType);
             TrnProdObj = new TrnProd { WAREHOUSE = GlobalClass.CurWarehouse };
             productObj = new Product();
+            ProductList = GetItemlist();
+            FormInventoryMode = getFormInventoryMode(voucherType);
             AddCommand = new RelayCommand(ExecuteAdd);
             IsTrn_dateEnableCommand = new RelayCommand(OnEnableTrn_date);
             BrowseCommand = new RelayCommand(ExecuteBrowse);
@@ -39,7 +42,11 @@ namespace POS.Library
                 MessageBox.Show("Database Server Audit is not Enabled. Please contact VELLENO Software for support.", "Configuration Error", MessageBoxButton.OK, MessageBoxImage.Warning);
         }
 
-        /// <summary>The entry line can be added when it has an item, a quantity and, where batches are kept, its batch.</summary>
+        /// <summary>
+        /// The entry line can be added when it has an item, a quantity in the screen's stock
+        /// direction (AltQty going out, ALTQTY_IN coming in, which set the amount and the stock
+        /// quantities) and, where batches are kept, its batch.
+        /// </summary>
         private bool ValidateAddItem()
         {
             if (string.IsNullOrEmpty(TrnProdObj?.MCODE))
@@ -48,7 +55,7 @@ namespace POS.Library
                 FocusedElement = (short)FocusElements.ItemCode;
                 return false;
             }
-            if (TrnProdObj.Quantity <= 0)
+            if ((FormInventoryMode == "In" ? TrnProdObj.ALTQTY_IN : TrnProdObj.AltQty) <= 0)
             {
                 MessageBox.Show("Please enter the quantity.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 FocusedElement = (short)FocusElements.Quantity;

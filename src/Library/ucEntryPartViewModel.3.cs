@@ -89,7 +89,10 @@ namespace POS.Library
             }
 
             // SalesReturn counts as "Out" and PurReturn as "In", grouped with their parent
-            // document types rather than by the actual stock direction.
+            // document types rather than by the actual stock direction: the screens enter a
+            // return as its parent and swap the quantities when they save it. The same holds for
+            // the other names of these types that the screens are built with; a conversion
+            // enters its issued lines "Out", a new stock conversion its received lines "In".
             switch (voucherType)
             {
                 case VoucherTypeEnum.ClosingStockEntry:
@@ -100,6 +103,22 @@ namespace POS.Library
                 case VoucherTypeEnum.PurchaseInvoice:
                 case VoucherTypeEnum.PurchaseOrder:
                 case VoucherTypeEnum.PurReturn:
+                case VoucherTypeEnum.OpeningStockBalance:
+                case VoucherTypeEnum.OpeningStockBaseList:
+                case VoucherTypeEnum.StockUploadOpening:
+                case VoucherTypeEnum.CreditNoteItemBase:
+                case VoucherTypeEnum.Purchase:
+                case VoucherTypeEnum.LocalPurchaseInvoice:
+                case VoucherTypeEnum.LocalPurchase:
+                case VoucherTypeEnum.GoodsReceivedPO:
+                case VoucherTypeEnum.PurchaseChallan:
+                case VoucherTypeEnum.PurchaseReturn:
+                case VoucherTypeEnum.AdditionalCost:
+                case VoucherTypeEnum.BarcodePrint:
+                case VoucherTypeEnum.BranchTransferIn:
+                case VoucherTypeEnum.Requisition:
+                case VoucherTypeEnum.NewStock:
+                case VoucherTypeEnum.VoucharTypeStockAdjustment:
                     return "In";
                 case VoucherTypeEnum.Sales:
                 case VoucherTypeEnum.SalesReturn:
@@ -108,6 +127,13 @@ namespace POS.Library
                 case VoucherTypeEnum.PerformaInvoice:
                 case VoucherTypeEnum.QuotationOut:
                 case VoucherTypeEnum.DeliveryOrder:
+                case VoucherTypeEnum.ProformaInvoice:
+                case VoucherTypeEnum.Delivery:
+                case VoucherTypeEnum.DeliveryReturn:
+                case VoucherTypeEnum.StockIssue:
+                case VoucherTypeEnum.BranchTransferOut:
+                case VoucherTypeEnum.StockSettlement:
+                case VoucherTypeEnum.StockConversion:
                     return "Out";
                 default:
                     return "";
@@ -390,12 +416,18 @@ namespace POS.Library
                 }
             }
         }
+        /// <summary>
+        /// The MCODE of the line's item. An item chosen by its code (one the line does not hold
+        /// yet) fills the line as a barcode does.
+        /// </summary>
         public virtual string SelectedProduct
         {
             get { return _SelectedProduct; }
             set
             {
                 _SelectedProduct = value;
+                if (!string.IsNullOrEmpty(value) && value != productObj?.MCODE)
+                    FillLineWithProduct(value);
                 OnPropertyChanged("SelectedProduct");
             }
         }        
@@ -457,29 +489,34 @@ namespace POS.Library
                     SelectedProduct = null;
                     return;
                 }
-                productObj = new Product(bcodebase.SelectedBcode.MCODE, true);
                 // Sets the backing field directly so the SelectedProduct setter does not fire.
                 // Change notification is raised once the line has been filled.
-                _SelectedProduct = productObj.MCODE;
-                TrnProdObj.MENUCODE = _productObj.MENUCODE;
-                TrnProdObj.ITEMDESC = _productObj.DESCA;
-                TrnProdObj.DESCRIPTION = _productObj.DESCA;
-                TrnProdObj.MCODE = _productObj.MCODE;
-                TrnProdObj.ISVAT = _productObj.VAT;
-                TrnProdObj.Product = _productObj;
-                if (productObj.AlternateUnits != null && productObj.AlternateUnits.Count > 0)
-                {
-                    // By default the first alternate unit is selected, which also sets the rate
-                    // through the SelectedAltUnit setter.
-                    this.SelectedAltUnit = productObj.AlternateUnits.First();
-                }
-
+                _SelectedProduct = bcodebase.SelectedBcode.MCODE;
+                FillLineWithProduct(_SelectedProduct);
                 OnPropertyChanged("SelectedProduct");
             }
             else
             {
                 this.BARCODE = null;
                 SelectedProduct = null;
+            }
+        }
+
+        /// <summary>Puts the item of the code on the entry line, with its first unit and that unit's rate.</summary>
+        private void FillLineWithProduct(string mcode)
+        {
+            productObj = new Product(mcode, true);
+            TrnProdObj.MENUCODE = _productObj.MENUCODE;
+            TrnProdObj.ITEMDESC = _productObj.DESCA;
+            TrnProdObj.DESCRIPTION = _productObj.DESCA;
+            TrnProdObj.MCODE = _productObj.MCODE;
+            TrnProdObj.ISVAT = _productObj.VAT;
+            TrnProdObj.Product = _productObj;
+            if (productObj.AlternateUnits != null && productObj.AlternateUnits.Count > 0)
+            {
+                // By default the first alternate unit is selected, which also sets the rate
+                // through the SelectedAltUnit setter.
+                this.SelectedAltUnit = productObj.AlternateUnits.First();
             }
         }
 

@@ -1146,6 +1146,8 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
         {
             UndoMethod(null);
             forNewVoucher();
+            // UndoMethod closed the entry panel; the new voucher opens it, as the base NewMethod does.
+            EntryPanelEnabled = true;
             FocusedElement = 2;
             FocusedElement = 0;
             TrnMainBaseModelObj.IsWholesale = GlobalSetting.OnlyWholesaleRateInBackend == 1;
