@@ -39,6 +39,15 @@ namespace POS.Controls
 
 
 
+        /// <summary>
+        /// The view model's member the chosen line is put in (LoadGridData reads it); it is
+        /// selectedTrnProd unless the screen names another.
+        /// </summary>
+        public string SelectedLinePath
+        {
+            set { dataGrid.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, new System.Windows.Data.Binding(value)); }
+        }
+
         private void UcInvoiceEntry_Loaded(object sender, RoutedEventArgs e)
         {
             // Column visibility comes from the voucher type of the bound transaction. Without such

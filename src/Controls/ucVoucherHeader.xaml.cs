@@ -33,6 +33,40 @@ namespace POS.Controls
         {
             get => cCenter.Visibility == Visibility.Visible; set => cCenter.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
         }
+
+        /// <summary>Parking the voucher being entered and recalling a parked one (HoldCommand).</summary>
+        public bool HoldVisible
+        {
+            get => btnHold.Visibility == Visibility.Visible; set => btnHold.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+        }
+        public bool PostVisible
+        {
+            get => btnPost.Visibility == Visibility.Visible; set => btnPost.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+        }
+        public bool ReverseVisible
+        {
+            get => btnReverse.Visibility == Visibility.Visible; set => btnReverse.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+        }
+        /// <summary>The import format, Import (ImportCommand) and its template (DownloadCommand).</summary>
+        public bool ImportVisible
+        {
+            get => spImport.Visibility == Visibility.Visible; set => spImport.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+        }
+        /// <summary>The sale's mode, cash or credit account, cash party, sales account and salesman.</summary>
+        public bool SalesPartyVisible
+        {
+            get => wpSalesParty.Visibility == Visibility.Visible; set => wpSalesParty.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+        }
+        /// <summary>The purchase's mode, account, party (paid in cash or by bank) and purchase account.</summary>
+        public bool PurchasePartyVisible
+        {
+            get => wpPurchaseParty.Visibility == Visibility.Visible; set => wpPurchaseParty.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+        }
+        /// <summary>The party of a delivery (SelectedParty).</summary>
+        public bool PartyVisible
+        {
+            get => spParty.Visibility == Visibility.Visible; set => spParty.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+        }
         /// <summary>
         /// Write-only; true relabels the entry fields for orders and shows the reference number.
         /// False changes nothing, so labels are not restored once set.

@@ -512,6 +512,8 @@ namespace POS.Library
             TrnProdObj.MCODE = _productObj.MCODE;
             TrnProdObj.ISVAT = _productObj.VAT;
             TrnProdObj.Product = _productObj;
+            // A vehicle (PTYPE 4) takes its details through VehiclesDetailEntryCommand.
+            isVehicle = _productObj.PTYPE == 4;
             if (productObj.AlternateUnits != null && productObj.AlternateUnits.Count > 0)
             {
                 // By default the first alternate unit is selected, which also sets the rate

@@ -129,7 +129,7 @@ namespace POS.Library
 					xSSFWorkbook.Write(stream);
 				}
 				// The saved file is opened with the program the system links to .xlsx files.
-				Process.Start(saveFileDialog.FileName);
+				Process.Start(new ProcessStartInfo(saveFileDialog.FileName) { UseShellExecute = true });
 			}
 			catch (Exception ex)
 			{

@@ -1337,6 +1337,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
         /// </summary>
         protected override void ExecuteGridLoad(object obj)
         {
+            if (selectedTrnProd == null) return;
             TrnProdObj = selectedTrnProd.CopyPropertyValues(new TrnProd()) as TrnProd;
             SelectedProduct = selectedTrnProd.MCODE;
             productObj.AlternateUnits = new ObservableCollection<AlternateUnit>(new ProductSaveAndUpdate().GetItemAltUnits(selectedTrnProd.MCODE));

@@ -12,11 +12,14 @@ namespace ImsPosLibraryCore.DataAccessLayer
     {
         /// <summary>
         /// The vouchers of a type (its VoucherTypeEnum name) stored under the type's main prefix whose
-        /// number carries the series prefix, in a division and the current fiscal year, the newest first.
+        /// number carries the series prefix, in a division (none: the current division) and the current
+        /// fiscal year, the newest first.
         /// Each row has VCHRNO, VNO (the number as text), INITIAL (the division), TRNDATE and POST.
         /// </summary>
         public static Task<IEnumerable<dynamic>> getVouchers(string voucherType, string mainPrefix, string prefix, string division)
         {
+            if (string.IsNullOrEmpty(division))
+                division = GlobalClass.DIVISION;
             var table = TransactionTableResolver.GetPrimaryMain((VoucherTypeEnum)Enum.Parse(typeof(VoucherTypeEnum), voucherType));
             return Task.Run(() =>
             {
