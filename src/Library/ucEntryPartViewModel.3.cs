@@ -91,7 +91,8 @@ namespace POS.Library
             // SalesReturn counts as "Out" and PurReturn as "In", grouped with their parent
             // document types rather than by the actual stock direction: the screens enter a
             // return as its parent and swap the quantities when they save it. The same holds for
-            // the other names of these types that the screens are built with; a conversion
+            // the other names of these types that the screens are built with. A delivery return
+            // takes its lines in (its extra rows leave the delivery warehouse); a conversion
             // enters its issued lines "Out", a new stock conversion its received lines "In".
             switch (voucherType)
             {
@@ -116,6 +117,7 @@ namespace POS.Library
                 case VoucherTypeEnum.AdditionalCost:
                 case VoucherTypeEnum.BarcodePrint:
                 case VoucherTypeEnum.BranchTransferIn:
+                case VoucherTypeEnum.DeliveryReturn:
                 case VoucherTypeEnum.Requisition:
                 case VoucherTypeEnum.NewStock:
                 case VoucherTypeEnum.VoucharTypeStockAdjustment:
@@ -129,7 +131,6 @@ namespace POS.Library
                 case VoucherTypeEnum.DeliveryOrder:
                 case VoucherTypeEnum.ProformaInvoice:
                 case VoucherTypeEnum.Delivery:
-                case VoucherTypeEnum.DeliveryReturn:
                 case VoucherTypeEnum.StockIssue:
                 case VoucherTypeEnum.BranchTransferOut:
                 case VoucherTypeEnum.StockSettlement:
