@@ -1146,6 +1146,8 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
         {
             UndoMethod(null);
             forNewVoucher();
+            // UndoMethod closed the entry panel; the new voucher opens it, as the base NewMethod does.
+            EntryPanelEnabled = true;
             FocusedElement = 2;
             FocusedElement = 0;
             TrnMainBaseModelObj.IsWholesale = GlobalSetting.OnlyWholesaleRateInBackend == 1;
@@ -1335,6 +1337,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
         /// </summary>
         protected override void ExecuteGridLoad(object obj)
         {
+            if (selectedTrnProd == null) return;
             TrnProdObj = selectedTrnProd.CopyPropertyValues(new TrnProd()) as TrnProd;
             SelectedProduct = selectedTrnProd.MCODE;
             productObj.AlternateUnits = new ObservableCollection<AlternateUnit>(new ProductSaveAndUpdate().GetItemAltUnits(selectedTrnProd.MCODE));
@@ -1382,7 +1385,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             SelectedWarehouse = GlobalClass.CurUser.userWarehouse;
 
             SelectedSalesAccount = null;
-            if (_action != ButtonAction.LoadVoucher)
+            if (_action.Mode() != ButtonAction.View)
             {
                 vn = 0;
                 VnString = string.Empty;
@@ -1668,7 +1671,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
         /// </summary>
         protected override void ExecuteImport(object obj)
         {
-            if (_action != ButtonAction.New)
+            if (_action.Mode() != ButtonAction.New)
             {
                 MessageBox.Show("Please, Click New To Import.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
