@@ -116,7 +116,7 @@ namespace POS.ViewModel.Configuration
         {
             // The button action chooses the path: Save adds a new profile, Update edits the
             // existing one. The form resets only on success.
-            if (_action.Mode() == ImsPosLibrary.Helpers.ButtonAction.Edit)
+            if (_action.Mode() == ImsPosLibrary.Helpers.ButtonAction.New)
             {
                 if (SaveCustomer())
                     ExecuteUndo(null);

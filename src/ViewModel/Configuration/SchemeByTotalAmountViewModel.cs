@@ -387,7 +387,7 @@ namespace POS.ViewModel.Configuration
             try
             {
 
-                if(_action.Mode() == ButtonAction.Edit)
+                if(_action.Mode() == ButtonAction.New)
                 {
                     SaveScheme();
                 }
@@ -406,7 +406,7 @@ namespace POS.ViewModel.Configuration
 
                 // The prompt wording depends on _action, but SaveMethod only calls this for Save,
                 // so only the "save new" text is reachable through it.
-                MessageBoxResult r = MessageBox.Show("You are about to " + (_action.Mode() == ButtonAction.Edit ? "save new" : "update selected") + " DiscountByTotalAmount. Do you want to proceed?",
+                MessageBoxResult r = MessageBox.Show("You are about to " + (_action.Mode() == ButtonAction.New ? "save new" : "update selected") + " DiscountByTotalAmount. Do you want to proceed?",
         "DiscountByTotalAmount Setup", MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (r != MessageBoxResult.Yes)
                 {

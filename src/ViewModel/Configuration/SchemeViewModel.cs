@@ -2219,7 +2219,7 @@ namespace POS.ViewModel.Configuration
             {
                 // The branch depends on the current button action. In any other state, Save does
                 // nothing.
-                if (_action.Mode() == ButtonAction.Edit)
+                if (_action.Mode() == ButtonAction.New)
                 {
                     SaveScheme("New");
                 }
