@@ -405,11 +405,11 @@ namespace POS.ViewModel
                             this.AltUnitVM = new AlternateUnitViewModel(product.MCODE, product.BASEUNIT);
                         }
 
-                        // Selecting the root allows only Change; any other node opens in Edit.
+                        // Selecting the root allows only New; any other node is shown (View), for New, Edit or Delete.
                         if (PTreeVM.SelectedItem.MCODE == "MI")
-                            SetAction(ButtonAction.Change);
+                            SetAction(ButtonAction.Init);
                         else
-                            SetAction(ButtonAction.Edit);
+                            SetAction(ButtonAction.View);
                     }
                     break;
             }

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
 
 namespace ImsPosLibraryCore.DataAccessLayer
 {
@@ -195,14 +194,16 @@ namespace ImsPosLibraryCore.DataAccessLayer
         }
 
         /// <summary>
-        /// The account's values of the saved columns, by exact name (Dapper would also match the
-        /// tree's Parent node to @PARENT, ignoring case).
+        /// The account's values of the saved columns, by exact name before a name differing in
+        /// case (Dapper would also match the tree's Parent node to @PARENT, ignoring case), and
+        /// Account's own before one it hides (ISACTIVE).
         /// </summary>
         private static DynamicParameters Params(Account ac)
         {
             var p = new DynamicParameters();
             foreach (string column in AccountColumns.Split(',').Select(c => c.Trim().Trim('[', ']')))
-                p.Add(column, (typeof(Account).GetProperty(column) ?? typeof(Account).GetProperty(column, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)).GetValue(ac));
+                p.Add(column, typeof(Account).GetProperties().Where(x => x.Name.Equals(column, StringComparison.OrdinalIgnoreCase))
+                    .OrderBy(x => x.Name != column).ThenBy(x => x.DeclaringType != typeof(Account)).First().GetValue(ac));
             return p;
         }
 
