@@ -574,7 +574,7 @@ namespace POS.ViewModel
                         {
                             LAccount = fr.result as Account;
                             LAccount.Parent = asu.getPartyParent(LAccount.ParentID);
-                            SetAction(ButtonAction.Edit);
+                            SetAction(ButtonAction.View);
                             // Direct children of the "PA" root get a placeholder parent named
                             // "ROOT", replacing whatever parent lookup returned.
                             if (SelectedItem.PARENT == "PA")
