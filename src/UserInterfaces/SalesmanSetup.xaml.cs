@@ -28,8 +28,11 @@ namespace POS.UserInterfaces
             }
         }
 
+        /// <summary>Choosing a salesman in the list loads it for Edit or Delete.</summary>
         private void DataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if ((sender as DataGrid).SelectedItem != null)
+                (DataContext as SalesmanSetupViewModel).LoadDataCommand.Execute(null);
         }
     }
 }
