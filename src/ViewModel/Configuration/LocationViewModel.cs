@@ -148,9 +148,9 @@ namespace POS.ViewModel.Configuration
             // Selection in the tree arrives through each node's PropertyChanged, so every node,
             // this one included, needs this handler.
             a.PropertyChanged += Ware_Base_PropertyChanged;
-            // Children are looked up by the node's NodeName, while deeper levels below use NAME as
-            // the parent key.
-            LoadLocation(a, a.NodeName);
+            // Top-level locations are saved with PARENT "Root" (NewMethod); deeper levels below use
+            // NAME as the parent key.
+            LoadLocation(a, "Root");
             L.Add(a);
             StaticCollection.RefreshLocationList();
         }
