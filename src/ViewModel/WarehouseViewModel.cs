@@ -164,6 +164,7 @@ namespace POS.ViewModel
                 _warehouse.REMARKS = _SelectedWarehouse.REMARKS;
                 _warehouse.ISDEFAULT = _SelectedWarehouse.ISDEFAULT;
                 _warehouse.Parent = _SelectedWarehouse.Parent;
+                _warehouse.VIRTUAL_PARENT = _SelectedWarehouse.VIRTUAL_PARENT;
                 _warehouse.DIVISION = _SelectedWarehouse.DIVISION;
                 OnPropertyChanged("SelectedWarehouse");
                 OnPropertyChanged("warehouse");
@@ -189,7 +190,9 @@ namespace POS.ViewModel
         }
         public override void NewMethod(object param)
         {
-            warehouse = new Warehouse();
+            // A new warehouse is a top-level one (VIRTUAL_PARENT "", as the tree reads them) of
+            // the division logged into.
+            warehouse = new Warehouse() { DIVISION = GlobalClass.DIVISION, VIRTUAL_PARENT = string.Empty };
         }
         public override bool UndoMethod(object obj)
         {
@@ -245,8 +248,24 @@ namespace POS.ViewModel
 
         public override void DeleteMethod(object obj)
         {
-            // The answer is not read, so nothing follows from either choice.
-            MessageBox.Show("Are you sure you want to delete this Warehouse!!", "Delete Data", MessageBoxButton.YesNo, MessageBoxImage.Question);
+            if (MessageBox.Show("Are you sure you want to delete this Warehouse!!", "Delete Data", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                return;
+            // The warehouse shown is deleted (SelectedWarehouse follows any node's changes, even
+            // expanding one); only one no other warehouse hangs from.
+            if (AllWarehouseList.Any(x => x.VIRTUAL_PARENT == warehouse.NAME))
+            {
+                MessageBox.Show("Sorry you cannot delete this. First delete its children.", "Warehouse Setup", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
+            var resp = new WarehouseDataAccess() { ConnString = GlobalClass.TConnectionString }.deleteWarehouse(warehouse.NAME);
+            if (resp.status == "ok")
+            {
+                StaticCollection.Refresh("Warehouse");
+                MessageBox.Show("Warehouse Deleted Successfully.", "Warehouse Setup", MessageBoxButton.OK, MessageBoxImage.Information);
+                ExecuteUndo(null);
+            }
+            else
+                MessageBox.Show(resp.result.ToString(), "Warehouse Setup [Delete]", MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
 }

@@ -31,5 +31,15 @@ namespace ImsPosLibraryCore.DataAccessLayer
                 }
             });
         }
+
+        /// <summary>Deletes the warehouse; one that stock or vouchers still name is refused by the database (status "error").</summary>
+        public FunctionResponse deleteWarehouse(string name)
+        {
+            return Try.Run(() =>
+            {
+                using (var conn = new SqlConnection(ConnString))
+                    return conn.Execute("DELETE FROM RMD_WAREHOUSE WHERE NAME = @name", new { name });
+            });
+        }
     }
 }
