@@ -41,7 +41,7 @@ namespace POS.ViewModel.Configuration
             set
             {
                 _TColorGroup = value;
-                OnPropertyChanged("ColorGroup");
+                OnPropertyChanged("colorGroup");
             }
         }
 
@@ -79,6 +79,7 @@ namespace POS.ViewModel.Configuration
         public vmRenriLix()
         {
             AddCommand = new RelayCommand(ExecuteAdd);
+            UndoMethod(null);
             SetAction(ButtonAction.View);
         }
 

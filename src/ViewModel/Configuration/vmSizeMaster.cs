@@ -81,6 +81,7 @@ namespace POS.ViewModel.Configuration
         public vmSizeMaster()
         {
             AddCommand = new RelayCommand(ExecuteAdd);
+            UndoMethod(null);
             SetAction(ButtonAction.View);
         }
 
