@@ -65,6 +65,7 @@ namespace POS.ViewModel.Configuration
 
             // Rate groups load only once, here; UndoMethod reloads divisions but not rate groups.
             RateGroupList = dda.getRateGroupList();
+            ExecuteUndo(null);
         }
 
         public override void SaveMethod(object obj)
@@ -162,6 +163,7 @@ namespace POS.ViewModel.Configuration
         {
             // Turns off fields bound to enabledValue while editing; UndoMethod turns them back on.
             enabledValue = false;
+            SetAction(ButtonAction.ViewToModify);
         }
 
 
@@ -169,8 +171,9 @@ namespace POS.ViewModel.Configuration
         {
 
             // Through the setter this also fills DivObj with a blank copy and marks the state as
-            // loaded.
+            // loaded; the screen then enters the mode SaveMethod saves a new division in.
             selectedDivision = new TDivision();
+            SetAction(ButtonAction.CounterToView);
 
         }
 
