@@ -203,9 +203,8 @@ namespace POS.ViewModel
 
                 if (MessageBox.Show("Do you want to update this Batch?", "Batch Update", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    // FirstOrDefault returns null for a code missing from ProductList, and reading
-                    // VAT then throws outside any catch.
-                    if (ProductList.FirstOrDefault(x => x.MCODE == BindObj.MCODE).VAT == 1)
+                    // A code missing from ProductList (no batch chosen) counts as an item without VAT.
+                    if (ProductList.FirstOrDefault(x => x.MCODE == BindObj.MCODE)?.VAT == 1)
                     {
                         // Pre-tax rate is derived from the VAT-inclusive price, e.g. MRP 113 with
                         // VatConRate 1.13 gives 100.
