@@ -16,7 +16,10 @@ namespace POS.UserInterfaces.Configuration
         public SchemeXaml()
         {
             InitializeComponent();
-            DataContext = new SchemeViewModel();
+            SchemeViewModel vm = new SchemeViewModel();
+            DataContext = vm;
+            // The schedules, the saved schemes and the item lists are read as the screen opens.
+            vm.ExecuteUndo(null);
         }
 
 

@@ -1797,6 +1797,8 @@ namespace POS.ViewModel.Configuration
                     Discount_Rate.PropertyChanged += TDiscount_Rate_PropertyChanged;
                     Discount_Rate.ComboList = new ObservableCollection<ComboList>(ssu.GetIfAnyItemsListFromID(value.DisID));
                 }
+                // The loaded scheme is shown, ready for Edit or Delete.
+                SetAction(ButtonAction.Selected);
             }
             catch (Exception ex)
             {
@@ -2217,13 +2219,13 @@ namespace POS.ViewModel.Configuration
         {
             try
             {
-                // The branch depends on the current button action. In any other state, Save does
-                // nothing.
-                if (_action == ButtonAction.SAVE)
+                // The branch depends on the mode New or Edit put the screen in. In any other state,
+                // Save does nothing.
+                if (_action == ButtonAction.New)
                 {
                     SaveScheme("New");
                 }
-                else if (_action == ButtonAction.UPDATE)
+                else if (_action == ButtonAction.Edit)
                 {
                     UpdateScheme();
                 }
