@@ -326,7 +326,9 @@ namespace POS.ViewModel
         {
             try
             {
-
+                FunctionResponse response = tcda.saveTaxChargesSettings(TaxChargesSettingListTypeFlagV, TaxChargesSettingListTypeFlagNotV);
+                if (response.status != "ok")
+                    throw new Exception(response.result.ToString());
                 Load_RMD_TAXCHARGES_CONFIG();
                 MessageBox.Show("Accounts Configuration Successfull...");
 
@@ -338,8 +340,21 @@ namespace POS.ViewModel
                 MessageBox.Show(ex.GetBaseException().Message, GlobalClass.AppName, MessageBoxButton.OK,MessageBoxImage.Stop);
             }
         }
+        /// <summary>
+        /// Reads the rows of RMD_TAXCHARGES_CONFIG the screen shows: the VAT rows (TYPEFLAG "V")
+        /// with their rate and account, and the other taxes and charges with their account.
+        /// </summary>
         public void Load_RMD_TAXCHARGES_CONFIG()
         {
+            try
+            {
+                TaxChargesSettingListTypeFlagV = new ObservableCollection<ImsPosLibraryCore.Models.TaxChargesSetting>(tcda.getTaxChargesSettings(true));
+                TaxChargesSettingListTypeFlagNotV = new ObservableCollection<ImsPosLibraryCore.Models.TaxChargesSetting>(tcda.getTaxChargesSettings(false));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.GetBaseException().Message, GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Stop);
+            }
         }
     }
 }
