@@ -232,8 +232,13 @@ namespace POS.ViewModel.Configuration
         {
             location = new Location();
             NameEnabled = true;
-            // Throws when nothing is selected, because SelectedLocation is dereferenced with no
-            // null check.
+            // The new entry goes under the node selected in the tree.
+            if (this.SelectedLocation == null)
+            {
+                MessageBox.Show("Please select parent from the tree view item");
+                ExecuteUndo(null);
+                return;
+            }
             this.location.PARENT = this.SelectedLocation.NAME;
             if (this.SelectedLocation.NAME.ToUpper() == "LOCATION")
             {
