@@ -251,7 +251,7 @@ namespace POS.ViewModel
             }
             wBarcodeDetail objAD = new wBarcodeDetail() { DataContext = this };
             objAD.ShowDialog();
-            if (objAD.DialogResult.Value)
+            if (objAD.DialogResult == true)
             {
                 // Details are copied into new objects so clearing BCodeDetails below does not wipe
                 // what was saved.
