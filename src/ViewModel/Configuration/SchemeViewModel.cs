@@ -1797,6 +1797,8 @@ namespace POS.ViewModel.Configuration
                     Discount_Rate.PropertyChanged += TDiscount_Rate_PropertyChanged;
                     Discount_Rate.ComboList = new ObservableCollection<ComboList>(ssu.GetIfAnyItemsListFromID(value.DisID));
                 }
+                // The loaded scheme is shown, ready for Edit or Delete.
+                SetAction(ButtonAction.Selected);
             }
             catch (Exception ex)
             {
@@ -2217,8 +2219,8 @@ namespace POS.ViewModel.Configuration
         {
             try
             {
-                // The branch depends on the current button action. In any other state, Save does
-                // nothing.
+                // The branch depends on the mode New or Edit put the screen in. In any other state,
+                // Save does nothing.
                 if (_action.Mode() == ButtonAction.New)
                 {
                     SaveScheme("New");
