@@ -27,7 +27,8 @@ namespace ImsPosLibraryCore.DataAccessLayer
         /// <summary>The RMD_TRNMAIN columns a voucher head is saved to and loaded from.</summary>
         private const string MainColumns = "VCHRNO, CHALANNO, DIVISION, PhiscalID, TRNDATE, BSDATE, TRNTIME, TRN_DATE, EDATE, TRNUSER, EDITUSER, TERMINAL, " +
             "TRNAC, PARAC, RETTO, TRNMODE, BILLTO, BILLTOADD, REFBILL, REFORDBILL, REMARKS, ORDERS, CHEQUENO, CHEQUEDATE, COSTCENTER, MWAREHOUSE, " +
-            "CONFIRMEDBY, POST, POSTUSER, TOTAMNT, DCAMNT, TAXABLE, NONTAXABLE, VATAMNT, ROUNDOFF, NETAMNT, TOTALFLATDISCOUNT, TENDER, CHANGE, VATBILL, INDDIS, guid";
+            "CONFIRMEDBY, POST, POSTUSER, TOTAMNT, DCAMNT, TAXABLE, NONTAXABLE, VATAMNT, ROUNDOFF, NETAMNT, TOTALFLATDISCOUNT, TENDER, CHANGE, VATBILL, INDDIS, guid, " +
+            "EXRATE, FCURRENCY, EXPORT, VMODE, BILLTOPAN, BILLTOTEL";
 
         /// <summary>The line columns a voucher line is loaded from (VoucherType, stored as its prefix, is left out).</summary>
         private const string ProdColumns = "P.VCHRNO, P.DIVISION, P.PhiscalID, P.SNO, P.MCODE, P.ITEMDESC, P.DESCRIPTION, P.UNIT, P.ALTUNIT, P.BATCH, P.BC, P.WAREHOUSE, " +
@@ -222,7 +223,8 @@ IF OBJECT_ID('" + StockAdjustmentTable + @"') IS NULL
                 m.VCHRNO, m.CHALANNO, m.DIVISION, m.PhiscalID, VoucherType = Prefix, m.TRNDATE, m.BSDATE, m.TRNTIME, m.TRN_DATE, m.EDATE, m.TRNUSER,
                 EDITUSER = m.EditUser, m.TERMINAL, m.TRNAC, m.PARAC, m.RETTO, m.TRNMODE, m.BILLTO, m.BILLTOADD, m.REFBILL, m.REFORDBILL, m.REMARKS,
                 m.ORDERS, m.CHEQUENO, m.CHEQUEDATE, m.COSTCENTER, m.MWAREHOUSE, m.CONFIRMEDBY, m.POST, m.POSTUSER, m.TOTAMNT, m.DCAMNT, m.TAXABLE,
-                m.NONTAXABLE, m.VATAMNT, STAXVALUE = m.STAX, m.ROUNDOFF, m.NETAMNT, m.TOTALFLATDISCOUNT, m.TENDER, m.CHANGE, m.VATBILL, m.INDDIS, m.guid
+                m.NONTAXABLE, m.VATAMNT, STAXVALUE = m.STAX, m.ROUNDOFF, m.NETAMNT, m.TOTALFLATDISCOUNT, m.TENDER, m.CHANGE, m.VATBILL, m.INDDIS, m.guid,
+                m.EXRATE, FCURRENCY = m.FCurrency, m.EXPORT, m.VMODE, m.BILLTOPAN, m.BILLTOTEL
             };
         }
 
@@ -330,7 +332,28 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
         /// </summary>
         public TrnMainBaseModel LoadVoucher(VoucherTypeEnum voucherType, string vchrno, string division, string phiscalId)
         {
-            return Load(vchrno, division, phiscalId, TransactionTableResolver.GetPrimaryMain(voucherType), TransactionTableResolver.GetPrimaryProd(voucherType), TranTable);
+            return Load(vchrno, division, phiscalId, TransactionTableResolver.GetPrimaryMain(voucherType), TransactionTableResolver.GetPrimaryProd(voucherType), TranTable, voucherType);
+        }
+
+        /// <summary>
+        /// The type a loaded voucher takes: the type it was asked for when that type is stored under
+        /// the prefix read (several types share a prefix), else the type the prefix stands for.
+        /// </summary>
+        public static VoucherTypeEnum LoadedType(VoucherTypeEnum asked, string storedPrefix)
+        {
+            return string.Equals(GlobalClass.GetVoucherDefaultPrefix(asked), (storedPrefix ?? "").Trim(), StringComparison.OrdinalIgnoreCase)
+                ? asked : GlobalClass.GetVoucherType(storedPrefix);
+        }
+
+        /// <summary>
+        /// Puts the rows read into the voucher: the lines into ProdList, the extra rows a save adds
+        /// beside them (ADDTIONALROW 1) into AdditionProdList, so they are not shown or saved as lines.
+        /// </summary>
+        public static void SetLines(TrnMainBaseModel main, IEnumerable<TrnProd> rows)
+        {
+            var all = rows.ToList();
+            main.ProdList = new ObservableCollection<TrnProd>(all.Where(p => p.ADDTIONALROW == 0));
+            main.AdditionProdList = new ObservableCollection<TrnProd>(all.Where(p => p.ADDTIONALROW != 0));
         }
 
         /// <summary>Loads a voucher from the tables named; empty names take RMD_TRNMAIN, RMD_TRNPROD and RMD_TRNTRAN.</summary>
@@ -344,7 +367,8 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
             return string.IsNullOrEmpty(value) ? fallback : value;
         }
 
-        private TrnMainBaseModel Load(string vchrno, string division, string phiscalId, string mainTable, string prodTable, string tranTable)
+        private TrnMainBaseModel Load(string vchrno, string division, string phiscalId, string mainTable, string prodTable, string tranTable,
+            VoucherTypeEnum asked = VoucherTypeEnum.None)
         {
             var key = new { VCHRNO = Or(vchrno, TrnMain?.VCHRNO), DIVISION = Or(division, TrnMain?.DIVISION), PhiscalID = Or(phiscalId, TrnMain?.PhiscalID) };
             using (var conn = Open())
@@ -352,11 +376,11 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
                 var main = conn.QueryFirstOrDefault<TrnMainBaseModel>("SELECT " + MainColumns + ", STAXVALUE STAX, VoucherType VoucherAbbName FROM " + mainTable +
                     " WHERE VCHRNO = @VCHRNO AND DIVISION = @DIVISION AND PhiscalID = @PhiscalID", key);
                 if (main == null) return null;
-                main.VoucherType = GlobalClass.GetVoucherType(main.VoucherAbbName);
+                main.VoucherType = LoadedType(asked, main.VoucherAbbName);
                 main.VoucherPrefix = main.VoucherAbbName;
                 main.Mode = "EDIT";
-                main.ProdList = new ObservableCollection<TrnProd>(ReadLines(conn, prodTable, key));
-                foreach (TrnProd p in main.ProdList)
+                SetLines(main, ReadLines(conn, prodTable, key));
+                foreach (TrnProd p in main.ProdList.Concat(main.AdditionProdList))
                     p.VoucherType = main.VoucherType;
                 main.TrntranList = new ObservableCollection<TrnTran>(conn.Query<TrnTran, TAcList, TrnTran>(
                     "SELECT T." + TranColumns.Replace(", ", ", T.") + ", A.ACID, A.ACNAME, A.ACCODE FROM " + tranTable + " T LEFT JOIN RMD_ACLIST A ON T.A_ACID = A.ACID" +
@@ -370,6 +394,11 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
                     t.SubledgerTranList = new ObservableCollection<TSubLedgerTran>(subs.Where(x => x.B_ACID == t.A_ACID));
                 main.TenderList = new ObservableCollection<TBillTender>(conn.Query<TBillTender>("SELECT * FROM RMD_BILLTENDER WHERE VCHRNO = @VCHRNO AND DIVISION = @DIVISION AND PhiscalID = @PhiscalID", key));
                 main.AdditionalCostJson = conn.ExecuteScalar<string>("SELECT JSONDATA FROM ADDITIONALCOST_JSON WHERE VCHRNO = @VCHRNO", key);
+                // The import details of a purchase and the shipping details of a sale, read by the key their save writes.
+                if (mainTable == "PURMAIN")
+                    main.ImportDetails = new ObservableCollection<ImportDetailsItem>(conn.Query<ImportDetailsItem>("SELECT * FROM PURMAIN_IMPORTDETAIL WHERE VCHRNO = @VCHRNO", key));
+                if (mainTable == "RMD_TRNMAIN")
+                    main.ShippingAndLogistic = conn.QueryFirstOrDefault<ShippingAndLogistic>("SELECT * FROM NSAL WHERE VCHRNO = @VCHRNO", key);
                 return main;
             }
         }

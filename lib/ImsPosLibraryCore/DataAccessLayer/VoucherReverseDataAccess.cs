@@ -2,6 +2,7 @@ using Dapper;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using System.Data.SqlClient;
+using System.Linq;
 
 namespace ImsPosLibraryCore.DataAccessLayer
 {
@@ -38,14 +39,15 @@ namespace ImsPosLibraryCore.DataAccessLayer
             TrnMain.REFBILL = reversed;
             TrnMain.VCHRNO = null;
             TrnMain.Mode = "NEW";
-            foreach (TrnProd p in TrnMain.ProdList)
+            foreach (TrnProd p in TrnMain.ProdList.Concat(TrnMain.AdditionProdList ?? Enumerable.Empty<TrnProd>()))
                 SwapProd(p);
             foreach (TrnTran t in TrnMain.TrntranList)
                 (t.DRAMNT, t.CRAMNT) = (t.CRAMNT, t.DRAMNT);
             return SaveData();
         }
 
-        private static void SwapProd(TrnProd p)
+        /// <summary>Swaps a line's incoming and outgoing quantities.</summary>
+        public static void SwapProd(TrnProd p)
         {
             (p.RealQty, p.REALQTY_IN) = (p.REALQTY_IN, p.RealQty);
             (p.AltQty, p.ALTQTY_IN) = (p.ALTQTY_IN, p.AltQty);

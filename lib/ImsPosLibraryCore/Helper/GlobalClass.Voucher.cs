@@ -11,7 +11,8 @@ namespace ImsPosLibraryCore.Helper
         /// <summary>
         /// The voucher-number prefix of each voucher type (the VOUCHERTYPE column of the voucher
         /// tables). Where several types share a prefix, the first one listed is the type that
-        /// GetVoucherType gives back for it.
+        /// GetVoucherType gives back for it. Purchase is the goods received (delivery in) note its
+        /// screen makes; the purchase invoices are the other "PI" types.
         /// </summary>
         private static readonly (VoucherTypeEnum Type, string Prefix)[] VoucherPrefixes =
         {
@@ -30,7 +31,7 @@ namespace ImsPosLibraryCore.Helper
             (VoucherTypeEnum.QuotationOut, "QT"), (VoucherTypeEnum.SalesQuotation, "QT"),
             (VoucherTypeEnum.QuotationIn, "QI"),
             (VoucherTypeEnum.Sponsored, "SP"),
-            (VoucherTypeEnum.PurchaseInvoiceVoucher, "PI"), (VoucherTypeEnum.Purchase, "PI"), (VoucherTypeEnum.Purchases, "PI"),
+            (VoucherTypeEnum.PurchaseInvoiceVoucher, "PI"), (VoucherTypeEnum.Purchases, "PI"),
             (VoucherTypeEnum.PurchaseInvoice, "PI"), (VoucherTypeEnum.LocalPurchaseInvoice, "PI"), (VoucherTypeEnum.LocalPurchase, "PI"),
             (VoucherTypeEnum.PI, "PI"),
             (VoucherTypeEnum.CapitalPurchaseInvoiceVoucher, "CP"),
@@ -38,7 +39,7 @@ namespace ImsPosLibraryCore.Helper
             (VoucherTypeEnum.PR, "PR"),
             (VoucherTypeEnum.DebitNote, "DN"), (VoucherTypeEnum.DBNote, "DN"),
             (VoucherTypeEnum.PurchaseOrder, "PO"),
-            (VoucherTypeEnum.GoodsReceivedPO, "GR"), (VoucherTypeEnum.PurchaseChallan, "GR"),
+            (VoucherTypeEnum.Purchase, "GR"), (VoucherTypeEnum.GoodsReceivedPO, "GR"), (VoucherTypeEnum.PurchaseChallan, "GR"),
             (VoucherTypeEnum.AdditionalCost, "AC"),
             (VoucherTypeEnum.BarcodePrint, "DM"),
             (VoucherTypeEnum.StockIssueVoucher, "IS"), (VoucherTypeEnum.StockIssue, "IS"),

@@ -34,7 +34,7 @@ namespace ImsPosLibraryCore.Helper
             { "TI", VoucherTypeEnum.SalesReturn }, { "SI", VoucherTypeEnum.SalesReturn }, { "SE", VoucherTypeEnum.SalesReturn },
             { "SR", VoucherTypeEnum.Sales }, { "CN", VoucherTypeEnum.Sales },
             { "PI", VoucherTypeEnum.PurchaseReturn }, { "CP", VoucherTypeEnum.PurchaseReturn },
-            { "PR", VoucherTypeEnum.Purchase }, { "DN", VoucherTypeEnum.Purchase },
+            { "PR", VoucherTypeEnum.PurchaseInvoiceVoucher }, { "DN", VoucherTypeEnum.PurchaseInvoiceVoucher },
             { "DL", VoucherTypeEnum.DeliveryReturn }, { "DR", VoucherTypeEnum.Delivery },
             { "TO", VoucherTypeEnum.BranchTransferIn }, { "BI", VoucherTypeEnum.BranchTransferOut }
         };
