@@ -824,10 +824,12 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             }
             // When the bill is not a VAT bill, each added line is forced to non-VAT.
             if (!IsVatBill) { TrnProdObj.ISVAT = 0; }
+            var line = TrnProdObj;
             base.ExecuteAdd(obj);
             // Each added line is also written to the temporary draft, which NewMethod offers to
-            // restore.
-            POS.Library.TempVouchers.SaveTempVoucher(TrnProdObj, TempVoucherName);
+            // restore (a line the add refused stays the entry line and is not written).
+            if (TrnProdObj != line)
+                POS.Library.TempVouchers.SaveTempVoucher(line, TempVoucherName);
 
 
             total = TrnMainBaseModelObj.ProdList.Sum(i => i.GENERIC.ToDecimal()).ToString();
@@ -858,6 +860,8 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
                     CashCustomerList.CheckDiscontinuedAccount(TrnMainBaseModelObj?.PARAC);
                     OnPropertyChanged("SelectedAccount");
                     OnPropertyChanged("SelectedCashParty");
+                    if (TrnMainBaseModelObj.ShippingAndLogistic != null)
+                        ShippingAndLogistic = TrnMainBaseModelObj.ShippingAndLogistic;
                     return true;
                 }
 
