@@ -21,6 +21,11 @@ namespace POS.ViewModel
             get { return new RelayCommand(ExecuteAddCustomerCommand); }
         }
         public string PartyAc { get; set; }
+        /// <summary>Loads the items of the bill typed as reference (Refno) to pick the returned quantities.</summary>
+        public RelayCommand RefNoCommand
+        {
+            get { return new RelayCommand(ExecuteRefNoCommand); }
+        }
         public CreditNoteItemBaseViewModel(VoucherTypeEnum vouchertype) : base(vouchertype)
         {
             if (GlobalSetting.ENABLEMULTICURRENCY == 1) { EnableForex = true; }
@@ -62,6 +67,7 @@ namespace POS.ViewModel
             {
                 
                 // Without a reference bill there is nothing to load.
+                TrnMainBaseModelObj.REFBILL = Refno;
                 if(TrnMainBaseModelObj.REFBILL==null){return;}
                 var vm = new POS.Controls.PartyWiseItemList.VoucharWiseItemListViewModel(VoucherTypeEnum.CreditNoteItemBase);
                 if (vm.checkVoucherWiseItemList(TrnMainBaseModelObj.REFBILL))
