@@ -17,6 +17,13 @@ namespace POS.ViewModel
             EnableForex = true;
             IsVatBill = false;
         }
+        /// <summary>A new or undone import purchase stays without VAT.</summary>
+        public override bool UndoMethod(object obj)
+        {
+            base.UndoMethod(obj);
+            IsVatBill = false;
+            return false;
+        }
         public override void SaveMethod(object obj)
         {
             ((ImsPosLibraryCore.Models.TTrnMain)TrnMainBaseModelObj).VMODE = (byte)VoucherMode.View;

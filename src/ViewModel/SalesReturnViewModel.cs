@@ -231,11 +231,23 @@ namespace POS.ViewModel
             }
         }
 
+        /// <summary>
+        /// A loaded return shows its lines going out, as they are entered, so that Save turns them
+        /// in once again rather than back out.
+        /// </summary>
+        public override bool LoadVoucher()
+        {
+            if (!base.LoadVoucher()) return false;
+            foreach (TrnProd p in TrnMainBaseModelObj.ProdList.Where(x => x.RealQty == 0))
+                VoucherReverseDataAccess.SwapProd(p);
+            return true;
+        }
+
         public override bool UndoMethod(object obj)
         {
-            // Undo always builds a fresh Sales model and hooks its change handler again, because
-            // the old model's subscription goes with the old object.
-            TrnMainBaseModelObj = new TrnMainBaseModel(VoucherTypeEnum.Sales);
+            // Undo always builds a fresh sales return model and hooks its change handler again,
+            // because the old model's subscription goes with the old object.
+            TrnMainBaseModelObj = new TrnMainBaseModel(VoucherTypeEnum.SalesReturn);
             TrnMainBaseModelObj.PropertyChanged += TrnMainBaseModelObj_PropertyChanged;
             nullvalueForUndo();
             return false;
