@@ -395,6 +395,13 @@ namespace POS.ViewModel
 
         public bool CheckBoxGoodsReceivedVisibility { get; set; }
 
+        AdditionalCostViewModel _AdditionalCost;
+        /// <summary>The costs added to a purchase invoice (its Additional Cost tab): an additional cost voucher over the invoice.</summary>
+        public AdditionalCostViewModel AdditionalCost
+        {
+            get { return _AdditionalCost ?? (_AdditionalCost = new AdditionalCostViewModel(VoucherTypeEnum.AdditionalCost)); }
+        }
+
         public RelayCommand OrderReferenceCommand { get; set; }
         public RelayCommand checkBoxCommand { get; set; }
 
@@ -834,6 +841,8 @@ namespace POS.ViewModel
                 saveObj.DoSaveDivisionWiseRate = true;
                 saveObj.DoSaveNonInventoryCost = true;
                 saveObj.DoSaveReceipe = true;
+                // The recipe rows a loaded voucher read back are written again from its lines.
+                TrnMainBaseModelObj.AdditionProdList = null;
 
                 CommonValuesForSaveTrnmain();
 
@@ -917,7 +926,7 @@ namespace POS.ViewModel
             // Undo discards the voucher and starts a fresh one. The new model needs its
             // PropertyChanged handler attached again, because the handler was bound to the old
             // instance.
-            this.TrnMainBaseModelObj = new TrnMainBaseModel(VoucherTypeEnum.LocalPurchaseInvoice);
+            this.TrnMainBaseModelObj = new TrnMainBaseModel(JournalType) { ImportDetails = new ObservableCollection<ImportDetailsItem>() };
             if (selectedDivision != null)
             {
                 TrnMainBaseModelObj.DIVISION = selectedDivision.INITIAL;
@@ -1256,7 +1265,7 @@ namespace POS.ViewModel
                         TrnProdObj.UNIT = tpod.UNIT;
                         TrnProdObj.RATE = TrnProdObj.REALRATE = tpod.REALRATE;
                         TrnProdObj.ALTRATE = tpod.ALTRATE;
-                        TrnProdObj.ALTQTY_IN = tpod.Quantity;
+                        TrnProdObj.ALTQTY_INSTR = tpod.Quantity.ToString();
                         TrnProdObj.BC = tpod.BC;
                         TrnProdObj.MENUCODE = tpod.MENUCODE;
                         TrnProdObj.ITEMDESC = tpod.ITEMDESC; //set desc after mcode, else it will remain null
