@@ -1,7 +1,6 @@
 using ImsPosLibrary;
 using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore;
-using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using NLog;
@@ -67,18 +66,6 @@ namespace POS.ViewModel
                 TrnMainBaseModelObj.TOTAMNT = TrnMainBaseModelObj.ProdList.Sum(x => x.AMOUNT);
                 TrnMainBaseModelObj.ReCalculateBill();
             }
-        }
-
-        /// <summary>
-        /// A loaded return shows the lines its save turned out coming in, as they are entered, so
-        /// that Save turns them out once again rather than back in.
-        /// </summary>
-        public override bool LoadVoucher()
-        {
-            if (!base.LoadVoucher()) return false;
-            foreach (TrnProd p in TrnMainBaseModelObj.ProdList.Where(x => x.REALQTY_IN == 0))
-                VoucherReverseDataAccess.SwapProd(p);
-            return true;
         }
 
         public override bool UndoMethod(object obj)

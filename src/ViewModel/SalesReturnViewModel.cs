@@ -231,18 +231,6 @@ namespace POS.ViewModel
             }
         }
 
-        /// <summary>
-        /// A loaded return shows its lines going out, as they are entered, so that Save turns them
-        /// in once again rather than back out.
-        /// </summary>
-        public override bool LoadVoucher()
-        {
-            if (!base.LoadVoucher()) return false;
-            foreach (TrnProd p in TrnMainBaseModelObj.ProdList.Where(x => x.RealQty == 0))
-                VoucherReverseDataAccess.SwapProd(p);
-            return true;
-        }
-
         public override bool UndoMethod(object obj)
         {
             // Undo always builds a fresh sales return model and hooks its change handler again,

@@ -46,8 +46,7 @@ namespace ImsPosLibraryCore.DataAccessLayer
             return SaveData();
         }
 
-        /// <summary>Swaps a line's incoming and outgoing quantities.</summary>
-        public static void SwapProd(TrnProd p)
+        private static void SwapProd(TrnProd p)
         {
             (p.RealQty, p.REALQTY_IN) = (p.REALQTY_IN, p.RealQty);
             (p.AltQty, p.ALTQTY_IN) = (p.ALTQTY_IN, p.AltQty);
