@@ -233,9 +233,9 @@ namespace POS.ViewModel
 
         public override bool UndoMethod(object obj)
         {
-            // Undo always builds a fresh Sales model and hooks its change handler again, because
-            // the old model's subscription goes with the old object.
-            TrnMainBaseModelObj = new TrnMainBaseModel(VoucherTypeEnum.Sales);
+            // Undo always builds a fresh sales return model and hooks its change handler again,
+            // because the old model's subscription goes with the old object.
+            TrnMainBaseModelObj = new TrnMainBaseModel(VoucherTypeEnum.SalesReturn);
             TrnMainBaseModelObj.PropertyChanged += TrnMainBaseModelObj_PropertyChanged;
             nullvalueForUndo();
             return false;
