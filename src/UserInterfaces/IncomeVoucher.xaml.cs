@@ -133,8 +133,7 @@ namespace POS.UserInterfaces
                 }
                 else if (((ImsPosLibraryCore.Models.TTrnMain)data.TrnMainBaseModelObj).VoucherType == VoucherTypeEnum.JournalVoucher)
                 {
-                    // A journal voucher hides the credit column the same way a payment does.
-                    crAmtColumn.Visibility = Visibility.Hidden;
+                    // A journal voucher takes debit and credit lines, so both columns stay.
                     tbPerson.KeyDown -= TbPerson_KeyDown; tbPerson.KeyDown += TbPerson_KeyDown;
                 }
 

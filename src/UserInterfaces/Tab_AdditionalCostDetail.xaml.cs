@@ -24,7 +24,7 @@ namespace POS.UserInterfaces
 
         private void Tab_AdditionalCostDetail_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (DataContext.GetType() == typeof(ViewModel.AdditionalCostViewModel))
+            if (DataContext?.GetType() == typeof(ViewModel.AdditionalCostViewModel))
             {
                 Avm = DataContext as ViewModel.AdditionalCostViewModel;
                 Avm.DataTableChanged += Avm_DataTableChanged;

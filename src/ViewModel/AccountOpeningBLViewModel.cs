@@ -467,10 +467,10 @@ GROUP BY A_ACID HAVING SUM(DRAMNT) - SUM(CRAMNT) < 0
                 {
                     MessageBox.Show("Debit & Credit do not Balance. The differnce ammount will be adjusted to Opening Difference Account ", "Opening Balance Entry", MessageBoxButton.OK, MessageBoxImage.Information);
                     TrnTranObj = new TrnTran();
-                    TrnTranObj.AccountItem = AccountList.FirstOrDefault(x => x.ACID == GlobalSetting.OpeningDiffAc);
-                    // Saving stops here when the configured difference account is not in
-                    // AccountList (type "A" accounts only), so an unbalanced voucher is never
-                    // saved without its balancing line.
+                    TrnTranObj.AccountItem = AllAccountList.FirstOrDefault(x => x.ACID == GlobalSetting.OpeningDiffAc);
+                    // Saving stops here when the configured difference account is not an
+                    // account, so an unbalanced voucher is never saved without its balancing
+                    // line. It is looked up among all accounts: a party opening lists parties only.
                     if (TrnTranObj.AccountItem == null)
                     {
                         MessageBox.Show("Opening Difference account is not set properly. Please contact software administrator.", "Opening Balance Entry", MessageBoxButton.OK, MessageBoxImage.Warning);

@@ -1027,9 +1027,9 @@ namespace POS.ViewModel {
 
         public ObservableCollection<ImportDetailsItem> GetImportDetails() {
             using (var conn = new SqlConnection(GlobalClass.TConnectionString)) {
-                // Import details are keyed by the purchase invoice reference (REFBILL) here, while
-                // DeleteMethod removes them by this voucher's VCHRNO.
-                return conn.Query<ImportDetailsItem>("Select * from PURMAIN_IMPORTDETAIL where VCHRNO = @VCHRNO", new { VCHRNO = TrnMainBaseModelObj.REFBILL }).ToObservableCollection();
+                // Import details are kept under this voucher's VCHRNO, as the save writes them and
+                // DeleteMethod removes them.
+                return conn.Query<ImportDetailsItem>("Select * from PURMAIN_IMPORTDETAIL where VCHRNO = @VCHRNO", new { VCHRNO = TrnMainBaseModelObj.VCHRNO }).ToObservableCollection();
             }
         }
 

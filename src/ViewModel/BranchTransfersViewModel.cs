@@ -264,7 +264,7 @@ namespace POS.ViewModel
         }
         public override bool UndoMethod(Object obj)
         {
-            TrnMainBaseModelObj = new TrnMainBaseModel(VoucherTypeEnum.BranchTransferOut);
+            TrnMainBaseModelObj = new TrnMainBaseModel(VoucherTypeEnum.BranchTransferIn);
             TrnMainBaseModelObj.BILLTOADD = GlobalClass.DIVISION;
 
             BARCODE = null;

@@ -258,8 +258,8 @@ namespace POS.ViewModel
             {
                 Tmode = "NOTHING";
                 // The voucher object is created before its PropertyChanged event is subscribed;
-                // TrntranList is created before its handler is added, and the base class is
-                // expected to have set up Totals.
+                // TrntranList is created before its handler is added, and Totals starts with its
+                // "Total" row.
                 _TrnMainBaseModelObj = new TrnMainBaseModel(JournalType, Voucherprefix, null);
                 GlobalClass.StaticPropertyChanged += GlobalClass_StaticPropertyChanged;
                 TrnMainBaseModelObj.PropertyChanged += TrnMainBaseModelObj_PropertyChanged;
@@ -513,15 +513,13 @@ namespace POS.ViewModel
                         _CheckTrn_Date = false;
                         OnPropertyChanged("CheckTrn_Date");
                     }
-                    SetAction(ImsPosLibrary.Helpers.ButtonAction.Modify, null);
+                    SetAction(ImsPosLibrary.Helpers.ButtonAction.OnTran_Mode, null);
                     // The new voucher object is subscribed again here because the constructor
                     // subscribed to the instance it replaced. The old list's handler is not
                     // removed.
                     TrnMainBaseModelObj.PropertyChanged += TrnMainBaseModelObj_PropertyChanged;
                     TrntranList = TrnMainBaseModelObj.TrntranList;
                     TrntranList.CollectionChanged += TrntranList_CollectionChanged;
-                    // Totals[0] is assumed to have been created by an earlier reset; loading on a
-                    // fresh instance with Totals null would throw and end in the catch block.
                     Totals[0].TotalCr = TrntranList.Sum(x => x.CRAMNT);
                     Totals[0].TotalDr = TrntranList.Sum(x => x.DRAMNT);
                     amountDifference = Math.Abs(Totals[0].TotalCr - Totals[0].TotalDr);
@@ -708,7 +706,7 @@ namespace POS.ViewModel
 
 
 
-        private ObservableCollection<JournalTotal> _Totals;
+        private ObservableCollection<JournalTotal> _Totals = new ObservableCollection<JournalTotal> { new JournalTotal { Description = "Total" } };
 
         public ObservableCollection<JournalTotal> Totals
         {

@@ -247,6 +247,7 @@ namespace POS.ViewModel
             this.AddCommand = new RelayCommand(ExecuteAdd);
             // Uses the current warehouse when it is in the list, otherwise the first warehouse.
             // The result is null when the list is empty.
+            MasterTrnProdObj = new TrnProd();
             MasterTrnProdObj.WAREHOUSE = (WarehouseList.Any(x => x.NAME == GlobalClass.CurWarehouse)) ? GlobalClass.CurWarehouse : WarehouseList.FirstOrDefault()?.NAME;
         }
 

@@ -144,7 +144,7 @@ namespace POS.ViewModel
             // Opening stock is always dated at the start of the current fiscal year, whatever date
             // was entered.
             TrnMainBaseModelObj.TRNDATE = GlobalClass.CurFiscalYear.BeginDate;
-            var trnMainSave = new TrnmainSaveAndLoad(TrnMainBaseModelObj);
+            var trnMainSave = new TrnmainSaveAndLoad(TrnMainBaseModelObj) { DoSaveProd = true };
             CommonValuesForSaveTrnmain();
             PrepareBarcodeList(trnMainSave);
             var svd = trnMainSave.SaveData();

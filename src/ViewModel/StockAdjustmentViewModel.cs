@@ -171,6 +171,8 @@ namespace POS.ViewModel
             // what reaches the procedure as Discrepancy if Calculate runs without a mode.
             AdjustmentModeList.Add("", "");
             PropertyChanged += StockAdjustmentViewModel_PropertyChanged;
+            // The batches are listed from the start, so a saved adjustment can be loaded before New.
+            RefreshBatchList();
         }
 
         private void StockAdjustmentViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -331,8 +333,8 @@ namespace POS.ViewModel
                 if (base.LoadVoucher())
                 {
 
-                    // First throws when the saved batch name is not in BatchList. BatchList is
-                    // only filled by RefreshBatchList, which UndoMethod calls.
+                    // First throws when the saved batch name is not in BatchList, which
+                    // RefreshBatchList fills when the screen opens and on every undo.
                     SelectedBatch = BatchList.First(x => x.BATCHNAME == TrnMainBaseModelObj.BILLTO);
                     // First throws when the stored mode label is not in AdjustmentModeList. The
                     // catch below then shows the message and LoadVoucher returns false.

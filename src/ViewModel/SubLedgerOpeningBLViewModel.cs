@@ -2,7 +2,9 @@ using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.DataAccessLayer;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
+using Dapper;
 using System;
+using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -288,6 +290,7 @@ namespace POS.ViewModel
         public override void NewMethod(object obj)
         {
             UndoMethod(null);
+            forNewVoucher();
             FocusedElement = (short)FocusElements.account;
         }
 
@@ -320,13 +323,63 @@ namespace POS.ViewModel
             return false;
         }
 
+        /// <summary>
+        /// Saves the voucher, dated on the first day of the fiscal year and without account lines,
+        /// then its lines as sub-ledger lines of the voucher (RMD_SUBLEDGERTRAN), which the save
+        /// of an edited voucher has cleared.
+        /// </summary>
         public override void SaveMethod(object obj)
         {
-
+            if (MessageBox.Show("You are going to save sub-ledger opening balances. Do you want to proceed?", "Sub-ledger Opening", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                return;
+            try
+            {
+                TrnMainBaseModelObj.TRNDATE = GlobalClass.CurFiscalYear.BeginDate;
+                CommonValuesForSaveTrnmain();
+                TrnMainBaseModelObj.TrntranList = new ObservableCollection<TrnTran>();
+                var res = new TrnmainSaveAndLoad(TrnMainBaseModelObj).SaveData();
+                if (res.status != "ok")
+                {
+                    MessageBox.Show(res.result.ToString(), "Sub-ledger Opening", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
+                using (var conn = new SqlConnection(GlobalClass.DataConnectionString))
+                    conn.Execute(@"INSERT INTO RMD_SUBLEDGERTRAN (VCHRNO, CHALANNO, DIVISION, PhiscalID, VoucherType, A_ACID, B_ACID, DRAMNT, CRAMNT, NARATION)
+VALUES (@VCHRNO, @CHALANNO, @DIVISION, @PhiscalID, @VoucherType, @A_ACID, @B_ACID, @DRAMNT, @CRAMNT, @NARATION)", SubLedgerTranList.Select(x => new
+                    {
+                        TrnMainBaseModelObj.VCHRNO, TrnMainBaseModelObj.CHALANNO, TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID,
+                        VoucherType = GlobalClass.GetVoucherDefaultPrefix(TrnMainBaseModelObj.VoucherType), A_ACID = x.A_ACID ?? x.SubledgerItem?.ACID,
+                        x.B_ACID, x.DRAMNT, x.CRAMNT, x.NARATION
+                    }));
+                SetAction(ButtonAction.Init);
+                voucharList = null;
+                MessageBox.Show("Records are saved sucessfully.", "Sub-ledger Opening", MessageBoxButton.OK, MessageBoxImage.Information);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.GetBaseException().Message, "Sub-ledger Opening", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         public override void LoadMethod(object obj)
         {
+            base.LoadMethod(obj);
+        }
+
+        /// <summary>Loads the voucher and its sub-ledger lines, each with its amount on the side it was saved.</summary>
+        public override bool LoadVoucher()
+        {
+            if (!base.LoadVoucher())
+                return false;
+            using (var conn = new SqlConnection(GlobalClass.DataConnectionString))
+                SubLedgerTranList = new ObservableCollection<TSubLedgerTran>(conn.Query<TSubLedgerTran, TSubLedger, TSubLedgerTran>(
+                    @"SELECT S.A_ACID, S.B_ACID, S.DRAMNT, S.CRAMNT, S.NARATION, L.SERIAL, L.ACID, L.ACNAME FROM RMD_SUBLEDGERTRAN S LEFT JOIN RMD_SUBLEDGER L ON S.A_ACID = L.ACID
+WHERE S.VCHRNO = @VCHRNO AND S.DIVISION = @DIVISION AND S.PhiscalID = @PhiscalID",
+                    (s, l) => { s.SubledgerItem = l; s.Amount = s.DRAMNT + s.CRAMNT; return s; },
+                    new { TrnMainBaseModelObj.VCHRNO, TrnMainBaseModelObj.DIVISION, TrnMainBaseModelObj.PhiscalID }, splitOn: "SERIAL"));
+            SubLedgerTranList.CollectionChanged += SubLedgerTranList_CollectionChanged;
+            SubLedgerTranList_CollectionChanged(SubLedgerTranList, null);
+            return true;
         }
 
 

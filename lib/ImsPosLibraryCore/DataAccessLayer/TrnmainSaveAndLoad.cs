@@ -277,13 +277,30 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
                     new { CRATE = (p.TAXABLE + p.NONTAXABLE) / p.Quantity, p.MCODE }, tran);
         }
 
-        /// <summary>Writes the account lines with their sub-ledger lines.</summary>
+        /// <summary>
+        /// The voucher types that go through posting (the Voucher Posting screen offers them): one
+        /// saved unposted (POST 0) leaves its account lines in TMPRMD_TRNTRAN until PostVoucher.
+        /// </summary>
+        public static readonly VoucherTypeEnum[] PostedVoucherTypes =
+        {
+            VoucherTypeEnum.Sales, VoucherTypeEnum.SalesExchange, VoucherTypeEnum.SalesReturn, VoucherTypeEnum.Purchases,
+            VoucherTypeEnum.PurchaseReturn, VoucherTypeEnum.CreditNote, VoucherTypeEnum.PurchaseOrder, VoucherTypeEnum.SalesOrder
+        };
+
+        /// <summary>Whether the voucher's account lines wait for posting: a type that is posted (by its prefix), not posted yet.</summary>
+        public static bool WaitsForPosting(TrnMainBaseModel trnMain)
+        {
+            string prefix = GlobalClass.GetVoucherDefaultPrefix(trnMain.VoucherType);
+            return trnMain.POST == 0 && PostedVoucherTypes.Any(t => GlobalClass.GetVoucherDefaultPrefix(t) == prefix);
+        }
+
+        /// <summary>Writes the account lines with their sub-ledger lines; those of a voucher waiting for posting go to TMPRMD_TRNTRAN.</summary>
         private void SaveTran(SqlConnection conn, IDbTransaction tran)
         {
             decimal rate = TrnMain.EXRATE == 0 ? 1 : TrnMain.EXRATE;
             foreach (TrnTran t in TrnMain.TrntranList)
             {
-                Insert(conn, tran, TranTable, new
+                Insert(conn, tran, WaitsForPosting(TrnMain) ? PendingTranTable : TranTable, new
                 {
                     TrnMain.VCHRNO, TrnMain.CHALANNO, TrnMain.DIVISION, TrnMain.PhiscalID, VoucherType = Prefix, A_ACID = t.A_ACID ?? t.AccountItem?.ACID,
                     t.B_ACID, t.DRAMNT, t.CRAMNT, t.NARATION, t.TOACID, t.NARATION1, CHEQUENO = t.ChequeNo, CHEQUEDATE = t.ChequeDate, COSTCENTER = t.CostCenter,
@@ -293,7 +310,7 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
                     Insert(conn, tran, SubLedgerTranTable, new
                     {
                         TrnMain.VCHRNO, TrnMain.CHALANNO, TrnMain.DIVISION, TrnMain.PhiscalID, VoucherType = Prefix, A_ACID = s.A_ACID ?? s.SubledgerItem?.ACID,
-                        B_ACID = s.B_ACID ?? t.A_ACID, s.DRAMNT, s.CRAMNT, s.NARATION
+                        B_ACID = t.A_ACID ?? t.AccountItem?.ACID, s.DRAMNT, s.CRAMNT, s.NARATION
                     });
             }
         }
@@ -358,8 +375,11 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
                 main.ProdList = new ObservableCollection<TrnProd>(ReadLines(conn, prodTable, key));
                 foreach (TrnProd p in main.ProdList)
                     p.VoucherType = main.VoucherType;
+                // An unposted voucher's account lines are read from where they wait for posting.
+                string trans = tranTable != TranTable ? tranTable
+                    : "(SELECT " + TranColumns + " FROM " + TranTable + " UNION ALL SELECT " + TranColumns + " FROM " + PendingTranTable + ")";
                 main.TrntranList = new ObservableCollection<TrnTran>(conn.Query<TrnTran, TAcList, TrnTran>(
-                    "SELECT T." + TranColumns.Replace(", ", ", T.") + ", A.ACID, A.ACNAME, A.ACCODE FROM " + tranTable + " T LEFT JOIN RMD_ACLIST A ON T.A_ACID = A.ACID" +
+                    "SELECT T." + TranColumns.Replace(", ", ", T.") + ", A.ACID, A.ACNAME, A.ACCODE FROM " + trans + " T LEFT JOIN RMD_ACLIST A ON T.A_ACID = A.ACID" +
                     " WHERE T.VCHRNO = @VCHRNO AND T.DIVISION = @DIVISION AND T.PhiscalID = @PhiscalID",
                     (t, a) => { t.AccountItem = a; t.ACNAME = a?.ACNAME; t.ACCODE = a?.ACCODE; t.VoucherType = main.VoucherType; return t; }, key, splitOn: "ACID"));
                 EnsureTables(conn, null);

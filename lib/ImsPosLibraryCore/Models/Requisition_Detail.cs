@@ -26,7 +26,8 @@ namespace ImsPosLibraryCore.Models
         public decimal Quantity { get { return _Quantity; } set { _Quantity = value; OnPropertyChanged("Quantity"); } }
         public decimal ApprovedQty { get; set; }
         public string ApprovedUser { get; set; }
-        public DateTime ApprovedDate { get; set; }
+        /// <summary>When the line was approved; a line added on the screen is dated when it is made, so it can be stored.</summary>
+        public DateTime ApprovedDate { get; set; } = DateTime.Now;
         public byte Status { get; set; }
         public string PONumber { get; set; }
         public string PINumber { get; set; }

@@ -199,17 +199,8 @@ namespace POS.ViewModel.Transaction
 
         private void InitializeVoucherTypes()
         {
-            VoucherTypes = new List<VoucherTypeEnum>
-            {
-                VoucherTypeEnum.Sales,
-                VoucherTypeEnum.SalesExchange,
-                VoucherTypeEnum.SalesReturn,
-                VoucherTypeEnum.Purchases,
-                VoucherTypeEnum.PurchaseReturn,
-                VoucherTypeEnum.CreditNote,
-                VoucherTypeEnum.PurchaseOrder,
-                VoucherTypeEnum.SalesOrder
-            };
+            // The types whose vouchers are saved unposted and wait here (TrnmainSaveAndLoad).
+            VoucherTypes = new List<VoucherTypeEnum>(TrnmainSaveAndLoad.PostedVoucherTypes);
         }
 
         private void LoadVoucherSeries()
@@ -272,6 +263,12 @@ namespace POS.ViewModel.Transaction
             {
                 MessageBox.Show(ex.GetBaseException().Message, "Voucher Posting", MessageBoxButton.OK, MessageBoxImage.Error);
             }
+        }
+
+        /// <summary>The listed vouchers may be posted by a user with the right to post.</summary>
+        public override bool CanExecutePost(object obj)
+        {
+            return VoucherList?.Count > 0 && HasRight(r => r.POST);
         }
 
         public override void PostMethod(object obj)
