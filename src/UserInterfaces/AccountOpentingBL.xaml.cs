@@ -15,5 +15,11 @@ namespace POS.UserInterfaces
         {
             InitializeComponent();
         }
+
+        /// <summary>The amount box taking focus lets the view model open the account's sub-ledger entry.</summary>
+        private void Amount_GotFocus(object sender, RoutedEventArgs e)
+        {
+            (DataContext as POS.ViewModel.AccountOpeningBLViewModel)?.GotFocusEventForAmount.Execute(null);
+        }
     }
 }
