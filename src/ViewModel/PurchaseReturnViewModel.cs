@@ -87,19 +87,22 @@ namespace POS.ViewModel
                 TrnProd bt = new TrnProd();
                 GlobalClass.CopyPropertyValuesOnlyPresent(item, bt);
                 // Swaps are read from the untouched source item, so each pair exchanges cleanly
-                // without a temporary.
+                // without a temporary. A line already outward (saved before, or loaded back) stays
+                // as it is.
+                if (item.RealQty == 0)
+                {
                 bt.RealQty = item.REALQTY_IN;
                 bt.REALQTY_IN = item.RealQty;
                 bt.ALTQTY_IN = item.AltQty;
                 bt.AltQty = item.ALTQTY_IN;
+                }
 
 
                 bt.VoucherType = VoucherTypeEnum.PurchaseReturn;
 
                 TrnMainBaseModelObj.AdditionProdList.Add(bt);
             }
-            // The swapped copies become the saved list; a second save without reload would swap
-            // them back.
+            // The swapped copies become the saved list.
             TrnMainBaseModelObj.ProdList = TrnMainBaseModelObj.AdditionProdList;
             TrnMainBaseModelObj.AdditionProdList = null;
             if (forSaveMethod(false))

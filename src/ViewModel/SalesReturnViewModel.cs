@@ -133,20 +133,22 @@ namespace POS.ViewModel
 
                     // The copy swaps inward and outward quantities so the returned stock is posted
                     // in the opposite direction to the original sale, for both real and alternate
-                    // units.
+                    // units. A line already inward (saved before, or loaded back) stays as it is.
+                    if (trnProdItem.REALQTY_IN == 0)
+                    {
                     trnProdItemCopy.RealQty = trnProdItem.REALQTY_IN;
                     trnProdItemCopy.REALQTY_IN = trnProdItem.RealQty;
                     trnProdItemCopy.ALTQTY_IN = trnProdItem.AltQty;
                     trnProdItemCopy.AltQty = trnProdItem.ALTQTY_IN;
+                    }
                     
                     // The voucher type on each line is forced to Sales whatever type this screen
                     // was built with, so every line carries that type when saved.
                     trnProdItemCopy.VoucherType = VoucherTypeEnum.Sales;  // always Sales
                     TrnMainBaseModelObj.AdditionProdList.Add(trnProdItemCopy);
                 }
-                // The swapped copies replace the original lines, so a second save on the same list
-                // would swap them back; AdditionProdList is cleared once it has served as the
-                // buffer.
+                // The swapped copies replace the original lines; AdditionProdList is cleared once
+                // it has served as the buffer.
                 TrnMainBaseModelObj.ProdList = TrnMainBaseModelObj.AdditionProdList;
                 TrnMainBaseModelObj.AdditionProdList = null;
 
