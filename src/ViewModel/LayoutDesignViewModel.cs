@@ -108,7 +108,8 @@ namespace POS.ViewModel
         {
             ds = new DataSet();
             AddCommand = new RelayCommand(ExecuteAdd);
-            LoadGridData = new RelayCommand(ExecuteGrid);
+            // Edit Row takes the row chosen in the list (none once that row is taken out to edit).
+            LoadGridData = new RelayCommand(ExecuteGrid, o => SelectedRow != null);
             SaveCommand = new RelayCommand(ExecuteSave);
             LoadCommand = new RelayCommand(ExecuteLoad);
             PreviewCommand = new RelayCommand(ExecutePreview);

@@ -1994,7 +1994,7 @@ namespace POS.ViewModel.Configuration
 
         public RelayCommand RemoveTreeMgroupRow
         {
-            get { return new RelayCommand(executeRemoveMgroupRow); }
+            get { return new RelayCommand(executeRemoveMgroupRow, o => SelectedTreeMgroupRow != null); }
         }
 
         public RelayCommand RemoveTreeItemRow
