@@ -595,7 +595,8 @@ namespace POS.ViewModel
         }
         private void ExecuteRemoveSubledgerList(object obj)
         {
-            Subledgers.Clear();
+            // No line chosen yet (a journal loaded and edited): nothing to clear.
+            Subledgers?.Clear();
         }
         private void ExecuteInitializingNewRow(object obj)
         {
