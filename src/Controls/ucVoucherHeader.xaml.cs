@@ -55,18 +55,28 @@ namespace POS.Controls
         /// <summary>The sale's mode, cash or credit account, cash party, sales account and salesman.</summary>
         public bool SalesPartyVisible
         {
-            get => wpSalesParty.Visibility == Visibility.Visible; set => wpSalesParty.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+            get => wpSalesParty.Visibility == Visibility.Visible; set => ShowPanel(wpSalesParty, value);
         }
         /// <summary>The purchase's mode, account, party (paid in cash or by bank) and purchase account.</summary>
         public bool PurchasePartyVisible
         {
-            get => wpPurchaseParty.Visibility == Visibility.Visible; set => wpPurchaseParty.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+            get => wpPurchaseParty.Visibility == Visibility.Visible; set => ShowPanel(wpPurchaseParty, value);
         }
         /// <summary>The party of a delivery (SelectedParty).</summary>
         public bool PartyVisible
         {
-            get => spParty.Visibility == Visibility.Visible; set => spParty.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+            get => spParty.Visibility == Visibility.Visible; set => ShowPanel(spParty, value);
         }
+        /// <summary>Shows a party panel bound to the voucher (the DataContext it inherits), or hides it unbound.</summary>
+        private static void ShowPanel(FrameworkElement panel, bool value)
+        {
+            panel.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+            if (value)
+                panel.ClearValue(DataContextProperty);
+            else
+                panel.DataContext = null;
+        }
+
         /// <summary>
         /// Write-only; true relabels the entry fields for orders and shows the reference number.
         /// False changes nothing, so labels are not restored once set.
