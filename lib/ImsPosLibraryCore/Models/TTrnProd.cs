@@ -207,7 +207,7 @@ namespace ImsPosLibraryCore.Models
         internal decimal ServiceChargeAmount { get; private set; }
 
         /// <summary>The VAT of the line, worked out with its net.</summary>
-        internal decimal VAT { get; private set; }
+        public decimal VAT { get; private set; }
 
         /// <summary>CONFACTOR, or 1 while the line has no unit conversion.</summary>
         private decimal Factor
