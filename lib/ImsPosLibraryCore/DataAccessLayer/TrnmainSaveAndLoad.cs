@@ -300,9 +300,10 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
         private void SaveTran(SqlConnection conn, IDbTransaction tran)
         {
             decimal rate = TrnMain.EXRATE == 0 ? 1 : TrnMain.EXRATE;
+            string table = WaitsForPosting(TrnMain) ? PendingTranTable : TranTable;
             foreach (TrnTran t in TrnMain.TrntranList)
             {
-                Insert(conn, tran, WaitsForPosting(TrnMain) ? PendingTranTable : TranTable, new
+                Insert(conn, tran, table, new
                 {
                     TrnMain.VCHRNO, TrnMain.CHALANNO, TrnMain.DIVISION, TrnMain.PhiscalID, VoucherType = Prefix, A_ACID = t.A_ACID ?? t.AccountItem?.ACID,
                     t.B_ACID, t.DRAMNT, t.CRAMNT, t.NARATION, t.TOACID, t.NARATION1, CHEQUENO = t.ChequeNo, CHEQUEDATE = t.ChequeDate, COSTCENTER = t.CostCenter,
