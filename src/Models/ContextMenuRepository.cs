@@ -176,8 +176,8 @@ namespace POS.Models
                         // sides into separate columns, so the key column is chosen by the clicked
                         // cell. A clicked AST_INCOME cell uses ACID_AST and any other column uses
                         // ACID_LIB; for P&L, INC_INCOME uses ACID_INC and any other uses ACID_EXP.
-                        // First() throws here if OPT_ISVERTICAL_REPORT is absent or if no option
-                        // is checked.
+                        // The catalogue (ReportMasters.GetOptJson) gives both reports the
+                        // OPT_ISVERTICAL_REPORT group with one option checked, which First() reads.
                         if (sourceViewmodel.OptParams?.First(x => x.ParamName == "OPT_ISVERTICAL_REPORT")?.Options?.First(y => y.Checked == 1)?.Option?.Equals("horizontal", StringComparison.CurrentCultureIgnoreCase) == true)
                         {
                             if (sourceViewmodel.ReportName == "Balance Sheet")

@@ -782,6 +782,13 @@ namespace POS.ViewModel
 
                     });
                     break;
+                case Profit_N_Loss:
+                    lstOpts.AddRange(new List<ReportOptions>() {
+                        new ReportOptions {  Label="Report Option",Name = "OPT_ISVERTICAL_REPORT",ParamName="OPT_ISVERTICAL_REPORT", OptionValue = "",Options = new ObservableCollection<RptOption>()  {
+                                           new RptOption { Option = "vertical",                  Value = "1",Checked = 1  },
+                                           new RptOption { Option = "horizontal",                   Value = "0",Checked = 0 } } }
+                    });
+                    break;
                 case VoucherBook:
                     lstOpts.AddRange(new List<ReportOptions>() {
                         new ReportOptions { Label="Voucher Type Selection",Name = "OPT_VTYPE",ParamName="OPT_VTYPE",OptionValue = "",Options = new ObservableCollection<RptOption>()  {
