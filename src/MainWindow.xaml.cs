@@ -23,16 +23,22 @@ namespace POS
         {
             InitializeComponent();
             Instance = this;
+            // The program ends with this window (App's ShutdownMode), not with the Login that opened it.
+            Application.Current.MainWindow = this;
             MenuTree.ItemsSource = BuildMenu("", GlobalClass.CurUser.MenuRights);
             POS.ViewModel.DivisionSelectionViewModel.CloseChildWindowsHandler += CloseDocuments;
             Closed += (s, e) => POS.ViewModel.DivisionSelectionViewModel.CloseChildWindowsHandler -= CloseDocuments;
         }
 
-        /// <summary>A change of branch closes the open documents, so none keeps working under the old one.</summary>
+        /// <summary>
+        /// A change of branch closes the open documents, so none keeps working under the old one,
+        /// and the title names the branch switched to.
+        /// </summary>
         private void CloseDocuments(object sender, EventArgs e)
         {
             foreach (var document in LayDocPane.Children.ToList())
                 document.Close();
+            Title = GlobalClass.AppName + " [" + GlobalClass.CurDivision.NAME + " - " + GlobalClass.CurFiscalYear.PhiscalID + "]";
         }
 
         /// <summary>A menu entry in the tree, with the entries under it.</summary>
