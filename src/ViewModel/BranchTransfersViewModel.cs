@@ -124,7 +124,7 @@ namespace POS.ViewModel
             bool DoSavePurchaseRateConfirm = false;
             try
             {
-                if (!TrnmainSaveAndLoadExtension.ValidateVoucherForBranchTransferIn(TrnMainBaseModelObj.REFBILL))
+                if (!TrnmainSaveAndLoadExtension.ValidateVoucherForBranchTransferIn(TrnMainBaseModelObj.REFBILL, TrnMainBaseModelObj.Mode == "EDIT" ? TrnMainBaseModelObj.VCHRNO : null))
                 {
                     MessageBox.Show("Items in this voucher " + TrnMainBaseModelObj.REFBILL + " is already transfered In.", "Validation Error",
                                 MessageBoxButton.OK,

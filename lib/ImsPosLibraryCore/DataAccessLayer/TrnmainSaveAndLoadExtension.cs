@@ -9,14 +9,15 @@ namespace ImsPosLibraryCore.DataAccessLayer
     {
         /// <summary>
         /// True when no branch transfer in of this division refers to the transfer out voucher
-        /// (REFBILL) yet, so its items may still be taken in.
+        /// (REFBILL) yet, so its items may still be taken in. The voucher being edited (vchrno)
+        /// does not count itself.
         /// </summary>
-        public static bool ValidateVoucherForBranchTransferIn(string refBill)
+        public static bool ValidateVoucherForBranchTransferIn(string refBill, string vchrno = null)
         {
             using (var conn = new SqlConnection(GlobalClass.DataConnectionString))
                 return conn.ExecuteScalar<int>("SELECT COUNT(*) FROM " + TransactionTableResolver.GetPrimaryMain(VoucherTypeEnum.BranchTransferIn) +
-                    " WHERE REFBILL = @refBill AND VoucherType = @prefix AND DIVISION = @DIVISION",
-                    new { refBill, prefix = GlobalClass.GetVoucherDefaultPrefix(VoucherTypeEnum.BranchTransferIn), GlobalClass.DIVISION }) == 0;
+                    " WHERE REFBILL = @refBill AND VoucherType = @prefix AND DIVISION = @DIVISION AND VCHRNO <> ISNULL(@vchrno, '')",
+                    new { refBill, prefix = GlobalClass.GetVoucherDefaultPrefix(VoucherTypeEnum.BranchTransferIn), GlobalClass.DIVISION, vchrno }) == 0;
         }
     }
 }
