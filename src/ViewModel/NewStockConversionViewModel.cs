@@ -606,6 +606,9 @@ namespace POS.ViewModel
                     FocusedElement = (short)FocusElements.warehouse;
                     return;
                 }
+                // Each master is saved after its own components, so LoadVoucher finds it again.
+                var masters = TrnMainBaseModelObj.ProdList.Where(x => x.MasterMCode == null).Select(x => x.MCODE).ToList();
+                TrnMainBaseModelObj.ProdList = new ObservableCollection<TrnProd>(TrnMainBaseModelObj.ProdList.OrderBy(x => masters.IndexOf(x.MasterMCode ?? x.MCODE)).ThenBy(x => x.MasterMCode == null));
                 TrnmainSaveAndLoad trnsave = new TrnmainSaveAndLoad(TrnMainBaseModelObj);
                 trnsave.DoSaveProd = true;
                 trnsave.DoSaveTran = false;
@@ -636,6 +639,22 @@ namespace POS.ViewModel
                 if (TrnMainBaseModelObj.ProdList?.Count > 0)
                     TrnMainBaseModelObj.ProdList.Remove(MasterTrnProdObj);
             }
+        }
+
+        /// <summary>
+        /// A loaded conversion's components (in quantity) point to the master (out quantity) saved
+        /// after them again, so Edit + Save balances each master against its own components.
+        /// </summary>
+        public override bool LoadVoucher()
+        {
+            if (!base.LoadVoucher()) return false;
+            string master = null;
+            foreach (TrnProd prod in TrnMainBaseModelObj.ProdList.Reverse())
+            {
+                if (prod.RealQty > 0) master = prod.MCODE;
+                else prod.MasterMCode = master;
+            }
+            return true;
         }
 
         public List<VarientWiseItem> VarientWisePopup(IEnumerable<object> data, IEnumerable<dynamic> receipe)
