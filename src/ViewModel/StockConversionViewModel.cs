@@ -555,7 +555,7 @@ namespace POS.ViewModel
                     TrnMainBaseModelObj.ProdList.Remove(ProdItem);
                     TrnMainBaseModelObj.TotalQuantity = TrnMainBaseModelObj.ProdList.Sum(x => x.Quantity);
                     TrnMainBaseModelObj.TOTAMNT = TrnMainBaseModelObj.ProdList.Sum(x => x.AMOUNT);
-                    ProductionTrnProdObj.ALTRATE = TrnMainBaseModelObj.ProdList.Sum(x => x.AMOUNT);
+                    ProductionTrnProdObj.ALTRATE = TrnMainBaseModelObj.ProdList.Sum(x => x.AMOUNT) / ProductionTrnProdObj.ALTQTY_IN;
                 }
                 return true;
             }
