@@ -475,6 +475,19 @@ namespace POS.ViewModel
             trnAcList.CheckDiscontinuedAccount((TrnMainBaseModelObj as TTrnMain)?.TRNAC); OnPropertyChanged("selectedTrnAc");
         }
 
+        /// <summary>
+        /// The grid shows the lines entered: the cash or bank line (TRNAC) that PrepareTranList
+        /// ("accountbase") adds on save is left out, and added again when the voucher is saved.
+        /// </summary>
+        public override bool LoadVoucher()
+        {
+            if (!base.LoadVoucher()) return false;
+            TrntranList = new System.Collections.ObjectModel.ObservableCollection<TrnTran>(TrntranList.Where(x => x.A_ACID != (TrnMainBaseModelObj as TTrnMain).TRNAC));
+            TrntranList.CollectionChanged += TrntranList_CollectionChanged;
+            SumTotalCommand.Execute(null);
+            return true;
+        }
+
         protected override string GetExtraCondition()
         {
             return "accountbase";

@@ -197,7 +197,9 @@ namespace ImsPosLibraryCore.Models
         /// <summary>
         /// Readies the account lines for saving. With mode "accountbase", or with no product lines,
         /// the lines the screen built are kept and stamped with the voucher's number, division,
-        /// fiscal year, chalan and type. Otherwise the lines are built from the bill: the party
+        /// fiscal year, chalan and type; in mode "accountbase" the cash or bank account (TRNAC)
+        /// takes what the lines leave unbalanced, e.g. a debit of 1000 against income credited
+        /// 1000, and no line where they balance. Otherwise the lines are built from the bill: the party
         /// (TRNAC, else PARAC) against the sales or purchase account (RETTO, else the branch
         /// transfer account, else the purchase account for stock coming in), with VAT on the VAT
         /// account and the discount on the discount account; a bill that brings stock in is posted
@@ -209,6 +211,8 @@ namespace ImsPosLibraryCore.Models
                 TrntranList = new ObservableCollection<TrnTran>();
             if (mode != "accountbase" && ProdList.Count > 0)
                 BuildTranList();
+            if (mode == "accountbase" && !string.IsNullOrEmpty(TRNAC))
+                AddTran(TRNAC, null, TrntranList.Sum(x => x.CRAMNT) - TrntranList.Sum(x => x.DRAMNT), true);
             foreach (TrnTran tran in TrntranList)
             {
                 tran.VCHRNO = VCHRNO;
