@@ -383,7 +383,7 @@ namespace POS.ViewModel
                                                                    " UNION "
                                                                  + @"SELECT CUSTID, CUSTNAME, ADDRESS, PANNO from CustomerProfile 
                                                                       WHERE CUSTACCOUNT IS NULL "
-                                                                 , new { @COMP = GlobalClass.DIVISION }).ToList();
+                                                                 , new { DIVISION = GlobalClass.DIVISION }).ToList();
             }
         }
 

@@ -39,10 +39,11 @@ namespace POS.Controls.PartyWiseItemList
         {
             try
             {
-                // Sales returns and Sponsored both read the sales-return tables. Purchase returns
+                // Sales returns, credit notes and Sponsored read the sales-return tables. Purchase returns
                 // and branch inward read the tables resolved for the current voucher type.
                 switch (VOUCHAR)
                 {
+                    case ImsPosLibraryCore.Helper.VoucherTypeEnum.CreditNoteItemBase:
                     case ImsPosLibraryCore.Helper.VoucherTypeEnum.SalesReturn:
                         requiredList = GetVoucherWiseItemListForSalesReturn(VCHRNO);
                         break;
