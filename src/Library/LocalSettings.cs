@@ -102,7 +102,7 @@ namespace POS.Library
         {
             try
             {
-                DefaultAccounts = new DefaultAccount();
+                DefaultAccounts = TrnMainBaseModel.DefaultAccounts = new DefaultAccount();
 
                 using (SqlConnection cn = new SqlConnection(ImsPosLibraryCore.Helper.ConnectionDbInfo.SaConnectionString))
                 {

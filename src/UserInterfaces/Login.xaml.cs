@@ -177,6 +177,8 @@ namespace POS.UserInterfaces
                 }
                 GlobalClass.company = GlobalClass.CurUser.CompanyInfo;
                 GlobalSetting.Load();
+                // The accounts a voucher posts to where none is chosen (TrnMainBaseModel reads them).
+                POS.Library.LocalSettings.GetDefaultAccounts();
                 
                 if (UpdateModule.LicenseExpired)
                 {

@@ -182,7 +182,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
                 {
                     TrnMainBaseModelObj.RETTO = _selectedSalesAccount.ACID;
                 }
-                OnPropertyChanged("SelectedPurchaseAccount");
+                OnPropertyChanged("SelectedSalesAccount");
             }
         }
 
@@ -1101,7 +1101,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
                 OnPropertyChanged("SelectedDivision");
                 OnPropertyChanged("SelectedCashParty");
                 OnPropertyChanged("SelectedCostcenter");
-                OnPropertyChanged("SelectedPurchaseAccount");
+                OnPropertyChanged("SelectedSalesAccount");
 
                 total = TrnMainBaseModelObj.ProdList.Sum(i => i.GENERIC.ToDecimal()).ToString();
 

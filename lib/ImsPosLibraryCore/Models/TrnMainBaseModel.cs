@@ -199,9 +199,9 @@ namespace ImsPosLibraryCore.Models
         /// the lines the screen built are kept and stamped with the voucher's number, division,
         /// fiscal year, chalan and type. Otherwise the lines are built from the bill: the party
         /// (TRNAC, else PARAC) against the sales or purchase account (RETTO, else the branch
-        /// transfer account, else the purchase account for stock coming in), with VAT on the VAT
-        /// account and the discount on the discount account; a bill that brings stock in is posted
-        /// the other way round.
+        /// transfer account, else the voucher type's default account, else the purchase account
+        /// for stock coming in), with VAT on the VAT account and the discount on the discount
+        /// account; a bill that brings stock in is posted the other way round.
         /// </summary>
         public void PrepareTranList(string mode = "")
         {
@@ -235,7 +235,7 @@ namespace ImsPosLibraryCore.Models
         {
             bool stockIn = ProdList.Sum(x => x.REALQTY_IN) > ProdList.Sum(x => x.RealQty);
             string party = string.IsNullOrEmpty(TRNAC) ? PARAC : TRNAC;
-            string counter = new[] { RETTO, BranchTransferAc, stockIn ? GlobalSetting.PurchaseAc : null }.FirstOrDefault(x => !string.IsNullOrEmpty(x));
+            string counter = new[] { RETTO, BranchTransferAc, DefaultAccountOf(VoucherType), stockIn ? GlobalSetting.PurchaseAc : null }.FirstOrDefault(x => !string.IsNullOrEmpty(x));
             if (string.IsNullOrEmpty(party) || string.IsNullOrEmpty(counter))
                 throw new InvalidOperationException("The voucher's party or its sales/purchase account is not set.");
             TrntranList = new ObservableCollection<TrnTran>();
@@ -245,6 +245,26 @@ namespace ImsPosLibraryCore.Models
             AddTran(GlobalSetting.DiscountAc, counter, DCAMNT, !stockIn);
             AddTran(counter, party, TOTAMNT + STAX + ROUNDOFF, stockIn);
             AddTran(GlobalSetting.VATAc, party, VATAMNT, stockIn);
+        }
+
+        /// <summary>The accounts vouchers post to by default (LocalSettings.DefaultAccounts, which sets them).</summary>
+        public static DefaultAccount DefaultAccounts { get; set; } = new DefaultAccount();
+
+        /// <summary>
+        /// The sales or purchase account a voucher type posts to where none is chosen, as
+        /// SalesInvoiceViewModel.PrepareTranList names them: sales for a sale, sales return for a
+        /// return or credit note, purchase for a purchase, purchase return for a return or debit note.
+        /// </summary>
+        private static string DefaultAccountOf(VoucherTypeEnum voucherType)
+        {
+            switch (GlobalClass.GetVoucherDefaultPrefix(voucherType))
+            {
+                case "TI": case "SI": case "SE": case "PF": return DefaultAccounts.SalesAc;
+                case "SR": case "CN": return DefaultAccounts.SalesReturnAc;
+                case "PI": return DefaultAccounts.PurchaseAc;
+                case "PR": case "DN": return DefaultAccounts.PurchaseReturnAc;
+                default: return null;
+            }
         }
 
         private void AddTran(string account, string against, decimal amount, bool debit)
