@@ -77,7 +77,7 @@ namespace POS.Tests
             Assert.Null(GlobalClass.GetVoucherDefaultPrefix(VoucherTypeEnum.None));
             Assert.Equal("12-A-1", GlobalClass.CreateVchrno("12", "A", "1").Vchrno);
             Assert.Equal("PURPROD", TransactionTableResolver.GetPrimaryProd(VoucherTypeEnum.PurchaseReturn));
-            Assert.Equal("RMD_TRNMAIN", TransactionTableResolver.GetPrimaryMain(VoucherTypeEnum.SalesReturn));
+            Assert.Equal("TRNMAIN", TransactionTableResolver.GetPrimaryMain(VoucherTypeEnum.SalesReturn));
         }
 
         // Forgiving parsing

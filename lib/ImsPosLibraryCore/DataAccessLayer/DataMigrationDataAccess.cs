@@ -4,7 +4,7 @@ using ImsPosLibraryCore.Models;
 
 namespace ImsPosLibraryCore.DataAccessLayer
 {
-    /// <summary>Stores a migrated sales voucher: its head in RMD_TRNMAIN and its lines in RMD_TRNPROD, in one transaction.</summary>
+    /// <summary>Stores a migrated sales voucher: its head in TRNMAIN and its lines in TRNPROD, the tables of the sales (TransactionTableResolver), in one transaction.</summary>
     public class DataMigrationDataAccess
     {
         private readonly MTrnMain trnMain;
@@ -22,11 +22,11 @@ namespace ImsPosLibraryCore.DataAccessLayer
         {
             return Try.InTransaction(ConnectionDbInfo.ConnectionString, (conn, tran) =>
             {
-                conn.Execute(@"INSERT INTO RMD_TRNMAIN (guid, VCHRNO, VoucherType, TRN_DATE, TRNDATE, BSDATE, DIVISION, PhiscalID, TRNAC, PARAC, TRNMODE, TRNUSER, TERMINAL, TRNTIME,
+                conn.Execute(@"INSERT INTO TRNMAIN (guid, VCHRNO, VoucherType, TRN_DATE, TRNDATE, BSDATE, DIVISION, PhiscalID, TRNAC, PARAC, TRNMODE, TRNUSER, TERMINAL, TRNTIME,
     BILLTO, BILLTOADD, BILLTOTEL, REFBILL, VNUM, EXPORT, TOTAMNT, DCAMNT, STAX, TAXABLE, NONTAXABLE, VATAMNT, ROUNDOFF, NETAMNT, TENDER, EDATE)
 VALUES (@guid, @VCHRNO, @VoucherType, @TRN_DATE, @TRNDATE, @BSDATE, @DIVISION, @PhiscalID, @TRNAC, @PARAC, @TRNMODE, @TRNUSER, @TERMINAL, @TRNTIME,
     @BILLTO, @BILLTOADD, @BILLTOTEL, @REFBILL, @VNUM, @EXPORT, @TOTAMNT, @DCAMNT, @STAX, @TAXABLE, @NONTAXABLE, @VATAMNT, @ROUNDOFF, @NETAMNT, @TENDER, @Edate)", trnMain, tran);
-                conn.Execute(@"INSERT INTO RMD_TRNPROD (VCHRNO, DIVISION, PhiscalID, VoucherType, SNO, MCODE, ITEMDESC, UNIT, ALTUNIT, WAREHOUSE, BC, Quantity, REALQTY, ALTQTY,
+                conn.Execute(@"INSERT INTO TRNPROD (VCHRNO, DIVISION, PhiscalID, VoucherType, SNO, MCODE, ITEMDESC, UNIT, ALTUNIT, WAREHOUSE, BC, Quantity, REALQTY, ALTQTY,
     EXRATE, RATE, REALRATE, ALTRATE, AMOUNT, ISVAT, DISCOUNT, SERVICETAX, TAXABLE, NONTAXABLE, VAT, NETAMOUNT)
 VALUES (@VCHRNO, @DIVISION, @PhiscalID, @VoucherType, @SNO, @MCODE, @ITEMDESC, @UNIT, @ALTUNIT, @WAREHOUSE, @BC, @Quantity, @RealQty, @AltQty,
     @EXRATE, @RATE, @REALRATE, @ALTRATE, @AMOUNT, @ISVAT, @DISCOUNT, @SERVICETAX, @TAXABLE, @NONTAXABLE, @VAT, @NETAMOUNT)", trnMain.ProdList, tran);

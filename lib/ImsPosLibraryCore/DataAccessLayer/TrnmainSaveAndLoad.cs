@@ -418,7 +418,7 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
                 // The import details of a purchase and the shipping details of a sale, read by the key their save writes.
                 if (mainTable == "PURMAIN")
                     main.ImportDetails = new ObservableCollection<ImportDetailsItem>(conn.Query<ImportDetailsItem>("SELECT * FROM PURMAIN_IMPORTDETAIL WHERE VCHRNO = @VCHRNO", key));
-                if (mainTable == "RMD_TRNMAIN")
+                if (mainTable == "TRNMAIN")
                     main.ShippingAndLogistic = conn.QueryFirstOrDefault<ShippingAndLogistic>("SELECT * FROM NSAL WHERE VCHRNO = @VCHRNO", key);
                 return main;
             }

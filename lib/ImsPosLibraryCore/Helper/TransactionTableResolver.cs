@@ -11,7 +11,10 @@ namespace ImsPosLibraryCore.Helper
     /// </summary>
     public static class TransactionTableResolver
     {
-        /// <summary>Header and line tables by voucher prefix; any other prefix lives in RMD_TRNMAIN/RMD_TRNPROD.</summary>
+        /// <summary>
+        /// Header and line tables by voucher prefix; any other prefix (the sales among them) lives in
+        /// TRNMAIN/TRNPROD. RMD_TRNMAIN/RMD_TRNPROD are the database's views over all of them (README).
+        /// </summary>
         private static readonly Dictionary<string, (string Main, string Prod)> Tables = new Dictionary<string, (string, string)>
         {
             { "PI", ("PURMAIN", "PURPROD") }, { "CP", ("PURMAIN", "PURPROD") }, { "PR", ("PURMAIN", "PURPROD") }, { "DN", ("PURMAIN", "PURPROD") },
@@ -61,7 +64,7 @@ namespace ImsPosLibraryCore.Helper
 
         private static (string Main, string Prod) TablesOf(VoucherTypeEnum voucherType)
         {
-            return Tables.TryGetValue(GlobalClass.GetVoucherDefaultPrefix(voucherType) ?? "", out var t) ? t : ("RMD_TRNMAIN", "RMD_TRNPROD");
+            return Tables.TryGetValue(GlobalClass.GetVoucherDefaultPrefix(voucherType) ?? "", out var t) ? t : ("TRNMAIN", "TRNPROD");
         }
 
         public static string GetPrimaryMain(VoucherTypeEnum voucherType)

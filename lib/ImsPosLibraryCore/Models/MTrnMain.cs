@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace ImsPosLibraryCore.Models
 {
     /// <summary>
-    /// A sales voucher brought over from another system (data migration), as the RMD_TRNMAIN row it
+    /// A sales voucher brought over from another system (data migration), as the TRNMAIN row it
     /// is stored as: VoucherType is the voucher prefix ("TI", "SI", "CN").
     /// </summary>
     public class MTrnMain

@@ -1,6 +1,6 @@
 namespace ImsPosLibraryCore.Models
 {
-    /// <summary>A line of a migrated sales voucher (MTrnMain), as the RMD_TRNPROD row it is stored as.</summary>
+    /// <summary>A line of a migrated sales voucher (MTrnMain), as the TRNPROD row it is stored as.</summary>
     public class MTrnProd
     {
         public string VCHRNO { get; set; }
