@@ -133,10 +133,13 @@ namespace ImsPosLibraryCore.DataAccessLayer
 
         /// <summary>
         /// Posts a voucher: its account lines waiting in TMPRMD_TRNTRAN move to RMD_TRNTRAN and
-        /// the head is marked posted by POSTUSER.
+        /// the head is marked posted by POSTUSER. A voucher listed without its fiscal year (the
+        /// Voucher Posting list) is one of the current fiscal year.
         /// </summary>
         public void PostVoucher(TrnMainBaseModel trnMain)
         {
+            if (string.IsNullOrEmpty(trnMain.PhiscalID))
+                trnMain.PhiscalID = GlobalClass.CurFiscalYear?.PhiscalID;
             var key = new { trnMain.VCHRNO, trnMain.DIVISION, trnMain.PhiscalID, trnMain.POSTUSER };
             string where = " WHERE VCHRNO = @VCHRNO AND DIVISION = @DIVISION AND PhiscalID = @PhiscalID";
             using (var conn = Open())
