@@ -279,7 +279,8 @@ namespace POS.ViewModel
 
         public override void SaveMethod(object obj)
         {
-            TrnMainBaseModelObj.ProdList.ToList().ForEach(x => x.VoucherType = VoucherTypeEnum.PurchaseReturn);
+            // The lines are entered as coming in; the note takes them out, as a purchase return's save does.
+            TrnMainBaseModelObj.ProdList.ToList().ForEach(x => { x.VoucherType = VoucherTypeEnum.PurchaseReturn; x.TurnOutward(); });
             SelectedPurchaseAccount = null;
             var acidTRNAC = AllAccountList.FirstOrDefault(x => x.ACID == TrnMainBaseModelObj.PARAC);
             TrnMainBaseModelObj.BILLTO = acidTRNAC?.ACNAME;

@@ -54,5 +54,16 @@ namespace ImsPosLibraryCore.Models
         {
             return (TrnProd)MemberwiseClone();
         }
+
+        /// <summary>
+        /// Turns a line entered as coming in outward, as a purchase return's save does: the incoming
+        /// quantities become outgoing ones. A line already outward (saved before) stays as it is.
+        /// </summary>
+        public void TurnOutward()
+        {
+            if (RealQty != 0) return;
+            (RealQty, REALQTY_IN) = (REALQTY_IN, RealQty);
+            (AltQty, ALTQTY_IN) = (ALTQTY_IN, AltQty);
+        }
     }
 }
