@@ -133,10 +133,13 @@ namespace ImsPosLibraryCore.DataAccessLayer
 
         /// <summary>
         /// Posts a voucher: its account lines waiting in TMPRMD_TRNTRAN move to RMD_TRNTRAN and
-        /// the head is marked posted by POSTUSER.
+        /// the head is marked posted by POSTUSER. A voucher listed without its fiscal year (the
+        /// Voucher Posting list) is one of the current fiscal year.
         /// </summary>
         public void PostVoucher(TrnMainBaseModel trnMain)
         {
+            if (string.IsNullOrEmpty(trnMain.PhiscalID))
+                trnMain.PhiscalID = GlobalClass.CurFiscalYear?.PhiscalID;
             var key = new { trnMain.VCHRNO, trnMain.DIVISION, trnMain.PhiscalID, trnMain.POSTUSER };
             string where = " WHERE VCHRNO = @VCHRNO AND DIVISION = @DIVISION AND PhiscalID = @PhiscalID";
             using (var conn = Open())
@@ -418,7 +421,7 @@ IF @@ROWCOUNT = 0 INSERT INTO MENUITEM_DIVISIONWISE_RATE (MCODE, DIVISION, RATE_
                 // The import details of a purchase and the shipping details of a sale, read by the key their save writes.
                 if (mainTable == "PURMAIN")
                     main.ImportDetails = new ObservableCollection<ImportDetailsItem>(conn.Query<ImportDetailsItem>("SELECT * FROM PURMAIN_IMPORTDETAIL WHERE VCHRNO = @VCHRNO", key));
-                if (mainTable == "RMD_TRNMAIN")
+                if (mainTable == "TRNMAIN")
                     main.ShippingAndLogistic = conn.QueryFirstOrDefault<ShippingAndLogistic>("SELECT * FROM NSAL WHERE VCHRNO = @VCHRNO", key);
                 return main;
             }
