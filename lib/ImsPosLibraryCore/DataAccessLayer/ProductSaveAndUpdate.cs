@@ -128,7 +128,10 @@ namespace ImsPosLibraryCore.DataAccessLayer
                     product.MCODE = NextMcode(conn, tran);
                 if (string.IsNullOrEmpty(product.MENUCODE))
                     product.MENUCODE = product.MCODE;
-                conn.Execute("INSERT INTO MENUITEM (" + string.Join(", ", ItemColumns) + ") VALUES (@" + string.Join(", @", ItemColumns) + ")", product, tran);
+                // A main group (right under the root MI) is its own MGROUP, as ChangeProductGroup sets it.
+                if (product.PARENT == "MI")
+                    product.MGROUP = product.MCODE;
+                conn.Execute("INSERT INTO MENUITEM (" + string.Join(", ", ItemColumns) + ") VALUES (@" + string.Join(", @", ItemColumns) + ")", ItemParams(product), tran);
                 SaveLists(conn, tran);
             });
         }
@@ -138,9 +141,21 @@ namespace ImsPosLibraryCore.DataAccessLayer
         {
             return InTransaction((conn, tran) =>
             {
-                conn.Execute("UPDATE MENUITEM SET " + string.Join(", ", ItemColumns.Skip(1).Select(c => c + " = @" + c)) + " WHERE MCODE = @MCODE", product, tran);
+                conn.Execute("UPDATE MENUITEM SET " + string.Join(", ", ItemColumns.Skip(1).Select(c => c + " = @" + c)) + " WHERE MCODE = @MCODE", ItemParams(product), tran);
                 SaveLists(conn, tran);
             });
+        }
+
+        /// <summary>
+        /// The product's values of the MENUITEM columns, by their own names: Dapper matches names
+        /// without regard to case, so the product itself would also hand its tree node Parent to @PARENT.
+        /// </summary>
+        private static DynamicParameters ItemParams(Product product)
+        {
+            var p = new DynamicParameters();
+            foreach (string column in ItemColumns)
+                p.Add(column, typeof(Product).GetProperty(column).GetValue(product));
+            return p;
         }
 
         /// <summary>Deletes a product that no voucher uses, or a group with nothing under it, with what is saved beside it.</summary>
@@ -338,7 +353,7 @@ IF OBJECT_ID('UNITS') IS NULL CREATE TABLE UNITS (UNITNAME NVARCHAR(50) PRIMARY 
         /// <summary>True while no other product or group under the same group has the name.</summary>
         public bool CheckDuplicateName()
         {
-            return Read(conn => conn.ExecuteScalar<int>("SELECT COUNT(*) FROM MENUITEM WHERE PARENT = @PARENT AND DESCA = @DESCA AND MCODE <> ISNULL(@MCODE, '')", product)) == 0;
+            return Read(conn => conn.ExecuteScalar<int>("SELECT COUNT(*) FROM MENUITEM WHERE PARENT = @PARENT AND DESCA = @DESCA AND MCODE <> ISNULL(@MCODE, '')", new { product.PARENT, product.DESCA, product.MCODE })) == 0;
         }
 
         /// <summary>True while no other group has the group's code (FCODE); items are not checked.</summary>
@@ -376,12 +391,12 @@ IF OBJECT_ID('UNITS') IS NULL CREATE TABLE UNITS (UNITNAME NVARCHAR(50) PRIMARY 
         #region Reads
 
         /// <summary>The MENUITEM row of an item; null when there is none.</summary>
-        internal TMenuitem GetMenuItem(string mcode)
+        internal Product GetMenuItem(string mcode)
         {
-            return Read(conn => conn.QueryFirstOrDefault<TMenuitem>("SELECT * FROM MENUITEM WHERE MCODE = @mcode", new { mcode }));
+            return Read(conn => conn.QueryFirstOrDefault<Product>("SELECT * FROM MENUITEM WHERE MCODE = @mcode", new { mcode }));
         }
 
-        /// <summary>A product with its stock levels and divisions. Result: the Product.</summary>
+        /// <summary>A product with its stock levels and divisions, which becomes the product checked and saved here. Result: the Product.</summary>
         public Task<FunctionResponse> GetProductByMCode(string mcode)
         {
             return Task.Run(() => Try.Run(() =>
@@ -395,6 +410,7 @@ IF OBJECT_ID('UNITS') IS NULL CREATE TABLE UNITS (UNITNAME NVARCHAR(50) PRIMARY 
                     return found;
                 });
                 found.MultiDivisions = StaticCollection.DivisionList.Where(d => ("," + found.DIVISIONS + ",").Contains("," + d.INITIAL + ",")).ToObservableCollection();
+                product = found;
                 return found;
             }));
         }

@@ -92,8 +92,9 @@ namespace ImsPosLibraryCore.Helper
         /// <summary>The detail columns of BARCODE_DETAIL (all but its keys BARCODE and MCODE), with no values.</summary>
         public static List<BarcodeDetail> BCodeDetails => Get<BarcodeDetail>("SELECT COLUMN_NAME, DATA_TYPE, ISNULL(CHARACTER_MAXIMUM_LENGTH, 0) COL_LENGTH FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'BARCODE_DETAIL' AND COLUMN_NAME NOT IN ('BARCODE', 'MCODE') ORDER BY ORDINAL_POSITION");
 
-        /// <summary>The unit names in use: the products' base units and their alternate units.</summary>
-        public static List<string> Units => Get<string>("SELECT BASEUNIT FROM MENUITEM WHERE ISNULL(BASEUNIT, '') <> '' UNION SELECT ALTUNIT FROM MULTIALTUNIT WHERE ISNULL(ALTUNIT, '') <> ''");
+        /// <summary>The unit names: the products' base units and their alternate units, and the units added on their own (UNITS).</summary>
+        public static List<string> Units => Get<string>(UnitNames);
+        private const string UnitNames = "SELECT BASEUNIT FROM MENUITEM WHERE ISNULL(BASEUNIT, '') <> '' UNION SELECT ALTUNIT FROM MULTIALTUNIT WHERE ISNULL(ALTUNIT, '') <> '' UNION SELECT UNITNAME FROM UNITS";
 
         /// <summary>The kinds of product in use (the PTYPE codes of MENUITEM).</summary>
         public static List<ProductType> PTypeList => Get<ProductType>("SELECT DISTINCT ISNULL(PTYPE, 0) PTYPEID FROM MENUITEM ORDER BY PTYPEID");

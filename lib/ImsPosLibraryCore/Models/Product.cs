@@ -33,7 +33,7 @@ namespace ImsPosLibraryCore.Models
         {
             if (string.IsNullOrEmpty(mcode)) return;
             var data = new ProductSaveAndUpdate();
-            TMenuitem row = data.GetMenuItem(mcode);
+            Product row = data.GetMenuItem(mcode);
             if (row == null) return;
             GlobalClass.CopyPropertyValues(row, this);
             if (withAlternateUnits)
