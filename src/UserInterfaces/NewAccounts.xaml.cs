@@ -33,6 +33,8 @@ namespace POS.UserInterfaces
                     // Set only after a successful save, so callers should read it only when
                     // DialogResult is true.
                     newaccount = vewModel.LAccount;
+                    // The voucher screens' account lists read the new account again.
+                    ImsPosLibraryCore.Helper.StaticCollection.Refresh("account");
                 }
                 else
                 {

@@ -179,8 +179,8 @@ namespace POS.ViewModel
             using (SqlConnection cn = new SqlConnection(GlobalClass.DataConnectionString))
             {
 
-                // The moved account is read fresh from the database, so the update writes its
-                // stored values and not the partial copy held in the tree.
+                // The moved account is read fresh from the database; only where it stands is
+                // written back, as the read holds some of its columns only.
                 _SelectedCutObj = cn.Query<Account>("SELECT  ACID,ACNAME,ACCODE,[ADDRESS],CRLIMIT,CRPERIOD,EMAIL,FAX,ISNULL(HASSUBLEDGER,0) HASSUBLEDGER,ISACTIVE,LEVELS,MCAT,IsBasicAc" +
                     ",PARENT,[TYPE],PHONE,SALEREF,VATNO,ACTYPE, PTYPE FROM RMD_ACLIST" +
                      " WHERE ACID = @ACID", SelectedCutObj).First();
@@ -203,7 +203,11 @@ namespace POS.ViewModel
                 _SelectedCutObj.ParentID = SelectedPasteObj.Parent.NodeID;
             }
             LAccount = _SelectedCutObj;
-            if (UpdateLAccount())
+            FunctionResponse moved = MessageBox.Show("You are about to save current operation. Do you want to proceed?", "Save Data", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes
+                ? new AccountSaveAndUpdate(LAccount).MoveAccount() : new FunctionResponse();
+            if (moved.status == "error")
+                MessageBox.Show(moved.result.ToString(), FormTitle, MessageBoxButton.OK, MessageBoxImage.Warning);
+            if (moved.status == "ok")
             {
                 // After a successful update the values are copied back into the cut node, and then
                 // the whole tree is rebuilt.

@@ -26,6 +26,14 @@ namespace POS.Tests
             Assert.Equal("A,B", p.Get<string>("DIVISIONS"));
         }
 
+        /// <summary>An account made where no Active box is shown is saved active, so the account lists offer it.</summary>
+        [Fact]
+        public void NewAccountIsActive()
+        {
+            var p = (DynamicParameters)typeof(AccountSaveAndUpdate).GetMethod("Params", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new Account { ACNAME = "Ram Traders" } });
+            Assert.Equal((byte)1, p.Get<byte>("ISACTIVE"));
+        }
+
         /// <summary>A unit added on its own (Product Master's "+" writes it to UNITS) is in the unit list.</summary>
         [Fact]
         public void UnitListReadsTheUnitsAddedOnTheirOwn()

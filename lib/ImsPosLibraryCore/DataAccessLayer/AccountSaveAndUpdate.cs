@@ -155,6 +155,12 @@ namespace ImsPosLibraryCore.DataAccessLayer
             });
         }
 
+        /// <summary>Moves the account given to the constructor under its PARENT at its LEVELS; nothing else of it changes.</summary>
+        public FunctionResponse MoveAccount()
+        {
+            return Try.Run(() => Run((conn, tran) => conn.Execute("UPDATE RMD_ACLIST SET PARENT = @PARENT, LEVELS = @LEVELS WHERE ACID = @ACID", new { account.PARENT, account.LEVELS, account.ACID }, tran) > 0));
+        }
+
         /// <summary>Deletes the account given to the constructor; a group that still holds accounts is refused.</summary>
         public FunctionResponse DeleteAccount()
         {

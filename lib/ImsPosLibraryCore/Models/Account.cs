@@ -16,7 +16,8 @@ namespace ImsPosLibraryCore.Models
         public string MAPID { get { return _MAPID; } set { _MAPID = value; OnPropertyChanged("MAPID"); } }
         private string _DIV;
         public string DIV { get { return _DIV; } set { _DIV = value; OnPropertyChanged("DIV"); } }
-        private byte _ISACTIVE;
+        // A new account starts active: a screen without an Active box (the new-account dialog) leaves it so.
+        private byte _ISACTIVE = 1;
         public byte ISACTIVE { get { return _ISACTIVE; } set { _ISACTIVE = value; OnPropertyChanged("ISACTIVE"); } }
         private byte _IsBasicAc;
         public byte IsBasicAc { get { return _IsBasicAc; } set { _IsBasicAc = value; OnPropertyChanged("IsBasicAc"); } }
