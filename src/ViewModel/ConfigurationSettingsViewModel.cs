@@ -64,6 +64,8 @@ namespace POS.ViewModel
         }
         public override void LoadMethod(object parameter)
         {
+            if (SelectedSLedger == null)
+                return;
             // The form edits a copy, so changes do not reach the list item until they are saved.
             subledgerObj = SelectedSLedger.CopyPropertyValues(new ImsPosLibraryCore.Models.subLedger()) as ImsPosLibraryCore.Models.subLedger;
             // The item being edited is taken out of the list. UndoMethod reloads the whole list

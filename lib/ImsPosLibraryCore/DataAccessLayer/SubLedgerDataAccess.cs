@@ -18,8 +18,11 @@ namespace ImsPosLibraryCore.DataAccessLayer
                 return conn.Query<subLedger>("SELECT SERIAL, ACID, ACNAME, ACCODE FROM RMD_SUBLEDGER ORDER BY SERIAL").ToList();
         }
 
+        /// <summary>Saves a new sub-ledger; one without an ACID takes "SL" and its SERIAL, the key the vouchers' sub-ledger lines name.</summary>
         public bool SaveSubLedger(subLedger subledger)
         {
+            if (string.IsNullOrEmpty(subledger.ACID))
+                subledger.ACID = "SL" + subledger.SERIAL;
             return Execute("INSERT INTO RMD_SUBLEDGER (SERIAL, ACID, ACNAME, ACCODE) VALUES (@SERIAL, @ACID, @ACNAME, @ACCODE)", subledger);
         }
 

@@ -312,9 +312,8 @@ namespace POS.ViewModel.Configuration
             }
 
             PBarCodeCollection.Add(item);
-            // The whole collection is passed, so every barcode still listed in it is inserted
-            // again on each add, not only the new one.
-            SaveBarCode(PBarCodeCollection);
+            // Only the new barcode is saved: those listed before it were saved by their own Add.
+            SaveBarCode(new ObservableCollection<Barcode> { item });
             // Keeps _BarcodeList at one entry per BCODE: an older entry with the same code is
             // replaced.
             if (_BarcodeList.Any(x => x.BCODE == item.BCODE))
@@ -372,7 +371,9 @@ namespace POS.ViewModel.Configuration
                 {
                     string query = @"INSERT INTO BARCODE(BCODE, MCODE, UNIT, ISSUENO, EDATE, BCODEID, SUPCODE, BATCHNO, EXPIRY, INVNO, DIV, FYEAR, SRATE, REMARKS)
                                         VALUES (@BCODE, @MCODE, @UNIT, @ISSUENO, @EDATE, (SELECT MAX(BCODEID) + 1 BCODEID from BARCODE), @SUPCODE, @BATCHNO, @EXPIRY, @INVNO, @DIV, @FYEAR, @SRATE, @REMARKS)";
-                    if (connection.Execute(query, ListOfProductsWithBarcode) > 0)
+                    // A barcode mapped here is issued by no voucher (ISSUENO) and dated today in the current fiscal year.
+                    if (connection.Execute(query, ListOfProductsWithBarcode.Select(b => new { b.BCODE, b.MCODE, b.UNIT, ISSUENO = (string)null, EDATE = System.DateTime.Today,
+                        b.SUPCODE, b.BATCHNO, b.EXPIRY, b.INVNO, b.DIV, FYEAR = GlobalClass.CurFiscalYear.PhiscalID, b.SRATE, b.REMARKS })) > 0)
                     {
                         System.Windows.MessageBox.Show("Barcode saved succefully");
                         FocusedElement = 1;

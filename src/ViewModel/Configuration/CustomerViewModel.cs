@@ -83,6 +83,7 @@ namespace POS.ViewModel.Configuration
 
         public CustomerViewModel()
         {
+            customer = new ImsPosLibraryCore.Models.TCustomerProfile();
             CPList = new ObservableCollection<TCustomerProfile>(cda.GetAllCustomerProfiles());
         }
 
