@@ -1,4 +1,7 @@
 using POS.Library;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -18,6 +21,30 @@ namespace POS.UserInterfaces
             // The field keeps the same view model that is bound, so the combo search below works
             // on exactly the bound data.
             this.DataContext = vmUserSetting = new ViewModel.UserSettingViewModel();
+            vmUserSetting.PropertyChanged += vmUserSetting_PropertyChanged;
+        }
+
+        private bool showingDivisions;
+
+        private void Divisions_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // The branches chosen are the divisions the user may log into (UserDivisions: name, initial).
+            if (showingDivisions) return;
+            showingDivisions = true;
+            vmUserSetting.UserDivisions = lbDivisions.SelectedItems.Cast<KeyValuePair<string, string>>().ToDictionary(x => x.Key, x => x.Value);
+            showingDivisions = false;
+        }
+
+        private void vmUserSetting_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // A user shown (or the form cleared) shows its branches chosen.
+            if (e.PropertyName != "UserDivisions" || showingDivisions) return;
+            showingDivisions = true;
+            lbDivisions.SelectedItems.Clear();
+            foreach (KeyValuePair<string, string> d in lbDivisions.Items)
+                if (vmUserSetting.UserDivisions?.ContainsKey(d.Key) == true)
+                    lbDivisions.SelectedItems.Add(d);
+            showingDivisions = false;
         }
 
         private void ComboBox_KeyDown(object sender, KeyEventArgs e)

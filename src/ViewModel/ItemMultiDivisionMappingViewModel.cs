@@ -3,6 +3,8 @@ using ImsPosLibrary.Helpers;
 using ImsPosLibraryCore.Helper;
 using ImsPosLibraryCore.Models;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using System.Data.SqlClient;
 
 using System.Windows;
@@ -22,9 +24,19 @@ namespace POS.ViewModel
             }
         }
         /// <summary>
-        /// No NewNode_PropertyChanged override here, so RowChanged is set by the base class
-        /// behaviour.
+        /// The grid edits a row's DIVISIONS (initials separated by commas): the row takes the
+        /// divisions they name, which UpdateProduct saves, and is marked changed.
         /// </summary>
+        protected override void NewNode_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "DIVISIONS")
+            {
+                Product mi = (Product)sender;
+                mi.MultiDivisions = new ObservableCollection<TDivision>(DivisionList.Where(d => (mi.DIVISIONS ?? "").Split(',').Select(x => x.Trim()).Contains(d.INITIAL)));
+                mi.RowChanged = 1;
+            }
+        }
+
         protected override void UpdateProduct(Product mi, SqlCommand cmdsave)
         {
 

@@ -214,9 +214,9 @@ namespace POS.ViewModel
             {
                 divId = salesTerminal.Division;
             }
-            // The division is kept from the selected node or terminal, so a new terminal is placed
-            // under the division the user is working in.
-            salesTerminal = new SalesTerminal() { Division = divId };
+            // The division is kept from the selected node or terminal, else it is the division
+            // logged into, so a new terminal is placed under a division of the tree.
+            salesTerminal = new SalesTerminal() { Division = string.IsNullOrEmpty(divId) ? GlobalClass.DIVISION : divId };
             IsInitialEnable = true;
         }
 
