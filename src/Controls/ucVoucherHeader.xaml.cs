@@ -67,6 +67,16 @@ namespace POS.Controls
         {
             get => spParty.Visibility == Visibility.Visible; set => ShowPanel(spParty, value);
         }
+        /// <summary>The sales order's customer (TRNAC).</summary>
+        public bool CustomerVisible
+        {
+            get => spCustomer.Visibility == Visibility.Visible; set => ShowPanel(spCustomer, value);
+        }
+        /// <summary>The purchase order's supplier, its item listing and the popups that fill it from the supplier's items or requisitions.</summary>
+        public bool SupplierVisible
+        {
+            get => wpSupplier.Visibility == Visibility.Visible; set => ShowPanel(wpSupplier, value);
+        }
         /// <summary>Shows a party panel bound to the voucher (the DataContext it inherits), or hides it unbound.</summary>
         private static void ShowPanel(FrameworkElement panel, bool value)
         {

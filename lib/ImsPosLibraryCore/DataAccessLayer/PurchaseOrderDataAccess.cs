@@ -19,11 +19,15 @@ namespace ImsPosLibraryCore.DataAccessLayer
 
         public string ConnString { get; set; }
 
-        /// <summary>The orders of the voucher type in the current division and fiscal year, newest first.</summary>
+        /// <summary>
+        /// The orders of the voucher type in the current division and fiscal year, newest first,
+        /// each with VNO (its number as text), INITIAL (its division) and POST, which the screen's
+        /// Load reads as it does of ListOfVouchers' rows.
+        /// </summary>
         public IEnumerable<object> GetVoucherList(VoucherTypeEnum voucherType)
         {
             using (var conn = new SqlConnection(ConnString))
-                return conn.Query("SELECT VCHRNO, CHALANNO, TRNDATE, BSDATE, TRNAC, BILLTO, NETAMNT FROM RMD_ORDERMAIN WHERE LEFT(VCHRNO, 2) = @prefix " +
+                return conn.Query("SELECT VCHRNO, SUBSTRING(VCHRNO, LEN(@prefix) + 1, CHARINDEX('-', VCHRNO + '-') - LEN(@prefix) - 1) VNO, DIVISION INITIAL, POST, CHALANNO, TRNDATE, BSDATE, TRNAC, BILLTO, NETAMNT FROM RMD_ORDERMAIN WHERE LEFT(VCHRNO, 2) = @prefix " +
                     "AND DIVISION = @DIVISION AND PhiscalID = @PhiscalID ORDER BY TRNDATE DESC, VCHRNO DESC",
                     new { prefix = GlobalClass.GetVoucherDefaultPrefix(voucherType), GlobalClass.DIVISION, GlobalClass.CurFiscalYear.PhiscalID }).ToList();
         }
