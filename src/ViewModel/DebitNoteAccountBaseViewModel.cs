@@ -145,10 +145,10 @@ namespace POS.ViewModel
             {
                 if (base.LoadVoucher())
                 {
-                   // The VAT ledger line is left out of the editable grid because save always
-                   // rebuilds it from vatAmount. If it were loaded here, saving again would post
-                   // VAT twice.
-                   TrntranList = new ObservableCollection<TrnTran>(TrnMainBaseModelObj.TrntranList.Where(X=>X.A_ACID!=GlobalSetting.VATAc));
+                   // The VAT and party ledger lines are left out of the editable grid because save
+                   // always rebuilds them from vatAmount and netAmount. If they were loaded here,
+                   // saving again would post them twice.
+                   TrntranList = new ObservableCollection<TrnTran>(TrnMainBaseModelObj.TrntranList.Where(X=>X.A_ACID!=GlobalSetting.VATAc && X.A_ACID!=TrnMainBaseModelObj.TRNAC));
                     // Re-attach the handler because a new collection is assigned; the old
                     // subscription does not carry over.
                     TrntranList.CollectionChanged += TrntranList_CollectionChanged;
