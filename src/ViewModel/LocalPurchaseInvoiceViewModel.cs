@@ -1031,7 +1031,7 @@ namespace POS.ViewModel
                 return;
             }
             POS.Controls.PartyWiseItemList.PartyWiseItemListViewModel vm = null;
-            vm = new POS.Controls.PartyWiseItemList.PartyWiseItemListViewModel(VoucherTypeEnum.LocalPurchaseInvoice, (PurchaseOrderWiseIsChecked) ? "POWISE" : null);
+            vm = new POS.Controls.PartyWiseItemList.PartyWiseItemListViewModel(VoucherTypeEnum.PurchaseInvoice, (PurchaseOrderWiseIsChecked) ? "POWISE" : null);
 
             if (vm.checkPartyWiseItemList(this.TrnMainBaseModelObj.PARAC))
             {

@@ -1433,7 +1433,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             }
             else if (SalesOrderWiseIsChecked == true)
             {
-                partyWiseItemListViewModel = new PartyWiseItemListViewModel(VoucherTypeEnum.Sales, "byorder");
+                partyWiseItemListViewModel = new PartyWiseItemListViewModel(VoucherTypeEnum.TaxInvoice, "byorder");
             }
             else
             {
