@@ -86,16 +86,8 @@ namespace POS.ViewModel
             {
                 TrnProd bt = new TrnProd();
                 GlobalClass.CopyPropertyValuesOnlyPresent(item, bt);
-                // Swaps are read from the untouched source item, so each pair exchanges cleanly
-                // without a temporary. A line already outward (saved before, or loaded back) stays
-                // as it is.
-                if (item.RealQty == 0)
-                {
-                bt.RealQty = item.REALQTY_IN;
-                bt.REALQTY_IN = item.RealQty;
-                bt.ALTQTY_IN = item.AltQty;
-                bt.AltQty = item.ALTQTY_IN;
-                }
+                // A line already outward (saved before, or loaded back) stays as it is.
+                bt.TurnOutward();
 
 
                 bt.VoucherType = VoucherTypeEnum.PurchaseReturn;
