@@ -187,7 +187,7 @@ namespace POS.ViewModel
                 return;
             }
 
-            VoucharWiseItemListViewModel voucharWiseItemListViewModelObj = new VoucharWiseItemListViewModel(VoucherTypeEnum.Sales);
+            VoucharWiseItemListViewModel voucharWiseItemListViewModelObj = new VoucharWiseItemListViewModel(VoucherTypeEnum.SalesReturn);
             if (voucharWiseItemListViewModelObj.checkVoucherWiseItemList(TrnMainBaseModelObj.REFORDBILL))
             {
                
@@ -219,6 +219,7 @@ namespace POS.ViewModel
                             tprod.QuantityDifference = tprod.Quantity - tprod.QUANTITY2;
                             tprod.Quantity = tprod.QUANTITY2;
                             tprod.RealQty = tprod.QUANTITY2;
+                            tprod.AltQty = tprod.QUANTITY2;
                             tprod.WAREHOUSE = voucharWiseItemListViewModelObj.WareHouse;
                             TrnMainBaseModelObj.ProdList.Add(tprod);
                         }
