@@ -325,6 +325,7 @@ namespace POS.ViewModel
                             item.QuantityDifference = item.Quantity - item.QUANTITY2;                           
                             item.Quantity = item.QUANTITY2;
                             item.REALQTY_IN = item.QUANTITY2;
+                            item.ALTQTY_IN = item.QUANTITY2;
                             item.WAREHOUSE = hh.WareHouse;
                             this.TrnMainBaseModelObj.ProdList.Add(item);
                         }

@@ -708,8 +708,9 @@ HAVING GOODSRECEIVEDQTY > SUM(ISNULL(TP_PI.REALQTY_IN,0))";
         /// <summary>
         /// Maps one dynamic row to a grid row. The remaining quantity becomes Quantity, and the
         /// order or delivery number is kept as INVOICENO so the new voucher points back to it.
-        /// Columns a query leaves out (PRATE, CRATE, TDate) fall back to 0 or today; accessing them
-        /// on Dapper rows is expected to give null.
+        /// Columns a query leaves out (PRATE, CRATE, TDate, and the purchase-return list's ALTRATE
+        /// and CONFACTOR) fall back to 0, today, the line's rate or 1; accessing them on Dapper rows
+        /// is expected to give null.
         /// </summary>
         protected TrnProd GetTrnProd(dynamic l)
         {
@@ -727,8 +728,8 @@ HAVING GOODSRECEIVEDQTY > SUM(ISNULL(TP_PI.REALQTY_IN,0))";
             prod.BC = l.BARCODE;
             prod.UNIT = l.UNIT;
             prod.ALTUNIT = l.ALTUNIT;
-            prod.ALTRATE = l.ALTRATE;
-            prod.CONFACTOR = l.CONFACTOR;
+            prod.ALTRATE = l.ALTRATE ?? prod.RATE;
+            prod.CONFACTOR = l.CONFACTOR ?? 1;
             prod.WAREHOUSE = l.WAREHOUSE;
             prod.PRATE = l.PRATE ?? 0;
             prod.CRATE = l.CRATE ?? 0;
