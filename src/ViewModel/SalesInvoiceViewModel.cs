@@ -1429,7 +1429,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             PartyWiseItemListViewModel partyWiseItemListViewModel = null;
             if (DeliveryWiseIsChecked == true)
             {
-                partyWiseItemListViewModel = new PartyWiseItemListViewModel(VoucherTypeEnum.Sales, null);
+                partyWiseItemListViewModel = new PartyWiseItemListViewModel(VoucherTypeEnum.TaxInvoice, null);
             }
             else if (SalesOrderWiseIsChecked == true)
             {
