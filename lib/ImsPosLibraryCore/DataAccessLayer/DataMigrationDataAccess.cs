@@ -9,6 +9,12 @@ namespace ImsPosLibraryCore.DataAccessLayer
     {
         private readonly MTrnMain trnMain;
 
+        /// <summary>The head of the sale, with the service charge in STAXVALUE as the voucher save writes it and Bill Preview reads it.</summary>
+        private const string MainInsert = @"INSERT INTO TRNMAIN (guid, VCHRNO, VoucherType, TRN_DATE, TRNDATE, BSDATE, DIVISION, PhiscalID, TRNAC, PARAC, TRNMODE, TRNUSER, TERMINAL, TRNTIME,
+    BILLTO, BILLTOADD, BILLTOTEL, REFBILL, VNUM, EXPORT, TOTAMNT, DCAMNT, STAXVALUE, TAXABLE, NONTAXABLE, VATAMNT, ROUNDOFF, NETAMNT, TENDER, EDATE)
+VALUES (@guid, @VCHRNO, @VoucherType, @TRN_DATE, @TRNDATE, @BSDATE, @DIVISION, @PhiscalID, @TRNAC, @PARAC, @TRNMODE, @TRNUSER, @TERMINAL, @TRNTIME,
+    @BILLTO, @BILLTOADD, @BILLTOTEL, @REFBILL, @VNUM, @EXPORT, @TOTAMNT, @DCAMNT, @STAX, @TAXABLE, @NONTAXABLE, @VATAMNT, @ROUNDOFF, @NETAMNT, @TENDER, @Edate)";
+
         public DataMigrationDataAccess(MTrnMain trnMain)
         {
             this.trnMain = trnMain;
@@ -22,10 +28,7 @@ namespace ImsPosLibraryCore.DataAccessLayer
         {
             return Try.InTransaction(ConnectionDbInfo.ConnectionString, (conn, tran) =>
             {
-                conn.Execute(@"INSERT INTO TRNMAIN (guid, VCHRNO, VoucherType, TRN_DATE, TRNDATE, BSDATE, DIVISION, PhiscalID, TRNAC, PARAC, TRNMODE, TRNUSER, TERMINAL, TRNTIME,
-    BILLTO, BILLTOADD, BILLTOTEL, REFBILL, VNUM, EXPORT, TOTAMNT, DCAMNT, STAX, TAXABLE, NONTAXABLE, VATAMNT, ROUNDOFF, NETAMNT, TENDER, EDATE)
-VALUES (@guid, @VCHRNO, @VoucherType, @TRN_DATE, @TRNDATE, @BSDATE, @DIVISION, @PhiscalID, @TRNAC, @PARAC, @TRNMODE, @TRNUSER, @TERMINAL, @TRNTIME,
-    @BILLTO, @BILLTOADD, @BILLTOTEL, @REFBILL, @VNUM, @EXPORT, @TOTAMNT, @DCAMNT, @STAX, @TAXABLE, @NONTAXABLE, @VATAMNT, @ROUNDOFF, @NETAMNT, @TENDER, @Edate)", trnMain, tran);
+                conn.Execute(MainInsert, trnMain, tran);
                 conn.Execute(@"INSERT INTO TRNPROD (VCHRNO, DIVISION, PhiscalID, VoucherType, SNO, MCODE, ITEMDESC, UNIT, ALTUNIT, WAREHOUSE, BC, Quantity, REALQTY, ALTQTY,
     EXRATE, RATE, REALRATE, ALTRATE, AMOUNT, ISVAT, DISCOUNT, SERVICETAX, TAXABLE, NONTAXABLE, VAT, NETAMOUNT)
 VALUES (@VCHRNO, @DIVISION, @PhiscalID, @VoucherType, @SNO, @MCODE, @ITEMDESC, @UNIT, @ALTUNIT, @WAREHOUSE, @BC, @Quantity, @RealQty, @AltQty,
