@@ -122,13 +122,18 @@ namespace ImsPosLibraryCore.DataAccessLayer
             });
         }
 
-        /// <summary>Saves the voucher and marks it posted, as one step for an order.</summary>
+        /// <summary>
+        /// Posts the voucher loaded on an order's screen (Post is offered on a loaded voucher only)
+        /// as the Voucher Posting screen does, under its own number and by the user logged in.
+        /// </summary>
         public FunctionResponse PostData()
         {
-            var saved = SaveData();
-            if (saved.status != "ok") return saved;
-            PostVoucher(TrnMain);
-            return saved;
+            return Try.Run(() =>
+            {
+                TrnMain.POSTUSER = GlobalClass.CurUser?.username;
+                PostVoucher(TrnMain);
+                return TrnMain.VCHRNO;
+            });
         }
 
         /// <summary>
