@@ -28,7 +28,7 @@ namespace ImsPosLibraryCore.DataAccessLayer
         private const string MainColumns = "VCHRNO, CHALANNO, DIVISION, PhiscalID, TRNDATE, BSDATE, TRNTIME, TRN_DATE, EDATE, TRNUSER, EDITUSER, TERMINAL, " +
             "TRNAC, PARAC, RETTO, TRNMODE, BILLTO, BILLTOADD, REFBILL, REFORDBILL, REMARKS, ORDERS, CHEQUENO, CHEQUEDATE, COSTCENTER, MWAREHOUSE, " +
             "CONFIRMEDBY, POST, POSTUSER, TOTAMNT, DCAMNT, TAXABLE, NONTAXABLE, VATAMNT, ROUNDOFF, NETAMNT, TOTALFLATDISCOUNT, TENDER, CHANGE, VATBILL, INDDIS, guid, " +
-            "EXRATE, FCURRENCY, EXPORT, VMODE, BILLTOPAN, BILLTOTEL";
+            "EXRATE, FCURRENCY, EXPORT, VMODE, BILLTOPAN, BILLTOTEL, STATUS";
 
         /// <summary>The line columns a voucher line is loaded from (VoucherType, stored as its prefix, is left out).</summary>
         private const string ProdColumns = "P.VCHRNO, P.DIVISION, P.PhiscalID, P.SNO, P.MCODE, P.ITEMDESC, P.DESCRIPTION, P.UNIT, P.ALTUNIT, P.BATCH, P.BC, P.WAREHOUSE, " +
@@ -232,7 +232,7 @@ IF OBJECT_ID('" + StockAdjustmentTable + @"') IS NULL
                 EDITUSER = m.EditUser, m.TERMINAL, m.TRNAC, m.PARAC, m.RETTO, m.TRNMODE, m.BILLTO, m.BILLTOADD, m.REFBILL, m.REFORDBILL, m.REMARKS,
                 m.ORDERS, m.CHEQUENO, m.CHEQUEDATE, m.COSTCENTER, m.MWAREHOUSE, m.CONFIRMEDBY, m.POST, m.POSTUSER, m.TOTAMNT, m.DCAMNT, m.TAXABLE,
                 m.NONTAXABLE, m.VATAMNT, STAXVALUE = m.STAX, m.ROUNDOFF, m.NETAMNT, m.TOTALFLATDISCOUNT, m.TENDER, m.CHANGE, m.VATBILL, m.INDDIS, m.guid,
-                m.EXRATE, FCURRENCY = m.FCurrency, m.EXPORT, m.VMODE, m.BILLTOPAN, m.BILLTOTEL
+                m.EXRATE, FCURRENCY = m.FCurrency, m.EXPORT, m.VMODE, m.BILLTOPAN, m.BILLTOTEL, m.STATUS
             };
         }
 

@@ -117,6 +117,9 @@ namespace ImsPosLibraryCore.Models
         public decimal STAMP { get { return _STAMP; } set { _STAMP = value; OnPropertyChanged("STAMP"); } }
         private byte _POST;
         public byte POST { get { return _POST; } set { _POST = value; OnPropertyChanged("POST"); } }
+        private byte _STATUS;
+        /// <summary>0 while the voucher is open: the order lists of the sales bill and the delivery list offer it.</summary>
+        public byte STATUS { get { return _STATUS; } set { _STATUS = value; OnPropertyChanged("STATUS"); } }
         private byte _VATBILL;
         public byte VATBILL { get { return _VATBILL; } set { _VATBILL = value; OnPropertyChanged("VATBILL"); } }
         private byte _INDDIS;
