@@ -145,10 +145,10 @@ namespace POS.ViewModel
             {
                 if (base.LoadVoucher())
                 {
-                   // The VAT and party ledger lines are left out of the editable grid because save
-                   // always rebuilds them from vatAmount and netAmount. If they were loaded here,
-                   // saving again would post them twice.
-                   TrntranList = new ObservableCollection<TrnTran>(TrnMainBaseModelObj.TrntranList.Where(X=>X.A_ACID!=GlobalSetting.VATAc && X.A_ACID!=TrnMainBaseModelObj.TRNAC));
+                   // The VAT, party and discount ledger lines are left out of the editable grid
+                   // because save always rebuilds them from vatAmount, netAmount and
+                   // FlatDiscountValue. If they were loaded here, saving again would post them twice.
+                   TrntranList = new ObservableCollection<TrnTran>(TrnMainBaseModelObj.TrntranList.Where(X=>X.A_ACID!=GlobalSetting.VATAc && X.A_ACID!=TrnMainBaseModelObj.TRNAC && X.A_ACID!=GlobalSetting.DiscountAc));
                     // Re-attach the handler because a new collection is assigned; the old
                     // subscription does not carry over.
                     TrntranList.CollectionChanged += TrntranList_CollectionChanged;
@@ -318,8 +318,9 @@ namespace POS.ViewModel
                         // into the saved model only and never show up in the on-screen grid.
                         TrnMainBaseModelObj.TrntranList = GlobalClass.CloneJson(TrntranList);
 
-                    // A credit note debits VAT and credits the party for the net. Every other type
-                    // does the reverse: VAT is credited and the party is debited.
+                    // A credit note debits VAT and credits the party for the net and the discount
+                    // account for the flat discount. Every other type does the reverse: VAT is
+                    // credited and the party and the discount are debited.
                     if (TrnMainBaseModelObj.VoucherType == VoucherTypeEnum.CreditNote)
                     {
                         // A VAT line is added only when VAT is positive, so a zero-rate or fully
@@ -331,6 +332,10 @@ namespace POS.ViewModel
                         // ACNAME is left empty here; only the account id is set for the party
                         // line.
                         TrnMainBaseModelObj.TrntranList.Add(new TrnTran() { A_ACID = TrnMainBaseModelObj.TRNAC, CRAMNT = netAmount, DRAMNT = 0,NARATION=TrnMainBaseModelObj.REMARKS, AccountItem = new TAcList() { ACID = TrnMainBaseModelObj.TRNAC, ACNAME = "" } });
+                        if (FlatDiscountValue > 0)
+                        {
+                            TrnMainBaseModelObj.TrntranList.Add(new TrnTran() { A_ACID = GlobalSetting.DiscountAc, CRAMNT = FlatDiscountValue, DRAMNT = 0, AccountItem = new TAcList() { ACID = GlobalSetting.DiscountAc, ACNAME = "Discount A/C" } });
+                        }
                     }
                     else
                     {
@@ -339,6 +344,10 @@ namespace POS.ViewModel
                             TrnMainBaseModelObj.TrntranList.Add(new TrnTran() { A_ACID = GlobalSetting.VATAc, CRAMNT = vatAmount, DRAMNT = 0, AccountItem = new TAcList() { ACID = GlobalSetting.VATAc, ACNAME = "VAT A/C" } });
                         }
                         TrnMainBaseModelObj.TrntranList.Add(new TrnTran() { A_ACID = TrnMainBaseModelObj.TRNAC, CRAMNT = 0, DRAMNT = netAmount,NARATION = TrnMainBaseModelObj.REMARKS, AccountItem = new TAcList() { ACID = TrnMainBaseModelObj.TRNAC, ACNAME = "" } });
+                        if (FlatDiscountValue > 0)
+                        {
+                            TrnMainBaseModelObj.TrntranList.Add(new TrnTran() { A_ACID = GlobalSetting.DiscountAc, CRAMNT = 0, DRAMNT = FlatDiscountValue, AccountItem = new TAcList() { ACID = GlobalSetting.DiscountAc, ACNAME = "Discount A/C" } });
+                        }
                     }
                     // This must run after the VAT and party lines are appended so that they are
                     // included in the prepared list.
