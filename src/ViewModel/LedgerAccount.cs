@@ -598,7 +598,9 @@ namespace POS.ViewModel
                 if (UpdateLAccount())
                 {
                     // The saved values are copied into the existing tree node rather than the tree
-                    // being reloaded.
+                    // being reloaded; the node keeps its place (parent and children) in the tree.
+                    LAccount.Parent = SelectedItem.Parent;
+                    LAccount.Children = SelectedItem.Children;
                     GlobalClass.CopyPropertyValues(LAccount, SelectedItem);
                     ExecuteUndo(null);
                     ImsPosLibraryCore.Helper.StaticCollection.Refresh("account");

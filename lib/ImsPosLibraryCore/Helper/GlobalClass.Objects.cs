@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 
 namespace ImsPosLibraryCore.Helper
@@ -22,7 +23,8 @@ namespace ImsPosLibraryCore.Helper
 
         /// <summary>
         /// Copies every public property of source to the destination's settable property of the
-        /// same name and a compatible type, and returns the destination.
+        /// same name and a compatible type, and returns the destination. Where a type hides a base
+        /// property (new), the most derived property of the name is the one copied.
         /// </summary>
         public static T CopyPropertyValues<T>(object source, T destination)
         {
@@ -38,15 +40,22 @@ namespace ImsPosLibraryCore.Helper
 
         private static void CopyProperties(object source, object destination, bool skipNulls)
         {
-            foreach (var to in destination.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
+            var sources = Properties(source.GetType()).ToDictionary(p => p.Name);
+            foreach (var to in Properties(destination.GetType()).Where(p => p.CanWrite))
             {
-                var from = source.GetType().GetProperty(to.Name);
-                if (from == null || !from.CanRead || from.GetIndexParameters().Length > 0 || !to.PropertyType.IsAssignableFrom(from.PropertyType))
+                if (!sources.TryGetValue(to.Name, out var from) || !from.CanRead || !to.PropertyType.IsAssignableFrom(from.PropertyType))
                     continue;
                 var value = from.GetValue(source);
                 if (value != null || !skipNulls)
                     to.SetValue(destination, value);
             }
+        }
+
+        /// <summary>A type's public properties, one a name: of a property and one it hides, the most derived.</summary>
+        private static IEnumerable<PropertyInfo> Properties(Type type)
+        {
+            return type.GetProperties().Where(p => p.GetIndexParameters().Length == 0).GroupBy(p => p.Name)
+                .Select(g => g.Aggregate((a, b) => b.DeclaringType.IsSubclassOf(a.DeclaringType) ? b : a));
         }
 
         /// <summary>Whether two objects hold the same values, compared through their JSON form.</summary>
