@@ -398,10 +398,6 @@ namespace POS.ViewModel
                                 LAccount.ACTYPE = GetRootActype(SelectedItem);
                                 LAccount.PropertyChanged += LAccount_PropertyChanged;
                                 LAccount.AccountType = SelectedItem.AccountType;
-                                LAccount.ACCOUNTNUMBER = SelectedItem.ACCOUNTNUMBER;
-                                LAccount.BRANCH = SelectedItem.BRANCH;
-                                LAccount.BANKID = SelectedItem.BANKID;
-                                LAccount.CONTRACTPRICEID = SelectedItem.CONTRACTPRICEID;
                             }
                         }
                         SetAction(ButtonAction.Selected);
@@ -618,7 +614,8 @@ namespace POS.ViewModel
             try
             {
                 
-                var updateResult = new AccountSaveAndUpdate(LAccount).UpdateLedgerAccount();
+                // The columns the tree click's load (ATree_PropertyChanged) doesn't read keep their stored values.
+                var updateResult = new AccountSaveAndUpdate(LAccount).UpdateLedgerAccount("PTYPE", "LEADTIME", "SERIAL", "AREA_ID", "CATEGORY_ID");
 
                 if (updateResult == true)
                 {

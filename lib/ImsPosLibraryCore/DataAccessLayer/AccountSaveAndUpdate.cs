@@ -143,12 +143,15 @@ namespace ImsPosLibraryCore.DataAccessLayer
             });
         }
 
-        /// <summary>Writes the account given to the constructor over its row and payment details.</summary>
-        public bool UpdateLedgerAccount()
+        /// <summary>
+        /// Writes the account given to the constructor over its row and payment details; the
+        /// columns named (those its screen doesn't load) keep their stored values.
+        /// </summary>
+        public bool UpdateLedgerAccount(params string[] unloaded)
         {
             return Run((conn, tran) =>
             {
-                string sets = string.Join(", ", AccountColumns.Split(',').Select(c => c.Trim()).Where(c => c != "ACID").Select(c => c + " = @" + c.Trim('[', ']')));
+                string sets = string.Join(", ", AccountColumns.Split(',').Select(c => c.Trim()).Where(c => c != "ACID" && !unloaded.Contains(c)).Select(c => c + " = @" + c.Trim('[', ']')));
                 bool updated = conn.Execute("UPDATE RMD_ACLIST SET " + sets + " WHERE ACID = @ACID", Params(account), tran) > 0;
                 SavePaymentInfo(conn, tran, account);
                 return updated;
