@@ -222,13 +222,15 @@ namespace ImsPosLibraryCore.DataAccessLayer
         }
 
         /// <summary>
-        /// Replaces the item's barcodes; each barcode's details go to the BARCODE_DETAIL columns
-        /// they name (a detail value may come quoted as an SQL text, 'like this').
+        /// Replaces the item's barcodes, each with the voucher and id it was loaded with; each
+        /// barcode's details go to the BARCODE_DETAIL columns they name (a detail value may come
+        /// quoted as an SQL text, 'like this').
         /// </summary>
         private void SaveBarcodes(SqlConnection conn, IDbTransaction tran, string mcode)
         {
             conn.Execute("DELETE FROM BARCODE_DETAIL WHERE MCODE = @mcode AND BARCODE NOT IN @codes", new { mcode, codes = barcodes.Select(b => b.BCODE).DefaultIfEmpty("").ToList() }, tran);
-            Replace(conn, tran, "BARCODE", mcode, barcodes.Select(b => new { b.BCODE, MCODE = mcode, b.UNIT, b.SRATE, b.SUPCODE, b.DIV, b.BATCHNO, b.INVNO, b.EXPIRY, b.REMARKS }));
+            Replace(conn, tran, "BARCODE", mcode, barcodes.Select(b => new { b.BCODE, MCODE = mcode, b.UNIT, b.SRATE, b.SUPCODE, b.DIV, b.BATCHNO, b.INVNO, b.EXPIRY, b.REMARKS,
+                b.ISSUENO, b.EDATE, b.FYEAR, b.BCODEID }));
             foreach (Barcode b in barcodes.Where(x => x.BCodeDetails != null && x.BCodeDetails.Count > 0))
             {
                 var details = b.BCodeDetails.Where(d => Regex.IsMatch(d.COLUMN_NAME ?? "", "^[A-Za-z_][A-Za-z0-9_]*$")).ToList();

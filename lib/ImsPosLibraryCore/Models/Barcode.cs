@@ -6,7 +6,8 @@ namespace ImsPosLibraryCore.Models
 {
     /// <summary>
     /// A row of BARCODE: a barcode of an item in a unit with its selling rate, supplier, batch and
-    /// expiry, and the extra details (BCodeDetails) kept for it in BARCODE_DETAIL.
+    /// expiry, the voucher that issued it (ISSUENO, EDATE, FYEAR) and its BCODEID, and the extra
+    /// details (BCodeDetails) kept for it in BARCODE_DETAIL.
     /// </summary>
     public class Barcode : BaseModel
     {
@@ -30,6 +31,14 @@ namespace ImsPosLibraryCore.Models
         public DateTime? EXPIRY { get { return _EXPIRY; } set { _EXPIRY = value; OnPropertyChanged("EXPIRY"); } }
         private string _REMARKS;
         public string REMARKS { get { return _REMARKS; } set { _REMARKS = value; OnPropertyChanged("REMARKS"); } }
+        private string _ISSUENO;
+        public string ISSUENO { get { return _ISSUENO; } set { _ISSUENO = value; OnPropertyChanged("ISSUENO"); } }
+        private DateTime? _EDATE;
+        public DateTime? EDATE { get { return _EDATE; } set { _EDATE = value; OnPropertyChanged("EDATE"); } }
+        private string _FYEAR;
+        public string FYEAR { get { return _FYEAR; } set { _FYEAR = value; OnPropertyChanged("FYEAR"); } }
+        private int? _BCODEID;
+        public int? BCODEID { get { return _BCODEID; } set { _BCODEID = value; OnPropertyChanged("BCODEID"); } }
         private IList<BarcodeDetail> _BCodeDetails;
         public IList<BarcodeDetail> BCodeDetails { get { return _BCodeDetails; } set { _BCodeDetails = value; OnPropertyChanged("BCodeDetails"); } }
         private TDivision _Division;
