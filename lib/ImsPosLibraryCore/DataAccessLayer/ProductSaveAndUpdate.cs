@@ -327,9 +327,10 @@ FROM MENUITEM M CROSS JOIN (SELECT MCODE, LEVELS, PARENT, MGROUP FROM MENUITEM W
 
         /// <summary>
         /// Creates the tables of the lists saved with a product that the database may lack: rate
-        /// group rates, brands, models, items' brands and models, retail prices and stock levels.
+        /// group rates, brands, models, items' brands and models, retail prices, stock levels and
+        /// units. The login (GlobalClass.UpdateDatabase) runs it, so the lists read them from the start.
         /// </summary>
-        private static void EnsureTables(SqlConnection conn, IDbTransaction tran)
+        internal static void EnsureTables(SqlConnection conn, IDbTransaction tran)
         {
             conn.Execute(@"
 IF OBJECT_ID('" + ItemRateTable + @"') IS NULL CREATE TABLE " + ItemRateTable + @" (MCODE NVARCHAR(50) NOT NULL, RATEID INT NOT NULL, RATETYPE NVARCHAR(50), UNIT NVARCHAR(50), RATE DECIMAL(18, 6));

@@ -38,7 +38,8 @@ namespace ImsPosLibraryCore.Helper
 
         /// <summary>
         /// Creates the tables of the login's security questions where the database lacks them,
-        /// with the questions a user answers, and those of the user settings.
+        /// with the questions a user answers, those of the user settings and those of the product
+        /// lists (the unit list's UNITS among them).
         /// </summary>
         public static void UpdateDatabase()
         {
@@ -57,6 +58,7 @@ END
 IF OBJECT_ID('tbl_answer') IS NULL
     CREATE TABLE tbl_answer (username NVARCHAR(50) NOT NULL, questionid INT NOT NULL, answer NVARCHAR(100) NOT NULL);");
                 UserDataAccess.CreateRightsTables(conn);
+                ProductSaveAndUpdate.EnsureTables(conn, null);
             }
         }
 
