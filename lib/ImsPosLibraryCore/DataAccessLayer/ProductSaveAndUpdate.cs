@@ -222,13 +222,15 @@ namespace ImsPosLibraryCore.DataAccessLayer
         }
 
         /// <summary>
-        /// Replaces the item's barcodes; each barcode's details go to the BARCODE_DETAIL columns
-        /// they name (a detail value may come quoted as an SQL text, 'like this').
+        /// Replaces the item's barcodes, each with the voucher and id it was loaded with; each
+        /// barcode's details go to the BARCODE_DETAIL columns they name (a detail value may come
+        /// quoted as an SQL text, 'like this').
         /// </summary>
         private void SaveBarcodes(SqlConnection conn, IDbTransaction tran, string mcode)
         {
             conn.Execute("DELETE FROM BARCODE_DETAIL WHERE MCODE = @mcode AND BARCODE NOT IN @codes", new { mcode, codes = barcodes.Select(b => b.BCODE).DefaultIfEmpty("").ToList() }, tran);
-            Replace(conn, tran, "BARCODE", mcode, barcodes.Select(b => new { b.BCODE, MCODE = mcode, b.UNIT, b.SRATE, b.SUPCODE, b.DIV, b.BATCHNO, b.INVNO, b.EXPIRY, b.REMARKS }));
+            Replace(conn, tran, "BARCODE", mcode, barcodes.Select(b => new { b.BCODE, MCODE = mcode, b.UNIT, b.SRATE, b.SUPCODE, b.DIV, b.BATCHNO, b.INVNO, b.EXPIRY, b.REMARKS,
+                b.ISSUENO, b.EDATE, b.FYEAR, b.BCODEID }));
             foreach (Barcode b in barcodes.Where(x => x.BCodeDetails != null && x.BCodeDetails.Count > 0))
             {
                 var details = b.BCodeDetails.Where(d => Regex.IsMatch(d.COLUMN_NAME ?? "", "^[A-Za-z_][A-Za-z0-9_]*$")).ToList();
@@ -325,9 +327,10 @@ FROM MENUITEM M CROSS JOIN (SELECT MCODE, LEVELS, PARENT, MGROUP FROM MENUITEM W
 
         /// <summary>
         /// Creates the tables of the lists saved with a product that the database may lack: rate
-        /// group rates, brands, models, items' brands and models, retail prices and stock levels.
+        /// group rates, brands, models, items' brands and models, retail prices, stock levels and
+        /// units. The login (GlobalClass.UpdateDatabase) runs it, so the lists read them from the start.
         /// </summary>
-        private static void EnsureTables(SqlConnection conn, IDbTransaction tran)
+        internal static void EnsureTables(SqlConnection conn, IDbTransaction tran)
         {
             conn.Execute(@"
 IF OBJECT_ID('" + ItemRateTable + @"') IS NULL CREATE TABLE " + ItemRateTable + @" (MCODE NVARCHAR(50) NOT NULL, RATEID INT NOT NULL, RATETYPE NVARCHAR(50), UNIT NVARCHAR(50), RATE DECIMAL(18, 6));
