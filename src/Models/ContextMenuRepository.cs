@@ -170,6 +170,7 @@ namespace POS.Models
                 }
                 else
                 {
+                    var columnName = param.ColumnName;
                     if (new string[] { "Balance Sheet", "Profit & Loss Report" }.Any(x => x == sourceViewmodel.ReportName))
                     {
                         // Only the horizontal Balance Sheet or Profit & Loss layout splits its two
@@ -182,27 +183,27 @@ namespace POS.Models
                         {
                             if (sourceViewmodel.ReportName == "Balance Sheet")
                             {
-                                param.ColumnName = ColumnMappingName == "AST_INCOME" ? "ACID_AST" : "ACID_LIB";
+                                columnName = ColumnMappingName == "AST_INCOME" ? "ACID_AST" : "ACID_LIB";
                             }
                             else
                             {
-                                param.ColumnName = ColumnMappingName == "INC_INCOME" ? "ACID_INC" : "ACID_EXP";
+                                columnName = ColumnMappingName == "INC_INCOME" ? "ACID_INC" : "ACID_EXP";
                             }
                         }
                     }
                     // A key column can be missing from the row when it is hidden by report
                     // formatting. An optional parameter is skipped, but a required one stops the
                     // whole drill after the warning, and the target report is never loaded.
-                    if (!drvSource.Row.Table.Columns.Contains(param.ColumnName))
+                    if (!drvSource.Row.Table.Columns.Contains(columnName))
                     {
                         if (param.IsOptional)
                         {
                             continue;
                         }
-                        MessageBox.Show("Report does not contain the Key Column '" + param.ColumnName + "'. Please check if the key column is hidden in Report Formatting", "Report Viewer", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        MessageBox.Show("Report does not contain the Key Column '" + columnName + "'. Please check if the key column is hidden in Report Formatting", "Report Viewer", MessageBoxButton.OK, MessageBoxImage.Warning);
                         return;
                     }
-                    paramValue = drvSource[param.ColumnName];
+                    paramValue = drvSource[columnName];
 
                     // Numeric keys go through Convert.ToInt32 and are stored as text, so a decimal
                     // 12.0 becomes "12". A value beyond the Int32 range throws an
