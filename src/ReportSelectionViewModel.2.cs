@@ -475,8 +475,8 @@ namespace POS
                     else if (ReportFields.ReportName == "Purchase Report-Item Wise")
                     {
                         _flag = 1;
-                        _MGROUP = "%";
-                        _MENUCAT = "%";
+                        if (string.IsNullOrEmpty(_MGROUP)) { _MGROUP = "%"; }
+                        if (string.IsNullOrEmpty(_MENUCAT)) { _MENUCAT = "%"; }
                         PATH = "%";
                         VCHR = "PV%";
                     }
