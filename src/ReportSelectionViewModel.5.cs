@@ -519,7 +519,9 @@ VALUES(@RepName, @ColNo, @ColHeader, @ColPosition, @Size, @Visible, @MappingName
             {
                 if (DialogWindow != null)
                 {
-                    ReportSelectionViewModel selectionVM = new ReportSelectionViewModel(this.reportMaster, this.LDP, this.DialogWindow, true)
+                    // The criteria window closed when the report was run, so the report's window is made again.
+                    Window dialog = new Models.ContextMenuRepository().GenerateReportUI(ReportName, LDP);
+                    ReportSelectionViewModel selectionVM = new ReportSelectionViewModel(this.reportMaster, this.LDP, dialog, true)
                     {
                         DATE1 = this.DATE1,
                         DATE2 = this.DATE2,
@@ -578,8 +580,8 @@ VALUES(@RepName, @ColNo, @ColHeader, @ColPosition, @Size, @Visible, @MappingName
                             selectionVM.CostCenterList.First(x => x.CostCenterName == cc.CostCenterName).IsChecked = true;
                         }
                     }
-                    DialogWindow.DataContext = selectionVM;
-                    DialogWindow.ShowDialog();
+                    dialog.DataContext = selectionVM;
+                    dialog.ShowDialog();
                 }
             }
             catch (Exception ex)
