@@ -753,11 +753,11 @@ namespace POS.ViewModel
             PartyWiseItemListViewModel PartyWiseItemlist = null;
             if(TrnMainBaseModelObj.VoucherType== VoucherTypeEnum.Delivery)
             {
-                PartyWiseItemlist = new PartyWiseItemListViewModel(VoucherTypeEnum.Delivery);
+                PartyWiseItemlist = new PartyWiseItemListViewModel(VoucherTypeEnum.OrderDelivery);
             }
             else if(TrnMainBaseModelObj.VoucherType == VoucherTypeEnum.Purchase)
             {
-                PartyWiseItemlist = new PartyWiseItemListViewModel(VoucherTypeEnum.Purchase);
+                PartyWiseItemlist = new PartyWiseItemListViewModel(VoucherTypeEnum.GoodsReceivedPO);
             }
             else
             {

@@ -147,7 +147,7 @@ WHERE ISNULL(BD.ISSOLD, 0) = 0 AND LEFT(IM.VCHRNO, 2) = 'DL' ORDER BY IM.VCHRNO 
                 DeliveryWiseReturnIsChecked = false;
                 return;
             }
-            PartyWiseItemListViewModel _PartyWiseItemListViewModel = new PartyWiseItemListViewModel(VoucherType.SalesReturn_OutSide);
+            PartyWiseItemListViewModel _PartyWiseItemListViewModel = new PartyWiseItemListViewModel(VoucherType.DeliveryReturn);
             if (_PartyWiseItemListViewModel.checkPartyWiseItemList(SelectedParty.ACID))
             {
                 var partyWiseItemList = new PartyWiseItemList() { DataContext = _PartyWiseItemListViewModel };
