@@ -84,12 +84,13 @@ namespace POS.ViewModel.Transaction.Bill_Transaction
                     {
                         SVM.CashCustomerList.Add(new TAcList() { ACNAME = member.CUSTNAME, ACID = member.CUSTID, ADDRESS = member.ADDRESS, VATNO = member.PANNO });
                         SVM.OnPropertyChanged("CashCustomerList");
-                        SVM.SelectedCashParty = CustomerList.FirstOrDefault(x => x.ACID == member.CUSTID);
+                        SVM.SelectedCashParty = SVM.CashCustomerList.FirstOrDefault(x => x.ACID == member.CUSTID);
                     }
                     else
                     {
                         CVM.CashCustomerList.Add(new TAcList() { ACNAME = member.CUSTNAME, ACID = member.CUSTID, ADDRESS = member.ADDRESS, VATNO = member.PANNO });
                         CVM.OnPropertyChanged("CashCustomerList");
+                        CVM.TrnMainBaseModelObj.PARAC = member.CUSTID;
                     }
 
                     U.Close();
