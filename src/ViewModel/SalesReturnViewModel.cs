@@ -217,8 +217,8 @@ namespace POS.ViewModel
                         if (tprod.QUANTITY2 > 0 && tprod.RowChecked)
                         {                         
                             tprod.QuantityDifference = tprod.Quantity - tprod.QUANTITY2;
-                            tprod.Quantity = tprod.QUANTITY2;
-                            tprod.RealQty = tprod.QUANTITY2;
+                            tprod.Quantity = tprod.QUANTITY2 * tprod.CONFACTOR;
+                            tprod.RealQty = tprod.QUANTITY2 * tprod.CONFACTOR;
                             tprod.AltQty = tprod.QUANTITY2;
                             tprod.WAREHOUSE = voucharWiseItemListViewModelObj.WareHouse;
                             TrnMainBaseModelObj.ProdList.Add(tprod);
