@@ -382,10 +382,8 @@ namespace POS.ViewModel
             {
                 Description = "Total",
             });
-            // Reassigning TrntranList drops the CollectionChanged subscription made in the
-            // constructor, so after an undo the totals are no longer recalculated on add or remove
-            // until a load subscribes again.
             TrntranList = new ObservableCollection<TrnTran>();
+            TrntranList.CollectionChanged += TrntranList_CollectionChanged;
             Subledgers = new ObservableCollection<TSubLedgerTran>();
 
             // The voucher number is kept when modifying, so undoing an edit of a loaded voucher
