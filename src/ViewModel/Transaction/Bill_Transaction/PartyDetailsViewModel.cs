@@ -79,17 +79,18 @@ namespace POS.ViewModel.Transaction.Bill_Transaction
                     System.Windows.MessageBox.Show(" Sucessfully saved New Member!!.");
 
                     // With no sales view model, CVM is used; the constructor takes no CAVM, so
-                    // CAVM stays unset here.
+                    // CAVM stays unset here. The list is a plain list, so the combo's view of it is
+                    // refreshed to show the new customer.
                     if (SVM != null)
                     {
                         SVM.CashCustomerList.Add(new TAcList() { ACNAME = member.CUSTNAME, ACID = member.CUSTID, ADDRESS = member.ADDRESS, VATNO = member.PANNO });
-                        SVM.OnPropertyChanged("CashCustomerList");
+                        System.Windows.Data.CollectionViewSource.GetDefaultView(SVM.CashCustomerList).Refresh();
                         SVM.SelectedCashParty = SVM.CashCustomerList.FirstOrDefault(x => x.ACID == member.CUSTID);
                     }
                     else
                     {
                         CVM.CashCustomerList.Add(new TAcList() { ACNAME = member.CUSTNAME, ACID = member.CUSTID, ADDRESS = member.ADDRESS, VATNO = member.PANNO });
-                        CVM.OnPropertyChanged("CashCustomerList");
+                        System.Windows.Data.CollectionViewSource.GetDefaultView(CVM.CashCustomerList).Refresh();
                         CVM.TrnMainBaseModelObj.PARAC = member.CUSTID;
                     }
 
