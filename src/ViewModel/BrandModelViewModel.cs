@@ -101,8 +101,8 @@ namespace POS.ViewModel
             wBrand wBrand = new wBrand { DataContext = this };
             wBrand.ShowDialog();
 
-            // DialogResult is a nullable bool here, so this reads its value directly.
-            if (wBrand.DialogResult.Value)
+            // A dialog closed without Ok or Cancel has no DialogResult and saves nothing.
+            if (wBrand.DialogResult == true)
             {
                 var obj1 = new ProductSaveAndUpdate { ConnString = GlobalClass.TConnectionString }.SaveBrand(SelectedBrand);
                 // Saving can return a brand whose id is already cached. The id check keeps the
@@ -131,7 +131,7 @@ namespace POS.ViewModel
             wModel wModel = new wModel { DataContext = this };
             wModel.ShowDialog();
 
-            if (wModel.DialogResult.Value)
+            if (wModel.DialogResult == true)
             {
                 SelectedModel.BrandId = SelectedBrand.BrandId;
                 Model obj1 = new ProductSaveAndUpdate { ConnString = GlobalClass.TConnectionString }.SaveModel(SelectedModel);

@@ -526,6 +526,8 @@ namespace POS.ViewModel
                 YieldLossVm.SubItemList.Add(new YieldDetail() { SubItem = "Default", Yield = 100M });
                 AltUnitVM.AlternateUnits.Clear();
                 vmMRPrice.MRPriceList?.Clear();
+                // The brand and model shown are the new item's own, chosen afresh.
+                BMViewModel.Clear();
 
                 if (obj != null && obj.ToString() == "NewGroup")
                 {
