@@ -131,7 +131,8 @@ namespace ImsPosLibraryCore.DataAccessLayer
                 // A main group (right under the root MI) is its own MGROUP, as ChangeProductGroup sets it.
                 if (product.PARENT == "MI")
                     product.MGROUP = product.MCODE;
-                conn.Execute("INSERT INTO MENUITEM (" + string.Join(", ", ItemColumns) + ") VALUES (@" + string.Join(", @", ItemColumns) + ")", ItemParams(product), tran);
+                var row = ItemRow(product, true);
+                conn.Execute(row.sql, row.values, tran);
                 SaveLists(conn, tran);
             });
         }
@@ -141,9 +142,24 @@ namespace ImsPosLibraryCore.DataAccessLayer
         {
             return InTransaction((conn, tran) =>
             {
-                conn.Execute("UPDATE MENUITEM SET " + string.Join(", ", ItemColumns.Skip(1).Select(c => c + " = @" + c)) + " WHERE MCODE = @MCODE", ItemParams(product), tran);
+                var row = ItemRow(product, false);
+                conn.Execute(row.sql, row.values, tran);
                 SaveLists(conn, tran);
             });
+        }
+
+        /// <summary>
+        /// The statement and values that write a product's MENUITEM row: a new product's insert
+        /// records the day it is created in CRDATE, by which the New Item Log lists it; an update
+        /// leaves CRDATE as it is.
+        /// </summary>
+        private static (string sql, DynamicParameters values) ItemRow(Product product, bool isNew)
+        {
+            var values = ItemParams(product);
+            if (!isNew)
+                return ("UPDATE MENUITEM SET " + string.Join(", ", ItemColumns.Skip(1).Select(c => c + " = @" + c)) + " WHERE MCODE = @MCODE", values);
+            values.Add("CRDATE", DateTime.Today);
+            return ("INSERT INTO MENUITEM (" + string.Join(", ", ItemColumns) + ", CRDATE) VALUES (@" + string.Join(", @", ItemColumns) + ", @CRDATE)", values);
         }
 
         /// <summary>
