@@ -278,9 +278,15 @@ namespace POS.ViewModel
             {
                 using (SqlConnection _db = new SqlConnection(GlobalClass.DataConnectionString))
                 {
-                    // Takes the first report master row named Stock Ledger. When none exists, null
-                    // is passed on.
+                    // Takes the first report master row named Stock Ledger. When none exists, the
+                    // program's own catalogue entry is taken, as the menu's report windows do.
                     ReportMasters _StockLedger = _db.Query<ReportMasters>("SELECT * FROM REPORTMASTER WHERE REPORTNAME = @LedgerType", new { LedgerType = "Stock Ledger" }).FirstOrDefault();
+                    if (_StockLedger == null)
+                    {
+                        if (ReportMasters.ReportMasterDataList == null)
+                            ReportMasters.InitializeReportMasterList();
+                        _StockLedger = ReportMasters.ReportMasterDataList.First(x => x.REPORTNAME == ReportMasters.StockLedger);
+                    }
                     // The command parameter must be an ITreeNode; its NodeID becomes the product
                     // code for the report.
                     ReportSelectionViewModel obj2 = new ReportSelectionViewModel(_StockLedger, MainWindow.Instance.LayDocPane, null, false) { MCODE = (obj as ITreeNode).NodeID, DIVISION = GlobalClass.DIVISION };
