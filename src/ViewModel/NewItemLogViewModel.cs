@@ -62,11 +62,11 @@ namespace POS.ViewModel
             try
             {
                 // Both bounds are inclusive and compare full DateTime values, so a TDate at
-                // midnight leaves out products created later that day; a product's save records
-                // the day alone (CRDATE), so a range ending today lists today's products. SUPCODE
-                // on the new Product holds the supplier's name for display, not its code, and is
-                // empty for a product with no supplier.
-                NewItemList = new ObservableCollection<Product>(StaticCollection.ProductList.Where(x => x.CRDATE >= FDate && x.CRDATE <= TDate).Select(MI => new Product
+                // midnight leaves out products created later that day. Join is an inner join:
+                // products whose SUPCODE matches no supplier ACID are dropped, and a code matching
+                // several suppliers yields one row per match. SUPCODE on the new Product holds the
+                // supplier's name for display, not its code.
+                NewItemList = new ObservableCollection<Product>(StaticCollection.ProductList.Where(x => x.CRDATE >= FDate && x.CRDATE <= TDate).Join(StaticCollection.SupplierList, MI => MI.SUPCODE, A => A.ACID, (MI, A) => new Product
                 {
                     BARCODE = MI.BARCODE,
                     MENUCODE = MI.MENUCODE,
@@ -76,7 +76,7 @@ namespace POS.ViewModel
                     MODEL = MI.MODEL,
                     PRATE_A = MI.PRATE_A,
                     RATE_A = MI.RATE_A,
-                    SUPCODE = StaticCollection.SupplierList.FirstOrDefault(A => A.ACID == MI.SUPCODE)?.ACNAME
+                    SUPCODE = A.ACNAME
                 }));
             }
             catch (Exception ex)
