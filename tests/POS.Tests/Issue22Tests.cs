@@ -12,7 +12,7 @@ namespace POS.Tests
     /// <summary>Issue 22: the menu names the screens are opened under (src/Menu.json).</summary>
     public class Issue22Tests
     {
-        private static string Src(string file)
+        internal static string Src(string file)
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "POS.slnx")))

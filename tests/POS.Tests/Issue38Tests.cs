@@ -9,14 +9,6 @@ namespace POS.Tests
     /// <summary>Issue 38: the order-wise and delivery-wise imports of the delivery screens.</summary>
     public class Issue38Tests
     {
-        private static string Src(string file)
-        {
-            var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "POS.slnx")))
-                dir = dir.Parent;
-            return Path.Combine(dir.FullName, "src", file);
-        }
-
         /// <summary>
         /// The party-wise item list lists nothing for a type its switch has no case for, so each type a
         /// screen hands it (Delivery In's and Delivery's orders, Delivery Return's deliveries, the bill's
@@ -25,11 +17,11 @@ namespace POS.Tests
         [Fact]
         public void EachTypeTheScreensHandThePartyWiseListHasItsCase()
         {
-            var list = File.ReadAllText(Src("Controls/PartyWiseItemList/PartyWiseItemListViewModel.cs"));
+            var list = File.ReadAllText(Issue22Tests.Src("Controls/PartyWiseItemList/PartyWiseItemListViewModel.cs"));
             var body = Regex.Match(list, @"public bool checkPartyWiseItemList\(.*?switch \(VOUCHAR\)(.*?)OrderedReferenceList = ", RegexOptions.Singleline).Groups[1].Value;
             var cases = Regex.Matches(body, @"case VoucherTypeEnum\.(\w+):").Select(m => m.Groups[1].Value).ToList();
 
-            var passed = Directory.EnumerateFiles(Src("ViewModel"), "*.cs")
+            var passed = Directory.EnumerateFiles(Issue22Tests.Src("ViewModel"), "*.cs")
                 .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"new (?:[\w.]+\.)?PartyWiseItemListViewModel\(\w+\.(\w+)")
                     .Select(m => (File: Path.GetFileName(f), Type: m.Groups[1].Value)))
                 .ToList();
