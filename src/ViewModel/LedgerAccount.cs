@@ -131,6 +131,14 @@ namespace POS.ViewModel
                     string ReportName = this.GetType() == typeof(PartyMasterViewModel) ? "Party Ledger" : "Account Ledger";
                     var rptM = cn.Query<ReportMasters>("SELECT * FROM REPORTMASTER WHERE " +
                       "REPORTNAME = @LedgerType", new { LedgerType = ReportName }).FirstOrDefault();
+                    // When REPORTMASTER has no row of that name, the program's own catalogue entry
+                    // is taken, as the menu's report windows do.
+                    if (rptM == null)
+                    {
+                        if (ReportMasters.ReportMasterDataList == null)
+                            ReportMasters.InitializeReportMasterList();
+                        rptM = ReportMasters.ReportMasterDataList.First(x => x.REPORTNAME == ReportName);
+                    }
                     ReportSelectionViewModel r = new ReportSelectionViewModel(rptM, MainWindow.Instance.LayDocPane, null);
                     r.PLEDGER_ACID = account.ACID;
                     // The detail report replaces every optional parameter with a single summary
