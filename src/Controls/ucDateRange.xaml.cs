@@ -61,7 +61,7 @@ namespace POS.Controls
             }
             set
             {
-                if (_IsOptionEnable)
+                if (value)
                 {
                     this.Date1.IsEnabled = true;
                 }
