@@ -25,7 +25,7 @@ namespace POS.Controls
 
         // Using a DependencyProperty as the backing store for HOrientation.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty HOrientationProperty =
-            DependencyProperty.Register("HOrientatation", typeof(bool), typeof(ucSummaryDetail), new PropertyMetadata(false, new PropertyChangedCallback(OrientationChanged)));
+            DependencyProperty.Register("HOrientation", typeof(bool), typeof(ucSummaryDetail), new PropertyMetadata(false, new PropertyChangedCallback(OrientationChanged)));
 
 
         /// <summary>
