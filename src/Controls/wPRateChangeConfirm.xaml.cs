@@ -82,7 +82,9 @@ namespace POS.Controls
             // and B'1 it gives ",'A','B''1'", and the leading comma is cut off below.
             ProdList.ForEach(x => { tranMCodeList += ",'" + (x.MCODE ?? string.Empty).Replace("'", "''") + "'"; });
 
-            // An empty ProdList leaves the string empty, and Substring(1) then throws.
+            // An empty ProdList leaves the string empty, so there is nothing to compare.
+            if (string.IsNullOrEmpty(tranMCodeList))
+                return false;
             var menuItems = new TrnmainSaveAndLoad().GetUnitPriceList(tranMCodeList.Substring(1));
 
             // Items are matched on both code and alternate unit. Products with no stored price row
