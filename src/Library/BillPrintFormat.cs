@@ -62,7 +62,7 @@ namespace POS.Library
                 builder += Header(GlobalClass.company.NAME, GlobalClass.company.ADDRESS, _tmObj.VoucherName);
                 builder += BillNo("Voucher No.", _tmObj.VCHRNO.ToString(), " ", " ", _tmObj.TRNDATE, _tmObj.BSDATE.ToString());
                 TAcList TAC = _acList.FirstOrDefault(x => x.ACID == _tmObj.TRNAC);
-                builder += labelValue("Party", TAC.ACNAME);
+                builder += labelValue("Party", TAC?.ACNAME);
                 if(_tmObj.VoucherType==VoucherTypeEnum.NC)
                 {
                     builder += mainTableDataForPaymentVoucher(_tmObj.TrntranList);
@@ -94,7 +94,7 @@ namespace POS.Library
                 builder += Header(GlobalClass.company.NAME, GlobalClass.company.ADDRESS, _tmObj.VoucherName);
                 builder += BillNo("Voucher No.", _tmObj.VCHRNO.ToString(), " ", " ", _tmObj.TRNDATE, _tmObj.BSDATE.ToString());
                 TAcList TAC = _acList.FirstOrDefault(x => x.ACID == _tmObj.TRNAC);
-                builder += labelValue("Cash/Bank", TAC.ACNAME);
+                builder += labelValue("Cash/Bank", TAC?.ACNAME);
                 builder += labelValue("Cheque No", _tmObj.CHEQUENO);
                 if (_tmObj.VoucherType == VoucherTypeEnum.P)
                 {
@@ -153,7 +153,7 @@ namespace POS.Library
                 // Purchase slips fill the second header row with the chalan number. Other vouchers
                 // pass blanks so the Miti row still lines up.
                 builder += BillNo("Bill No.",_tmObj.VCHRNO.ToString(),"Chalan No. ",_tmObj.CHALANNO,_tmObj.TRNDATE,_tmObj.BSDATE.ToString());
-                builder += labelValue("Party", _tmObj.TRNAC);
+                builder += labelValue("Party", _acList.FirstOrDefault(x => x.ACID == _tmObj.TRNAC)?.ACNAME);
                 if(_tmObj.VoucherType == VoucherTypeEnum.PI)
                 {
                     builder += mainTableDataForPurchaseInvoice(_tmObj.ProdList);
