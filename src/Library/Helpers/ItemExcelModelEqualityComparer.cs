@@ -15,39 +15,38 @@ namespace POS.Library.Helpers
         {
             if(x.MainGroup != null || y.MainGroup != null)
             {
-                // Equals only runs when x has a value. When x is null, the null-conditional gives
-                // null, which is not equal to false.
-                if (x.MainGroup?.Equals(y.MainGroup, StringComparison.OrdinalIgnoreCase) == false)
+                // The static string.Equals handles a null on either side.
+                if (string.Equals(x.MainGroup, y.MainGroup, StringComparison.OrdinalIgnoreCase) == false)
                     return false;
             }
 
             if(x.MainCategory != null || y.MainCategory != null)
             {
-                if (x.MainCategory?.Equals(y.MainCategory, StringComparison.OrdinalIgnoreCase)== false)
+                if (string.Equals(x.MainCategory, y.MainCategory, StringComparison.OrdinalIgnoreCase) == false)
                     return false;
             }
 
             if (x.SubCategory != null || y.SubCategory != null)
             {
-                if (x.SubCategory?.Equals(y.SubCategory, StringComparison.OrdinalIgnoreCase) == false)
+                if (string.Equals(x.SubCategory, y.SubCategory, StringComparison.OrdinalIgnoreCase) == false)
                     return false;
             }
 
             if (x.SuperCategory != null || y.SuperCategory != null)
             {
-                if (x.SuperCategory?.Equals(y.SuperCategory, StringComparison.OrdinalIgnoreCase) == false)
+                if (string.Equals(x.SuperCategory, y.SuperCategory, StringComparison.OrdinalIgnoreCase) == false)
                     return false;
             }
 
             if (x.ItemCode != null || y.ItemCode != null)
             {
-                if (x.ItemCode?.Equals(y.ItemCode, StringComparison.OrdinalIgnoreCase) == false)
+                if (string.Equals(x.ItemCode, y.ItemCode, StringComparison.OrdinalIgnoreCase) == false)
                     return false;
             }
 
             if (x.ItemDescription != null || y.ItemDescription != null)
             {
-                if (x.ItemDescription?.Equals(y.ItemDescription, StringComparison.OrdinalIgnoreCase) == false)
+                if (string.Equals(x.ItemDescription, y.ItemDescription, StringComparison.OrdinalIgnoreCase) == false)
                     return false;
             }
 
