@@ -10,6 +10,7 @@ namespace POS.Library
     class JVPrint
     {
         PrintDocument PD;
+        bool Cancelled;
         public int PrintWidth;
         public int PrintHeight;
         public string CompanyName { get; set; }
@@ -31,7 +32,7 @@ namespace POS.Library
         {
             PD = new PrintDocument();
             PrintDialog Dlg = new PrintDialog();
-            Dlg.ShowDialog();
+            Cancelled = Dlg.ShowDialog() != true;
             PD.PrinterSettings.PrinterName = Dlg.PrintQueue.FullName;
             // Paper is copied from the WPF print ticket into System.Drawing settings, because
             // PrintDocument cannot read a PrintTicket directly.
@@ -71,7 +72,7 @@ namespace POS.Library
                 }
             }
             else
-                ps.PaperSize = new PaperSize(pt.PageMediaSize.PageMediaSizeName.Value.ToString(), Convert.ToInt32(pt.PageMediaSize.Width.Value), Convert.ToInt32(pt.PageMediaSize.Height.Value));
+                ps.PaperSize = new PaperSize("Custom", Convert.ToInt32(pt.PageMediaSize.Width.Value), Convert.ToInt32(pt.PageMediaSize.Height.Value));
             ps.Landscape = pt.PageOrientation.Value == System.Printing.PageOrientation.Landscape;
             // These margins are not applied by the drawing code. All positions are absolute,
             // starting from a 30-unit border.
@@ -94,9 +95,9 @@ namespace POS.Library
             }
             // TotalLines is the sum of the rows each entry is expected to need, and it is what
             // PD_PrintPage compares against. If an entry has no narration it counts as 1 row, if
-            // the narration is under 120 characters it counts as 2, otherwise 3. Cheque lines are
-            // not counted here, though they are printed and counted in LinesPrinted.
-            TotalLines = Convert.ToInt32(TranDetails.Sum(x => x.MultiJournalSno));
+            // the narration is under 120 characters it counts as 2, otherwise 3. Each cheque line
+            // adds one more row, as it does in LinesPrinted.
+            TotalLines = Convert.ToInt32(TranDetails.Sum(x => x.MultiJournalSno)) + TranDetails.Count(x => !string.IsNullOrEmpty(x.ChequeNo));
             // This value is replaced by PD_PrintPage before every page is printed.
             MaxLinesPerPage = (int)Math.Floor((PrintHeight - 300) / 18.5);
         }
@@ -117,11 +118,26 @@ namespace POS.Library
             else
                 MaxLinesPerPage = (int)Math.Floor((PrintHeight - 100) / 18.5);
 
-            // A page is the last one only when the rows still to print fit in this page's budget.
-            // For example, with 100 rows printed out of 130 and a budget of 40, this is the last
-            // page.
-            e.HasMorePages = TotalLines - LinesPrinted > MaxLinesPerPage;
+            // A page is the last one only when the rows still to print fit in this page's budget
+            // and above the footer. For example, with 100 rows printed out of 130 and a budget of
+            // 40, this can be the last page.
+            e.HasMorePages = TotalLines - LinesPrinted > MaxLinesPerPage || !RemainingFitAboveFooter(LinesPrinted == 0 ? 152 : 90);
             PrintTicket(e.Graphics, !e.HasMorePages, LinesPrinted == 0);
+        }
+        private bool RemainingFitAboveFooter(int LineHeight)
+        {
+            for (int k = SNO; k < TranDetails.Count; k++)
+            {
+                var Tran = TranDetails[k];
+                if (((decimal)LineHeight + Tran.MultiJournalSno * 18.5M) >= (decimal)(PrintHeight - 90))
+                    return false;
+                LineHeight += 18;
+                if (!string.IsNullOrEmpty(Tran.ChequeNo))
+                    LineHeight += 18;
+                if (!string.IsNullOrEmpty(Tran.NARATION))
+                    LineHeight += Tran.NARATION.Length < 120 ? 18 : 38;
+            }
+            return true;
         }
         void PrintTicket(Graphics G, bool IsLastPage, bool IsFirstPage)
         {
@@ -293,6 +309,7 @@ namespace POS.Library
         /// </summary>
         public void Print()
         {
+            if (Cancelled) return;
             PrepareTranListForPrint();
             PD.Print();
         }
