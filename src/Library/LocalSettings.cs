@@ -64,7 +64,7 @@ namespace POS.Library
 
                 if (!System.IO.File.Exists(AppDataPath + "\\HoldBill"))
                 {
-                    System.IO.File.Create(AppDataPath + "\\HoldBill");
+                    System.IO.File.Create(AppDataPath + "\\HoldBill").Dispose();
                 }
 
                 GetDefaultAccounts();
