@@ -35,11 +35,12 @@ namespace POS.Library
         public string InWords { get; set; }
         public string DuplicateCaption { get; set; }
         public string VoucherNoCaption { get; set; }
+        private bool DialogAccepted;
         public POPrint()
         {
             PD = new PrintDocument();
             var x = new PrintDialog();
-            x.ShowDialog();
+            DialogAccepted = x.ShowDialog() == true;
             PD.PrinterSettings.PrinterName = x.PrintQueue.FullName;
             foreach (PaperSize sz in PD.PrinterSettings.PaperSizes)
             {
@@ -167,6 +168,8 @@ namespace POS.Library
         /// </summary>
         public void Print()
         {
+            if (!DialogAccepted)
+                return;
             PageSettings PS = new PageSettings();
             PaperSize ps = new PaperSize() { RawKind = 9 };
             PS.PaperSize = ps;
@@ -198,11 +201,12 @@ namespace POS.Library
         public IList<TrnProd> PSDetails { get; set; }
         public string CompanyPan { get; set; }
         public string InWords { get; set; }
+        private bool DialogAccepted;
         public GrnPrint()
         {
             PD = new PrintDocument();
             var x = new PrintDialog();
-            x.ShowDialog();
+            DialogAccepted = x.ShowDialog() == true;
             PD.PrinterSettings.PrinterName = x.PrintQueue.FullName;
             foreach (PaperSize sz in PD.PrinterSettings.PaperSizes)
             {
@@ -317,6 +321,8 @@ namespace POS.Library
         /// </summary>
         public void Print()
         {
+            if (!DialogAccepted)
+                return;
             PageSettings PS = new PageSettings();
             PaperSize ps = new PaperSize() { RawKind = 9 };
             PS.PaperSize = ps;
