@@ -98,7 +98,7 @@ namespace POS.Library
                 byte[] info = Encoding.ASCII.GetBytes(JsonConvert.SerializeObject(Tmain));
 
                 // Add some information to the file.
-                FileStream F = File.Open(LocalSettings.AppDataPath + "\\" + VNAME + "-" + VoucherReference, FileMode.Append, FileAccess.Write);
+                FileStream F = File.Open(LocalSettings.AppDataPath + "\\" + VNAME + "-" + VoucherReference, FileMode.Create, FileAccess.Write);
 
                 F.Write(info, 0, info.Length);
                 F.Close();
