@@ -158,9 +158,9 @@ namespace POS.Library
 
                 FunctionResponse functionResponse = memData.DeleteData(GetExtraCondition());
 
-                // The transit clear voucher is deleted regardless of whether the main delete
+                // The transit clear voucher is deleted only when the main delete
                 // reported "ok".
-                if (this.TrnMainBaseModelObj.VoucherType == VoucherTypeEnum.BranchTransfer && GlobalSetting.EnableTransitWareHouseInBranchTransfer == 1)
+                if (functionResponse.status == "ok" && this.TrnMainBaseModelObj.VoucherType == VoucherTypeEnum.BranchTransfer && GlobalSetting.EnableTransitWareHouseInBranchTransfer == 1)
                 {
                     memData.DeleteTransitClearVoucher();
                 }
