@@ -52,7 +52,7 @@ namespace POS.Library
                     if (props != null)
                         warehouse = props.Value.ToString();
 
-                    TMenuitem tMenuitemObj = new TMenuitem();
+                    TMenuitem tMenuitemObj = null;
                     using (var con = new SqlConnection(GlobalClass.DataConnectionString))
                     {
                         con.Open();
@@ -76,8 +76,7 @@ namespace POS.Library
                         }
                     }
                     // A line is added only when an active item was found and a quantity was given.
-                    // When neither code is given, the object from the constructor stays in place
-                    // and is not null, so the line is added with that object's values.
+                    // When neither code is given, no item is looked up, so no line is added.
                     if (tMenuitemObj != null && !string.IsNullOrWhiteSpace(quantity))
                     {
                         TrnMainBaseModelObj.ProdList.Add(new TrnProd()
