@@ -137,7 +137,7 @@ namespace POS.Library
                                 ALTUNIT = pu.ALTUNIT,
                                 UNIT = j.BASEUNIT,
                                 BATCH = Convert.ToString(lr.Batch == null?"":lr.Batch),
-                                EXPDATE = (DateTime?)lr.ExpDate,
+                                EXPDATE = lr.ExpDate == null || lr.ExpDate is DBNull ? (DateTime?)null : SqlDateTImeMinValue,
                             };
                             // Batches are checked only when batching is on with BatchMode 0, and,
                             // when item-wise batching is on, only for items flagged HASBATCH.
