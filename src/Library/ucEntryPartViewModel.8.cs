@@ -47,7 +47,7 @@ namespace POS.Library
                     CHASIS_NUMBER = Convert.ToString(i["CHASIS_NUMBER"]),
                     REG_NUMBER = Convert.ToString(i["REG_NUMBER"]),
                     MODEL = Cols.Contains("MODEL") ? i["MODEL"].ToString() : string.Empty,
-                    COLOR = Cols.Contains("COLOR") ? i["COLOR"] : string.Empty,
+                    COLOR = Cols.Contains("COLOR") ? Convert.ToString(i["COLOR"]) : string.Empty,
                     UNIT = 1,
                     RATE = Cols.Contains("RATE") ? i["RATE"] : null,
                     WAREHOUSE = Cols.Contains("WAREHOUSE") ? i["WAREHOUSE"].ToString() : null
