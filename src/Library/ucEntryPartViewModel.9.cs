@@ -244,7 +244,7 @@ namespace POS.Library
 						refProd.unitQty.Rate = num2 * refUnit.CONFACTOR;
 						((TTrnProd)refProd).ALTRATE = num2 * refUnit.CONFACTOR;
 						((TTrnProd)refProd).REALRATE = (((TTrnProd)refProd).PRATE = (((TTrnProd)refProd).RATE = num2));
-					});
+					}).ContinueWith(t => MessageBox.Show(t.Exception.GetBaseException().Message, "Set Alt Rate", MessageBoxButton.OK, MessageBoxImage.Hand), TaskContinuationOptions.OnlyOnFaulted);
 				}
 				else
 				{
