@@ -511,8 +511,8 @@ namespace POS.Library
         public void GetProfomaVoucharlist()
         {
             string prefix = Voucherprefix;
-            // The series main prefix comes from the proforma series. The lookup type passed to
-            // getVouchers is still JournalType.
+            // The series main prefix and the lookup type passed to getVouchers both come from
+            // the proforma series.
             VoucherSeries vseriesClass = new VoucherSeries(VoucherTypeEnum.Performa);
 
             if (string.IsNullOrEmpty(prefix))
@@ -523,7 +523,7 @@ namespace POS.Library
             // until it completes.
             Task.Run(async () =>
             {
-                var voucherObjList = await ListOfVouchers.getVouchers(JournalType.ToString(),
+                var voucherObjList = await ListOfVouchers.getVouchers(VoucherTypeEnum.Performa.ToString(),
                     vseriesClass.VoucherMainPrefix, prefix, Division);
 
                 ProfomaVoucharList = new ObservableCollection<object>(voucherObjList);

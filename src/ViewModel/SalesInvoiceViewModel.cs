@@ -241,7 +241,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             string prefix = vseriesClass.VoucherMainPrefix;
             Task.Run(async () =>
             {
-                var vouchers = await ListOfVouchers.getVouchers(JournalType.ToString(), vseriesClass.VoucherMainPrefix, prefix, Division);
+                var vouchers = await ListOfVouchers.getVouchers(VoucherTypeEnum.SalesOrder.ToString(), vseriesClass.VoucherMainPrefix, prefix, Division);
                 OrderList = new ObservableCollection<dynamic>(vouchers);
             });
         }
