@@ -73,8 +73,9 @@ namespace POS.Models
                 {
                     switch (propertyName)
                     {
-                        // The indexer matches only the name "MENUCAT", so a binding on
-                        // CostCenterName gets no per-field error from it.
+                        // The indexer reports the name error for CostCenterName and for
+                        // the name "MENUCAT".
+                        case "CostCenterName":
                         case "MENUCAT":
                             if (string.IsNullOrEmpty(CostCenterName))
                                 return "Name is required!";
