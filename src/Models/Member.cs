@@ -202,7 +202,7 @@ namespace POS.Models
         }
 
         /// <summary>
-        /// Only FNAME, LNAME, ADDRESS and MOBILE are checked; any other name returns an empty
+        /// Only FNAME, LNAME, ADDRESS (or T_STREET) and MOBILE are checked; any other name returns an empty
         /// string and passes.
         /// </summary>
         public string this[string columnName]
@@ -223,9 +223,9 @@ namespace POS.Models
                         if (string.IsNullOrEmpty(this.LNAME))
                             result = "Last Name is required!";
                         break;
-                    // The key is ADDRESS although the bound property is T_STREET, so a binding on
-                    // T_STREET never receives this message.
+                    // The key ADDRESS is accepted as well as the bound property name T_STREET.
                     case "ADDRESS":
+                    case "T_STREET":
                         if (string.IsNullOrEmpty(this.T_STREET))
                             result = "Address is required!";
                         break;
