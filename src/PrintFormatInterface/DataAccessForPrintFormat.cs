@@ -67,8 +67,8 @@ namespace POS.PrintFormatInterface
         }
         /// <summary>
         /// Adds three tokens per row in the order titles, multiTextLines, multiColumnLines, so two
-        /// rows give six entries. A missing key adds null, and a header that is not JSON, such as
-        /// the empty string saved by SaveFormatName, makes JObject.Parse throw.
+        /// rows give six entries. A missing key adds null, as does a null or blank header such as
+        /// the empty string saved by SaveFormatName; any other header that is not JSON makes JObject.Parse throw.
         /// </summary>
         public List<JToken> GetHeadersInfo()
         {
@@ -78,7 +78,7 @@ namespace POS.PrintFormatInterface
                 List<JToken> _list = new List<JToken>();
                 foreach (var item in _header)
                 {
-                    var _json = JObject.Parse(item);
+                    var _json = string.IsNullOrWhiteSpace(item) ? new JObject() : JObject.Parse(item);
                     var _title = _json["titles"];
                     var _multitext = _json["multiTextLines"];
                     var _multicolumn = _json["multiColumnLines"];
