@@ -18,10 +18,15 @@ namespace POS.PrintFormatInterface
 
         /// <summary>
         /// Index of the row picked up by the last double-click on any reorderable grid; -1 means
-        /// nothing is being dragged. It is shared by all five grids and is only overwritten by the
-        /// next double-click, never reset after a drop.
+        /// nothing is being dragged. It is shared by all five grids and is reset once the drag
+        /// started by that double-click ends.
         /// </summary>
         private int rowIndex = -1;
+
+        /// <summary>
+        /// Grid whose row is recorded in rowIndex; only a drop on this grid reorders rows.
+        /// </summary>
+        private DataGrid dragSourceGrid;
 
         public PrintFormatInterface()
         {
@@ -85,8 +90,8 @@ namespace POS.PrintFormatInterface
             try
             {
                 // A drop with no recorded source row, for example an empty-area double-click or an
-                // external drag, has nothing to move.
-                if (rowIndex < 0)
+                // external drag, has nothing to move, nor does a drop on a grid other than the source.
+                if (rowIndex < 0 || sender != this.dragSourceGrid)
                     return;
 
                 // One handler serves every reorderable grid and picks its branch by the control's
@@ -196,6 +201,7 @@ namespace POS.PrintFormatInterface
             try
             {
                 string gridname = (sender as DataGrid).Name;
+                this.dragSourceGrid = sender as DataGrid;
                 switch (gridname)
                 {
                     case "TitleDataGrid":
@@ -321,10 +327,17 @@ namespace POS.PrintFormatInterface
             {
                 MessageBox.Show(ex.Message);
             }
+            finally
+            {
+                this.rowIndex = -1;
+                this.dragSourceGrid = null;
+            }
         }
 
         private bool GetMouseTargetRow(Visual theTarget, GetPosition position)
         {
+            if (theTarget == null)
+                return false;
             // The bounds come from the row's own visual subtree, and the pointer position is taken
             // relative to that same row, so both sit in row-local coordinates and one containment
             // test tells whether the pointer is over this row.
