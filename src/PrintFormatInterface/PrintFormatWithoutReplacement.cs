@@ -51,6 +51,8 @@ namespace POS.PrintFormatInterface
                     // Dapper rows implement IDictionary, which lets extra keys be added and
                     // columns be read by position.
                     var dic = ((IDictionary<string, object>)main.FirstOrDefault());
+                    if (dic != null)
+                    {
 
                     var keys = dic.Keys.ToArray();
                     // The amount put into words is the twelfth column of the first main row,
@@ -60,6 +62,7 @@ namespace POS.PrintFormatInterface
                     var netinwords = "Rs. " + cnn.ExecuteScalar("SELECT dbo.Num_ToWords(@word)", new { word = word }) + " only";
                     dic.Add("netamountinwords", netinwords);
                     dic.Add("copy_of_original", caption);
+                    }
                     // The table layout is parsed only when the saved format has one; otherwise
                     // print.table stays null.
                     if (!string.IsNullOrEmpty(strTableText)) { 
