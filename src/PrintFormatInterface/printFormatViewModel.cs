@@ -361,7 +361,12 @@ namespace POS.PrintFormatInterface
         public void ExecuteSubmitTitleCommand(object obj)
         {
             // The duplicate check uses the FormatName list cached by the last BuildTree call, not
-            // a fresh query. It throws if FormatTitleName is null.
+            // a fresh query. An empty name is turned away before the check.
+            if (string.IsNullOrWhiteSpace(FormatTitleName))
+            {
+                MessageBox.Show("Please enter a format name");
+                return;
+            }
             if (FormatName.FirstOrDefault(x => x.vname == FormatTitleName.ToUpper()) != null)
             {
                 MessageBox.Show("Sorry format name already exists");
