@@ -359,12 +359,13 @@ namespace POS
                         _ddTran.Commit();
 
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        // On any failure no rows change, but the exception is not shown and the
-                        // success message below still appears.
+                        // On any failure no rows change, and the error is shown instead of the
+                        // success message below.
                         _ddTran.Rollback();
-
+                        MessageBox.Show(ex.Message);
+                        return;
                     }
                     MessageBox.Show("Report Format is Saved Sucessfully...");
 
