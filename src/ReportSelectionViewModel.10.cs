@@ -280,7 +280,7 @@ namespace POS
                         CASE WHEN  ISNULL(b.PROPNAME,'')='' THEN RIGHT(a.PARAMNAME,LEN(a.PARAMNAME)-1) ELSE b.PROPNAME END PROPNAME, ISNULL(HAS_DEFAULT, 0) HAS_DEFAULT,
                         VALUE,ISNULL(ISREPORTPARAMETER,0) ISREPORTPARAMETER,PRINTLABEL,PRINTALTERNATEVALUE_QUERY
                         FROM (SELECT @RName REPORTNAME, name PARAMNAME,type_name(system_type_id) as DATATYPE FROM SYS.all_parameters WHERE OBJECT_id = OBJECT_ID(@ProcName)) a left join REPORTDETAILS b
-                        on a.REPORTNAME=b.REPORTNAME
+                        on a.REPORTNAME=b.REPORTNAME AND a.PARAMNAME=b.PARAMNAME
                         WHERE a.REPORTNAME = @RName ";
 
                     con.Execute(insertString, new { RName, ProcName });
