@@ -50,7 +50,7 @@ namespace POS
                         // Page through type 'A' accounts by acname; the window count repeats the
                         // total number of such accounts on every row, which later becomes the
                         // progress denominator.
-                        query = string.Format("select acid,count(acid) over (partition by type) totalAcids from RMD_ACLIST where type='A' order by acname offset {0} rows fetch next {1} rows only", start.ToString(), rows);
+                        query = string.Format("select acid,count(acid) over (partition by type) totalAcids from RMD_ACLIST where type='A' order by acname, acid offset {0} rows fetch next {1} rows only", start.ToString(), rows);
                         loop += 1;
 
                         var listAcids = con.Query(query);
