@@ -252,9 +252,10 @@ namespace POS
                         // fails, the old layout stays, because the transaction is disposed without
                         // a commit.
                         con.Execute("DELETE FROM ReportColumnFormat WHERE RepName = @ReportName", new { ReportName = this.ReportName }, transaction: trans);
-                        // Dapper runs this insert once per element of x. RepName comes from the
-                        // file, not from ReportName, so rows may be stored under another report
-                        // name.
+                        // Dapper runs this insert once per element of x. RepName is set to
+                        // ReportName first, so rows are stored under this report.
+                        foreach (var item in x)
+                            item.RepName = this.ReportName;
                         con.Execute(@"INSERT INTO ReportColumnFormat(RepName, ColNo, ColHeader, ColPosition, Size, Visible, MappingName, StringFormat, Alignment, ColGroup, AllowMerge, ShowGroupSummary, GroupSummaryFunction, ShowTableSummary, TableSummaryFunction,HeaderOption) 
 VALUES(@RepName, @ColNo, @ColHeader, @ColPosition, @Size, @Visible, @MappingName, @StringFormat, @Alignment, @ColGroup, @AllowMerge, @ShowGroupSummary, @GroupSummaryFunction, @ShowTableSummary, @TableSummaryFunction, @HeaderOption)",
  x,
@@ -396,10 +397,10 @@ VALUES(@RepName, @ColNo, @ColHeader, @ColPosition, @Size, @Visible, @MappingName
             if (sfGrid == null)
                 return;
 
-            // Header rows plus two spacer rows; the grid starts below the tallest header part.
-            // Example: 2 central, 3 left and 1 right give 3 + 3 = 6, so the grid export starts at
-            // row 6.
-            int StartIndex = Math.Max(this.HF.HeaderCentralPart.Count, Math.Max(this.HF.HeaderLeftPart.Count, this.HF.HeaderRightPart.Count)) + 3;
+            // Header rows plus two spacer rows; the grid starts below the central lines and the
+            // taller side part. Example: 2 central, 3 left and 1 right give 2 + 3 + 3 = 8, so the
+            // grid export starts at row 8.
+            int StartIndex = this.HF.HeaderCentralPart.Count + Math.Max(this.HF.HeaderLeftPart.Count, this.HF.HeaderRightPart.Count) + 3;
 
             ExcelExportingOptions exportingOptions = new ExcelExportingOptions();
             exportingOptions.ExportMode = ExportMode.Value;

@@ -1104,9 +1104,9 @@ namespace POS.ViewModel
         private void ExportFormat(object obj)
         {
             if (this.datagridData == null) return;
-            // The grid data starts 3 rows below the tallest header part. For example, with 2
-            // central lines, 3 left lines and 1 right line, it starts at row 6.
-            int headerRowIndex = Math.Max(HF.HeaderCentralPart.Count, Math.Max(HF.HeaderLeftPart.Count, HF.HeaderRightPart.Count))
+            // The grid data starts 3 rows below the central lines and the taller side part. For
+            // example, with 2 central lines, 3 left lines and 1 right line, it starts at row 8.
+            int headerRowIndex = HF.HeaderCentralPart.Count + Math.Max(HF.HeaderLeftPart.Count, HF.HeaderRightPart.Count)
                 + 3;
             ExcelExportingOptions options = new ExcelExportingOptions();
             options.ExportMode = Syncfusion.UI.Xaml.Grid.Converter.ExportMode.Text;
