@@ -42,7 +42,7 @@ namespace POS
                             break;
                         case "ALL_ACID":
                             AccountList = new ObservableCollection<ImsPosLibraryCore.Models.Account>
-                                        (con.Query<ImsPosLibraryCore.Models.Account>("SELECT ACCODE, ACID,ACNAME FROM RMD_ACLIST WHERE TYPE = 'A' ORDER BY ACNAME"));
+                                        (con.Query<ImsPosLibraryCore.Models.Account>("SELECT ACCODE, ACID,ACNAME, PType FROM RMD_ACLIST WHERE TYPE = 'A' ORDER BY ACNAME"));
                             // ALL_ACID loads every account and lets the view switch between party,
                             // ledger and full views through this command.
                             FilterAccountListCommand = new ImsPosLibrary.Helpers.RelayCommand(FilterAccountList);
