@@ -129,9 +129,8 @@ namespace POS
             var tbl = new DataTable(name);
             foreach (var prop in pi)
             {
-                // Column types are the property types, so a property of a nullable value type may
-                // be rejected by DataTable.
-                tbl.Columns.Add(prop.Name, prop.PropertyType);
+                // Column types are the property types; a nullable value type uses its underlying type.
+                tbl.Columns.Add(prop.Name, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
             }
             return tbl;
         }
@@ -156,8 +155,8 @@ namespace POS
             foreach (var prop in pi)
             {
                 // Property values are copied by name into the row; a null value is stored as
-                // written.
-                row[prop.Name.ToString()] = prop.GetValue(listItem, null);
+                // DBNull.
+                row[prop.Name.ToString()] = prop.GetValue(listItem, null) ?? DBNull.Value;
             }
             return row;
         }
