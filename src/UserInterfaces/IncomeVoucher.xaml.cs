@@ -215,6 +215,7 @@ namespace POS.UserInterfaces
             var currentGrid = sender as DataGrid;
             try
             {
+                currentGrid.BeginInit();
                 System.Windows.Controls.DataGridCellInfo currentCell = currentGrid.CurrentCell;
                 // The row follows the current cell, so keyboard moves keep row selection matching
                 // the focused cell.
@@ -226,8 +227,8 @@ namespace POS.UserInterfaces
             }
             finally
             {
-                // EndInit runs on every cell change, including after an error, with no paired
-                // BeginInit in this handler.
+                // EndInit runs on every cell change, including after an error, pairing the
+                // BeginInit above.
                 currentGrid.EndInit();
             }
         }
@@ -248,9 +249,9 @@ namespace POS.UserInterfaces
             {
                 if (!thisTextbox.Text.Contains("."))
                 {
-                    // With no point yet, ".1" is appended, e.g. "25" becomes "25.1", so a point
+                    // With no point yet, "." is appended, e.g. "25" becomes "25.", so a point
                     // always exists to step over.
-                    thisTextbox.Text = thisTextbox.Text + ".1";
+                    thisTextbox.Text = thisTextbox.Text + ".";
                 }
                 // When the caret sits just before the point, it moves past it, e.g. caret 2 in
                 // "25.1" goes to 3.
