@@ -170,8 +170,10 @@ namespace POS.UserInterfaces
 
 
                 //store user data
+                var previousUser = GlobalClass.CurUser;
                 GlobalClass.CurUser = (ImsPosLibraryCore.Models.UserProfiles)f.result;
                 if (!GlobalClass.CurUser.divisions.Any(x => x == ConnectionDbInfo.DIVISION)) { 
+                  GlobalClass.CurUser = previousUser;
                   MessageBox.Show("User doesn't have rights to log in to this Branch.", "Unauthorized", MessageBoxButton.OK, MessageBoxImage.Warning);
                   return;
                 }
