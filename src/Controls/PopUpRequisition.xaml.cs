@@ -113,12 +113,8 @@ namespace POS.Controls
                     }
                     else if (e.Key == Key.Return)
                     {
-                        // Enter only moves the selection down one row and stays put on the last
-                        // row.
-                        if (grid.SelectedIndex < grid.Items.Count - 1)
-                        {
-                            grid.SelectedIndex = grid.SelectedIndex + 1;
-                        }
+                        // The grid's own key-down handling has already moved the selection down
+                        // one row, so Enter is only marked handled here.
                         e.Handled = true;
                     }
                 }

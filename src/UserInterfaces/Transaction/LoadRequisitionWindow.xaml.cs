@@ -117,11 +117,11 @@ namespace POS.UserInterfaces.Transaction
                     }
                     else if (e.Key == System.Windows.Input.Key.Return)
                     {
-                        // Return moves to column 7 of the next row and does nothing on the last
-                        // row; for example, from row 2 of 5 it lands on row 3, column 7.
-                        if (dataGrid.SelectedIndex < dataGrid.Items.Count - 1)
+                        // The grid's own key-down handling has already moved selection to the next
+                        // row, so Return only places the current cell on column 7 of that row; for
+                        // example, from row 2 of 5 it lands on row 3, column 7.
+                        if (dataGrid.SelectedIndex >= 0)
                         {
-                            dataGrid.SelectedIndex = dataGrid.SelectedIndex + 1;
                             dataGrid.CurrentCell = new DataGridCellInfo(dataGrid.Items[dataGrid.SelectedIndex], dataGrid.Columns[7]);
                         }
                         e.Handled = true;
