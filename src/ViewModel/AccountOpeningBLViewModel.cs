@@ -177,7 +177,7 @@ namespace POS.ViewModel
                 SubLedgerList = new ObservableCollection<TSubLedgerTran>();
                 if (TrnTranObj != null && TrnTranObj.SubledgerTranList != null)
                 {
-                    SubLedgerList = TrnTranObj.SubledgerTranList;
+                    SubLedgerList = new ObservableCollection<TSubLedgerTran>(TrnTranObj.SubledgerTranList.Select(x => x.CopyPropertyValues(new TSubLedgerTran()) as TSubLedgerTran));
                     // Each saved row has only one side filled in, so the editable Amount is taken
                     // from whichever of DRAMNT or CRAMNT is positive.
                     foreach (var sltObj in SubLedgerList)
@@ -195,6 +195,7 @@ namespace POS.ViewModel
                 // The handler keeps TotalSubLedgerAmount equal to the sum of Amount over the rows
                 // while the popup is open.
                 SubLedgerList.CollectionChanged += SubLedgerList_CollectionChanged;
+                TotalSubLedgerAmount = SubLedgerList.Sum(x => x.Amount);
                 STObj = new TSubLedgerTran();
                 pop.ShowDialog();
                 // Only a confirmed dialog writes back. Amount then becomes the sub-ledger total,
@@ -215,6 +216,8 @@ namespace POS.ViewModel
         {
             if (SelectedTrnTranListRow != null)
             {
+                if (!AccountList.Any(x => x.ACID == SelectedTrnTranListRow.A_ACID))
+                    return;
                 TrnTranObj = new TrnTran();
                 TrnTranObj = SelectedTrnTranListRow.CopyPropertyValues(new TrnTran()) as TrnTran;
                 // Single throws if the row's account is not in AccountList or appears more than
@@ -347,10 +350,11 @@ WHERE PhiscalID = @LastFiscalYear AND DIVISION = @DIVISION AND (ACTYPE IN ('AT',
 GROUP BY A_ACID HAVING SUM(DRAMNT) - SUM(CRAMNT) < 0
 ) A JOIN RMD_ACLIST B ON A.A_ACID = B.ACID ",
                         new { DIVISION = GlobalClass.DIVISION, LastFiscalYear = lastFiscalId });
-                    // The fetched rows replace the whole list with a new collection. No
-                    // CollectionChanged handler is attached to it, so the totals are set by hand
-                    // just below.
+                    // The fetched rows replace the whole list with a new collection. The
+                    // CollectionChanged handler is attached to it for later changes, and the totals
+                    // for the fetched rows are set by hand just below.
                     TrnTranList = new ObservableCollection<TrnTran>(items.Select(x => new TrnTran { A_ACID = x.A_ACID, DRAMNT = x.DRAMNT, CRAMNT = x.CRAMNT, B_ACID = x.B_ACID, ACCODE = x.ACCODE, ACNAME = x.ACNAME, CostCenter = x.CostCenter}));
+                    this.TrnTranList.CollectionChanged += TrnTranList_CollectionChanged;
                     this.TotalDebitAmount = this.TrnTranList.Sum(x => x.DRAMNT);
                     this.TotalCreditAmount = this.TrnTranList.Sum(x => x.CRAMNT);
                     // Marks the voucher as a carry-forward rather than a manual opening entry.
