@@ -161,13 +161,13 @@ namespace POS.ViewModel
                         {
                             cmd.Transaction = trn;
 
-                            // Each row sets TRNAC from ACID, the account chosen in the grid. TRNAC
-                            // is only a display copy of what was loaded.
+                            // Each row sets TRNAC from ACID, the account chosen in the grid. When
+                            // no account matched, the TRNAC that was loaded is written back.
                             foreach (TaxChargesSetting setting in TaxChargesSettingListTypeFlagV)
                             {                                
                                 cmd.CommandText = "UPDATE RMD_TAXCHARGES_CONFIG SET RATE=@RATE,TRNAC=@TRNAC WHERE ID=@ID";                                
                                 cmd.Parameters.AddWithValue("@RATE", setting.RATE);
-                                cmd.Parameters.AddWithValue("@TRNAC", setting.ACID);
+                                cmd.Parameters.AddWithValue("@TRNAC", (object)(setting.ACID ?? setting.TRNAC) ?? DBNull.Value);
                                 // The ID is passed as a string, and SQL Server converts it back
                                 // when comparing it to the ID column.
                                 cmd.Parameters.AddWithValue("@ID", setting.ID.ToString());
@@ -181,7 +181,7 @@ namespace POS.ViewModel
                             foreach (TaxChargesSetting setting in TaxChargesSettingListTypeFlagNotV)
                             {                                
                                 cmd.CommandText = "UPDATE RMD_TAXCHARGES_CONFIG SET TRNAC=@TRNAC WHERE ID=@ID";
-                                cmd.Parameters.AddWithValue("@TRNAC", setting.ACID);
+                                cmd.Parameters.AddWithValue("@TRNAC", (object)(setting.ACID ?? setting.TRNAC) ?? DBNull.Value);
                                 cmd.Parameters.AddWithValue("@ID", setting.ID.ToString());
                                 cmd.ExecuteNonQuery();
                                 cmd.Parameters.Clear();
