@@ -717,6 +717,9 @@ namespace POS.ViewModel {
 
 
             try {
+                if (_data.Columns.Contains(ColumnAccount.ACNAME.Trim())) {
+                    throw new Exception("Column [" + ColumnAccount.ACNAME.Trim() + "] already exists in the grid");
+                }
                 AdditionalCosts.Add(
                         new AddtionalCostAccount() {
                             Acid = ColumnAccount.ACID,
@@ -1093,6 +1096,11 @@ namespace POS.ViewModel {
 
                     // PPNO and LCNO end up with the values from the last detail row. The totals
                     // are added onto their current values, so they must be zero beforehand.
+                    QTY = 0;
+                    TotNetAmt = 0;
+                    TotTaxable = 0;
+                    TotNtaxable = 0;
+                    TotVat = 0;
                     foreach (var item in SourceListDetails) {
                         PPNO = item.PPNO;
                         LCNO = item.LCNO;
