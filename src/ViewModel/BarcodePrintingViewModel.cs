@@ -311,13 +311,13 @@ namespace POS.ViewModel
                         // The product is set first because that loads its barcode list, which the
                         // next line searches.
                         SelectedProduct = ProductList.FirstOrDefault(x=> x.MCODE == r.MCODE);
-                        SelectedBarcode = BarcodeList.FirstOrDefault(x => x.BCODE == r.BCODE);
+                        SelectedBarcode = BarcodeList?.FirstOrDefault(x => x.BCODE == r.BCODE);
                     }
                 }
                 else {
                     var r = base.BarcodeList.First(x => string.Equals(x.BCODE, obj.ToString(), StringComparison.CurrentCultureIgnoreCase));
                     SelectedProduct = ProductList.FirstOrDefault(x => x.MCODE == r.MCODE);
-                    SelectedBarcode = BarcodeList.FirstOrDefault(x => x.BCODE == r.BCODE); }
+                    SelectedBarcode = BarcodeList?.FirstOrDefault(x => x.BCODE == r.BCODE); }
             }
         }
        /// <summary>
@@ -360,9 +360,9 @@ namespace POS.ViewModel
             {
                 // The row is copied into the editor and removed from the grid, so it appears again
                 // only when Add Item is run.
-                BPObj = GParse.CopyPropertyValues(SelectedBPRow, new BarcodePrintingModel()) as BarcodePrintingModel;
                 // SingleOrDefault throws if two products share the MCODE.
-                SelectedProduct = ProductList.SingleOrDefault(x => x.MCODE == BPObj.MCODE);
+                SelectedProduct = ProductList.SingleOrDefault(x => x.MCODE == SelectedBPRow.MCODE);
+                BPObj = GParse.CopyPropertyValues(SelectedBPRow, new BarcodePrintingModel()) as BarcodePrintingModel;
                 BPList.Remove(SelectedBPRow);
             }
         }
