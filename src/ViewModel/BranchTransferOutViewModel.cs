@@ -382,6 +382,8 @@ namespace POS.ViewModel
                 return new RelayCommand(
                     (obj) =>
                     {
+                        if (popupOrderEntryList == null)
+                            return;
                         foreach (var prod in popupOrderEntryList)
                         {
                             // The quantity is the stock capped at the requested quantity, and
@@ -419,8 +421,10 @@ namespace POS.ViewModel
                 return new RelayCommand(
                     obj =>
                     {
-                        // Throws when no requisition has been selected, because
+                        // Does nothing when no requisition has been selected, because
                         // popupOrderEntryList is still null; AutoFillCommand does the same.
+                        if (popupOrderEntryList == null)
+                            return;
                         foreach (var prod in popupOrderEntryList)
                         {
                             prod.Quantity = 0;
