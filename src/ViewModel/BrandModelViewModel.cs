@@ -97,6 +97,8 @@ namespace POS.ViewModel
         /// </summary>
         private void AddBrand(object obj)
         {
+            var previousBrand = SelectedBrand;
+            var previousModelList = ModelList;
             SelectedBrand = new Brand();
             wBrand wBrand = new wBrand { DataContext = this };
             wBrand.ShowDialog();
@@ -113,6 +115,11 @@ namespace POS.ViewModel
                 }
                 SelectedBrand = obj1;
             }
+            else
+            {
+                SelectedBrand = previousBrand;
+                ModelList = previousModelList;
+            }
         }
 
         /// <summary>
@@ -127,6 +134,7 @@ namespace POS.ViewModel
                 return;
             }
 
+            var previousModel = SelectedModel;
             SelectedModel = new Model();
             wModel wModel = new wModel { DataContext = this };
             wModel.ShowDialog();
@@ -148,6 +156,10 @@ namespace POS.ViewModel
                 }
                 OnPropertyChanged("ModelList");
                 SelectedModel = obj1;
+            }
+            else
+            {
+                SelectedModel = previousModel;
             }
         }
 
