@@ -87,7 +87,7 @@ namespace POS.ViewModel.Configuration
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
         
 
