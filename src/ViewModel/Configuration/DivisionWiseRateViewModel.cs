@@ -188,9 +188,9 @@ namespace POS.ViewModel.Configuration
         {
             DivisionWiseRateObj = new DivisionWiseRateDto();
 
-            // SELECTEDMENUITEM is not null-checked here, and the command path can reach this with
+            // The command path can reach this with
             // nothing selected.
-            if (string.IsNullOrEmpty(SELECTEDMENUITEM.MENUCODE))
+            if (string.IsNullOrEmpty(SELECTEDMENUITEM?.MENUCODE))
             {
                 MessageBox.Show("Please enter Item code!", "DivisionWiseRate", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
