@@ -142,7 +142,7 @@ namespace POS.ViewModel.Configuration
                 StartTimeObj = new StartTime();
                 EndTimeObj = new EndTime();
                 // A load failure is reported and leaves ScheduleList as it was, possibly null,
-                // which breaks the duplicate check later.
+                // in which case the duplicate check is skipped.
                 ScheduleList = new ObservableCollection<Schedule>(sda.GetScheduleList());
                 ScheduleObj.DateStart = DateTime.Today;
                 ScheduleObj.DateEnd = DateTime.Today;
@@ -200,7 +200,7 @@ namespace POS.ViewModel.Configuration
                 return;
             }
             if (this._action.Mode() == ImsPosLibrary.Helpers.ButtonAction.New)
-                if (this.ScheduleList.Any(x => x.ScheduleName == this.ScheduleObj.ScheduleName))
+                if (this.ScheduleList != null && this.ScheduleList.Any(x => x.ScheduleName == this.ScheduleObj.ScheduleName))
                 {
 
                     MessageBox.Show("Schedule Name already exists. Schedule name must be Unique.", "Schedule Setup", MessageBoxButton.OK, MessageBoxImage.Warning);
