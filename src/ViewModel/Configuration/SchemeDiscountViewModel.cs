@@ -186,9 +186,9 @@ namespace POS.ViewModel.Configuration
                 ExecuteUndo(null);
                 SetAction(ButtonAction.Delete);
                 Discount_Rate = value;
-                // A division is selected when its INITIAL occurs anywhere in the stored DIVISIONS
-                // text. A null DIVISIONS is treated as empty, so nothing is selected.
-                SelectedDivisionList = new ObservableCollection<TDivision>(StaticCollection.DivisionList.Where(i => (value.DIVISIONS ?? "").Contains(i.INITIAL)));
+                // A division is selected when its INITIAL equals an entry of the comma-joined
+                // DIVISIONS text. A null DIVISIONS is treated as empty, so nothing is selected.
+                SelectedDivisionList = new ObservableCollection<TDivision>(StaticCollection.DivisionList.Where(i => (value.DIVISIONS ?? "").Split(',').Contains(i.INITIAL)));
 
                
                 SelectedDiscount = ScheduleList.FirstOrDefault(x => x.ScheduleId == value.ScheduleID.ToString());

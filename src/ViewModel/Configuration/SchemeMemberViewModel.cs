@@ -103,12 +103,11 @@ namespace POS.ViewModel.Configuration
                 TotalAmt = Discount_Rate.IntervalLimitAmount;
                 TotalItem = Discount_Rate.IntervalLimitQty;
 
-                // Division matching uses a substring test on the comma-joined string, so an
-                // initial that appears inside another initial also matches. A null DIVISIONS
-                // selects none.
+                // Division matching compares each entry of the comma-joined string with the
+                // initial. A null DIVISIONS selects none.
                 SelectedDivisionList = new ObservableCollection<TDivision>(
                                        StaticCollection.DivisionList.Where(i =>
-                               (value.DIVISIONS ?? "").Contains(i.INITIAL)));
+                               (value.DIVISIONS ?? "").Split(',').Contains(i.INITIAL)));
 
                 SelectedDiscount = ScheduleList.FirstOrDefault(x => x.ScheduleId == value.ScheduleID.ToString());
                 Scheme_MgroupParent sh = ssu.getScheme_MgroupParent(value.DisID);
@@ -333,6 +332,7 @@ namespace POS.ViewModel.Configuration
                         MessageBox.Show("saved sucessfully!", "SaveScheme",
                                         MessageBoxButton.OK,
                                         MessageBoxImage.Information);
+                        UndoMethod(null);
                     }
                     else
                     {
@@ -342,9 +342,8 @@ namespace POS.ViewModel.Configuration
                                   MessageBoxImage.Stop);
 
                     }
-                    // Unlike the group branch, the item branch resets the form even when the save
-                    // fails.
-                    UndoMethod(null);
+                    // Like the group branch, the item branch resets the form only when the save
+                    // succeeds.
 
                 }
                 else
