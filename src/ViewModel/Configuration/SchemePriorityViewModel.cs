@@ -61,13 +61,20 @@ namespace POS.ViewModel.Configuration
         #endregion Constructor
         #region DataLoadingwithFilter
         /// <summary>
-        /// async void: exceptions from getAllTableList are not caught here and end up on the UI
-        /// context.
+        /// async void: exceptions from getAllTableList are caught here and shown in a message
+        /// box.
         /// </summary>
         private async void LoadTableList()
         {
-            var result = await Task.Run(() => ssu.getAllTableList());
-            LoadedSchemeList = new ObservableCollection<TDiscount_Rate>(result);
+            try
+            {
+                var result = await Task.Run(() => ssu.getAllTableList());
+                LoadedSchemeList = new ObservableCollection<TDiscount_Rate>(result);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
 
@@ -75,11 +82,13 @@ namespace POS.ViewModel.Configuration
         {
             try
             {
-                // The whole list is sent, in its current order, to the DAL. Nothing is shown when
-                // the returned status is not "ok".
+                // The whole list is sent, in its current order, to the DAL. A failure message is
+                // shown when the returned status is not "ok".
                 SaveDataModel dm = ssu.SavePriority(LoadedSchemeList);
                 if (dm.status == "ok")
                     MessageBox.Show("Saved Successfully.");
+                else
+                    MessageBox.Show("Saving priority failed.");
             }
             catch (Exception ex)
             {
