@@ -827,6 +827,7 @@ namespace POS.ViewModel.Configuration
                         // Removing a row loads its values back into the entry boxes for editing.
                         // The row has to be added again to keep it.
                         Discount_Rate.ComboList.Remove(SelectedComboRow);
+                        CalcuateTotalComboPrice();
                     }
                 }
             }
@@ -1402,14 +1403,6 @@ namespace POS.ViewModel.Configuration
         {
             try
             {
-                // The VAT is taken out of the amount in place when the VAT flag is 1, so clicking
-                // Add again takes it out a second time. Example: 113 → 100 → 88.50 at a rate of
-                // 0.13.
-                if (Discount_Rate.VAT == 1)
-                {
-                    Discount_Rate.DisAmount = System.Math.Round(Discount_Rate.DisAmount / (1 + Convert.ToDecimal(GlobalSetting.VATRate)), 2);
-                }
-
                 if (SchemeType == 5)
                 {
                     if (SelectedAnyItem == null || SelectedAnyItem.DESCA == null || SelectedAnyItem.MCODE == null)
@@ -1422,6 +1415,13 @@ namespace POS.ViewModel.Configuration
                         {
                             MessageBox.Show("Item is already added");
                             return;
+                        }
+
+                        // The VAT is taken out of the amount in place when the VAT flag is 1, only
+                        // once the line is accepted. Example: 113 → 100 at a rate of 0.13.
+                        if (Discount_Rate.VAT == 1)
+                        {
+                            Discount_Rate.DisAmount = System.Math.Round(Discount_Rate.DisAmount / (1 + Convert.ToDecimal(GlobalSetting.VATRate)), 2);
                         }
 
                         // Any-items lines are always stored with VAT 0, because the amount has
@@ -1470,6 +1470,11 @@ namespace POS.ViewModel.Configuration
                                 MessageBox.Show("The given quantity for Item '" + SelectedBulkItem.MCODE + "' were already added ! ");
                                 return;
                             }
+                        }
+
+                        if (Discount_Rate.VAT == 1)
+                        {
+                            Discount_Rate.DisAmount = System.Math.Round(Discount_Rate.DisAmount / (1 + Convert.ToDecimal(GlobalSetting.VATRate)), 2);
                         }
 
                         Discount_Rate.ComboList.Add(new ComboList
@@ -1759,6 +1764,8 @@ namespace POS.ViewModel.Configuration
                 }
                 else if (value.SchemeType == "Bulk")
                 {
+                    decimal loadedDisAmount = Discount_Rate.DisAmount;
+                    decimal loadedDisRate = Discount_Rate.DisRate;
                     SchemeType = 4;
                     SelectedBulkItem = null;
                     SelectedBulkItem = new TMenuitem();
@@ -1776,13 +1783,13 @@ namespace POS.ViewModel.Configuration
                     };
                     BulkItemObj.PropertyChanged += BulkItemObj_PropertyChanged;
 
-                    // These read Discount_Rate after the SchemeType reset, so here they see the
+                    // These use the values read before the SchemeType reset, so here they see the
                     // values on the table row, not the ones the reset cleared.
-                    if (Discount_Rate.DisAmount != 0)
+                    if (loadedDisAmount != 0)
                     {
                         IsDiscountTypeAmount = true;
                     }
-                    else if (Discount_Rate.DisRate != 0)
+                    else if (loadedDisRate != 0)
                     {
                         IsDiscountTypeRate = true;
                     }
