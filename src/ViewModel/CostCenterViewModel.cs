@@ -247,8 +247,8 @@ namespace POS.ViewModel
             }
         }
         /// <summary>
-        /// The log records selectedCostCenter's name, but the DELETE binds costCenter, the edit
-        /// buffer, so the two names can differ.
+        /// The log and the DELETE both use selectedCostCenter's name; the edit buffer is not
+        /// consulted.
         /// </summary>
         public override void DeleteMethod(object obj)
         {
@@ -264,7 +264,7 @@ namespace POS.ViewModel
                     ActivityLog.LogTransaction(GlobalClass.CurUser.UNAME, "CostCenter", ActivityLog.LogActionType.DELETE, " CostCenterName='" + (selectedCostCenter.CostCenterName ?? "").Replace("'", "''") + "'", sqlTrans);
                     ActivityLog.SetUserActivityLog(GlobalClass.CurUser.UNAME, sqlTrans, Session.SessionId, "Cost Center Setting", "DELETE", "", selectedCostCenter.CostCenterName, "");
 
-                    conn.Execute(@"DELETE FROM CostCenter WHERE CostCenterName = @CostCenterName", costCenter, sqlTrans);
+                    conn.Execute(@"DELETE FROM CostCenter WHERE CostCenterName = @CostCenterName", selectedCostCenter, sqlTrans);
                     sqlTrans.Commit();
                     LoadCostCenterList();
                     ExecuteUndo(null);
