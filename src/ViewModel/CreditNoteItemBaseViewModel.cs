@@ -392,10 +392,10 @@ namespace POS.ViewModel
         {
             using (SqlConnection sqlcon=new SqlConnection(GlobalClass.DataConnectionString))
             {
-                int val = sqlcon.ExecuteScalar<int>("select ISACTIVE from rmd_aclist where ACID = @ACID",
+                int? val = sqlcon.ExecuteScalar<int?>("select ISACTIVE from rmd_aclist where ACID = @ACID",
                                           new {ACID });
-                // Returns true only when ISACTIVE equals 1.
-                return val == 1;
+                // Returns true only when the account exists and ISACTIVE equals 0.
+                return val == 0;
             }
         }
     }
