@@ -285,8 +285,8 @@ namespace POS.ViewModel
                     return;
                 }
                 // Invoices are saved one at a time. A save that returns a non-ok status stops the
-                // loop and leaves the earlier invoices saved. An exception only skips that
-                // invoice, and the success message still appears afterwards.
+                // loop and leaves the earlier invoices saved. An exception also stops the loop
+                // the same way, and no success message appears.
                 foreach (var TrnMainBaseModelObj in TrnMainList)
                 {
                     try
@@ -312,6 +312,7 @@ namespace POS.ViewModel
                     catch (Exception x)
                     {
                         MessageBox.Show(x.GetBaseException().Message, GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
                     }
                 }
                 MessageBox.Show("Records are Saved Successfully.", "Sales Bill", MessageBoxButton.OK, MessageBoxImage.Information);
