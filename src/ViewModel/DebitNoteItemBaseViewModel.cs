@@ -94,6 +94,10 @@ namespace POS.ViewModel
                     var menucodelist = productSaveObject.GetMenuCodeList();
                     foreach (var item in list)
                     {
+                        if (item.dskuid == null)
+                        {
+                            continue;
+                        }
                         var data = menucodelist.Find(x => x.MENUCODE == item.dskuid.ToString());
                         if (data == null)
                         {
@@ -451,10 +455,10 @@ namespace POS.ViewModel
                         }
 
                     TrnMainBaseModelObj.CHALANNO = Tmain.CHALANNO;
-                    TrnMainBaseModelObj.BILLTO = VchrList?.FirstOrDefault().BILLTO;
-                    TrnMainBaseModelObj.BILLTOADD = VchrList?.FirstOrDefault().BILLTOADD;
-                    TrnMainBaseModelObj.BILLTOTEL = VchrList?.FirstOrDefault().VATNO;
-                    TrnMainBaseModelObj.PARAC = VchrList?.FirstOrDefault().PARAC;
+                    TrnMainBaseModelObj.BILLTO = VchrList?.FirstOrDefault()?.BILLTO;
+                    TrnMainBaseModelObj.BILLTOADD = VchrList?.FirstOrDefault()?.BILLTOADD;
+                    TrnMainBaseModelObj.BILLTOTEL = VchrList?.FirstOrDefault()?.VATNO;
+                    TrnMainBaseModelObj.PARAC = VchrList?.FirstOrDefault()?.PARAC;
                     TrnMainBaseModelObj.CalculateTotals();
                     TrnMainBaseModelObj.ReCalculateBill();
                     TrnMainBaseModelObj.OnPropertyChanged("FlatDiscountValue");
