@@ -477,7 +477,7 @@ namespace POS.ViewModel
             foreach (TrnProd item in _TempList)
             {
                 this.SelectedProduct = item.MCODE;
-                this.SelectedAltUnit.ALTUNIT = item.UNIT;
+                this.SelectedAltUnit = productObj.AlternateUnits.Where(x => x.ALTUNIT == item.UNIT).FirstOrDefault();
                 TrnProdObj.Quantity = item.Quantity;
                 TrnProdObj.WAREHOUSE = item.WAREHOUSE;
                 TrnProdObj.COSTCENTER = TrnMainBaseModelObj.COSTCENTER;
