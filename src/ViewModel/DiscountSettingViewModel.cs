@@ -227,7 +227,7 @@ namespace POS.ViewModel
             {
                 using (SqlConnection cn = new SqlConnection(GlobalClass.DataConnectionString))
                 {
-                    var sql = @"SELECT M.MCODE,P.DESCA DESCB, M.PARENT,M.DESCA,M.MENUCODE,M.MCAT,M.MGROUP,M.TYPE,M.DISMODE, M.RATE_A, M.BASEUNIT, M.VAT,dr.SchemeName 
+                    var sql = @"SELECT M.MCODE,P.DESCA DESCB, M.PARENT,M.DESCA,M.MENUCODE,M.MCAT,M.MGROUP,M.TYPE,M.DISMODE, M.DISRATE, M.DISAMOUNT, M.RATE_A, M.BASEUNIT, M.VAT,dr.SchemeName 
                                 FROM MENUITEM M LEFT JOIN MENUITEM P ON M.PARENT = P.MCODE 
                                 LEFT JOIN DISCOUNT_RATE dr on M.Scheme_E=dr.DisID 
                                 WHERE M.MGROUP LIKE @MGROUP  AND M.MCAT like @Category";
@@ -403,8 +403,8 @@ namespace POS.ViewModel
                 var DiscountItem_Mgroup = param.DiscountItem_Mgroup;
                 using (SqlConnection cn = new SqlConnection(GlobalClass.DataConnectionString))
                 {
-                    String sql = "select Mgroup,DISRATE,DISAMOUNT,SCHEME_E,TYPE from menuitem where MGROUP = @MGROUP";
-                    // Only the selected group's rows are read, and the query returns just five
+                    String sql = "select MCODE,PARENT,DESCA,Mgroup,DISRATE,DISAMOUNT,SCHEME_E,TYPE from menuitem where MGROUP = @MGROUP";
+                    // Only the selected group's rows are read, and the query returns just eight
                     // columns, so other Product fields stay at their defaults.
                     DataSource = cn.Query<Product>(sql, new { MGROUP = SelectedMGroup.MCODE });
                     if (IsTreeFormat)
@@ -471,11 +471,12 @@ namespace POS.ViewModel
             if (mi.RowChanged > 0)
             {
                 // The WHERE clause also matches rows whose PARENT or MGROUP equals this code, so
-                // saving a changed group node pushes its mode and rate onto every item under it in
-                // the same statement.
-                cmdsave.CommandText = "UPDATE MENUITEM SET DISMODE = @DISMODE, DISRATE = @DISRATE WHERE MCODE = @MCODE OR PARENT = @MCODE OR MGROUP=@MCODE";
+                // saving a changed group node pushes its mode, rate and amount onto every item under
+                // it in the same statement.
+                cmdsave.CommandText = "UPDATE MENUITEM SET DISMODE = @DISMODE, DISRATE = @DISRATE, DISAMOUNT = @DISAMOUNT WHERE MCODE = @MCODE OR PARENT = @MCODE OR MGROUP=@MCODE";
                 cmdsave.Parameters.AddWithValue("@DISMODE", mi.DISMODE);
                 cmdsave.Parameters.AddWithValue("@DISRATE", mi.DISRATE);
+                cmdsave.Parameters.AddWithValue("@DISAMOUNT", mi.DISAMOUNT);
                 cmdsave.Parameters.AddWithValue("@MCODE", mi.MCODE);
                 cmdsave.ExecuteNonQuery();
                 // One command object is reused for every row, so parameters must be cleared after
