@@ -77,8 +77,8 @@ namespace POS.ViewModel
 
 
         /// <summary>
-        /// Copies the node and every child into MenuList whether edited or not, then saves the
-        /// whole list.
+        /// Copies the node and every child into MenuList whether edited or not, and saves each
+        /// row with its own scheme slot.
         /// </summary>
         public bool UpdatSchemeMember(Product mi )
         {
@@ -117,9 +117,9 @@ namespace POS.ViewModel
 
             }
             // Each recursive call also reaches this save, so a parent saves after all its
-            // descendants, and MenuList keeps growing, with the label set by the last call to
-            // reach this line.
-            ssu.SaveSchemeMember(MenuList , Missings  );
+            // descendants; each call saves only its own row, with its own label, while MenuList
+            // keeps growing.
+            ssu.SaveSchemeMember(new ObservableCollection<Product> { menuItems }, Missings  );
 
             return false;
 
