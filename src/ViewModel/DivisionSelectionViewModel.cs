@@ -29,8 +29,8 @@ namespace POS.ViewModel
                 _SelectedDivision = value;
                 OnPropertyChanged("SelectedDivision");
                 // Choosing a branch preselects a warehouse: its only warehouse, otherwise the
-                // first flagged default. With several and no default, the previous selection stays
-                // even if it belongs to another branch.
+                // first flagged default. With several and no default, a previous selection from
+                // another branch is cleared.
                 if (Warehouses.Count == 1)
                 {
                     SelectedWarehouse = Warehouses.First();
@@ -38,6 +38,10 @@ namespace POS.ViewModel
                 else if (Warehouses.Any(x => x.ISDEFAULT))
                 {
                     SelectedWarehouse = Warehouses.First(x => x.ISDEFAULT);
+                }
+                else if (SelectedWarehouse != null && SelectedWarehouse.DIVISION != SelectedDivision.INITIAL)
+                {
+                    SelectedWarehouse = null;
                 }
                 OnPropertyChanged("Warehouses");
 
