@@ -261,7 +261,9 @@ namespace POS.ViewModel
                 using (OleDbConnection cn = new OleDbConnection($"Provider=Microsoft.ACE.OLEDB.12.0;Data Source={AppDataPath};Extended Properties='" + "Excel 12.0;HDR=YES" + "';"))
                 {
                     cn.Open();
-                    cn.Query("Create Table [Dat File$] (seasoncode Int, dskuid Int, barcode Int,skucode String,designcode String,stylecode String,sizecode String,mrp Int,groupcode Int, MissedMatched String)");
+                    var sheets = cn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                    if (!sheets.Rows.Cast<DataRow>().Any(r => Convert.ToString(r["TABLE_NAME"]).Trim('\'') == "Dat File$"))
+                        cn.Query("Create Table [Dat File$] (seasoncode Int, dskuid Int, barcode Int,skucode String,designcode String,stylecode String,sizecode String,mrp Int,groupcode Int, MissedMatched String)");
                     using (cmd = cn.CreateCommand())
                     {
                         foreach (var item in KnownGroupProducts)
@@ -388,6 +390,10 @@ namespace POS.ViewModel
 
                 DataToBeDecrypted = dialog.FileName;
             }
+            else
+            {
+                return;
+            }
 
             DecryptFile(DataToBeDecrypted, AppDataPath);
         }
@@ -498,6 +504,8 @@ namespace POS.ViewModel
                 foreach (var row in rows)
                 {
                     var QandR = QuantityAndRateList.FirstOrDefault(x => x.dskuid == row.dskuid);
+                    if (QandR == null)
+                        continue;
                     var skuQty = QandR.skuqtygood;
 
                     ChalanNO = QandR.invoicenum;
