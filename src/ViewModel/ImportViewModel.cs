@@ -411,6 +411,8 @@ namespace POS.ViewModel
                     }
                     else
                     {
+                        SupId = null;
+                        bool mrpIncludesVat = Convert.ToByte(GlobalSetting.EnableNonTaxableSales != 1 ? 1 : mrate.VAT) == 1 && !MrpExclusiveVat;
                         // Every row of the item with a non-empty Barcode becomes a barcode. The
                         // item code is compared with null treated as empty.
                         foreach (var barc in barcodelist.Where(x => x.Path == item.Path && (x.ItemCode ?? "") == (item.ItemCode ?? "") && !string.IsNullOrEmpty(x.Barcode)))
@@ -419,7 +421,7 @@ namespace POS.ViewModel
                             {
                                 BCODE = barc.Barcode,
                                 UNIT = barc.Unit,
-                                SRATE = Convert.ToDouble(barc.MRP / GlobalSetting.VatConRate),
+                                SRATE = Convert.ToDouble(mrpIncludesVat ? barc.MRP / GlobalSetting.VatConRate : barc.MRP),
                             };
                             IList<BarcodeDetail> bcd = new List<BarcodeDetail>();
                             // The attribute values are stored already wrapped as quoted SQL
@@ -442,7 +444,7 @@ namespace POS.ViewModel
                             {
                                 BCODE = item.ItemCode,
                                 UNIT = mrate.Unit,
-                                SRATE = Convert.ToDouble(mrate.MRP / GlobalSetting.VatConRate),
+                                SRATE = Convert.ToDouble(mrpIncludesVat ? mrate.MRP / GlobalSetting.VatConRate : mrate.MRP),
                             });
                         }
                         if (!string.IsNullOrEmpty(mrate.SupCode))
@@ -542,8 +544,9 @@ namespace POS.ViewModel
 
                         psvm.SaveMCat(outputExpando);
 
-                        // BASEUNIT is trimmed and must not be null here.
-                        psvm.SaveNewUnit(prod.BASEUNIT.Trim());
+                        // BASEUNIT is trimmed, and an item without a base unit saves no unit.
+                        if (!string.IsNullOrEmpty(prod.BASEUNIT))
+                            psvm.SaveNewUnit(prod.BASEUNIT.Trim());
                     }
                 }
                 StaticCollection.Refresh("product");
