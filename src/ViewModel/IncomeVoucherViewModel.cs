@@ -403,7 +403,7 @@ namespace POS.ViewModel
 
                     CommonValuesForSaveTrnmain();
                     // Totals start as the credit sum; e.g. credits 0 with debits 500 yield 0 here,
-                    // and TOTAMNT then becomes 500 while NETAMNT stays 0.
+                    // and TOTAMNT and NETAMNT then both become 500.
                     TrnMainBaseModelObj.TOTAMNT = TrnMainBaseModelObj.NETAMNT = TrntranList.Sum(x => x.CRAMNT);
                     // Cleared first because each InterestCalculation call appends to this list.
                     TrnMainBaseModelObj.InterestCalculationList?.Clear();
@@ -416,7 +416,7 @@ namespace POS.ViewModel
                     }
                     if ((TrnMainBaseModelObj as TTrnMain).TOTAMNT == 0)
                     {
-                        (TrnMainBaseModelObj as TTrnMain).TOTAMNT = TrntranList.Sum(x => x.DRAMNT);
+                        (TrnMainBaseModelObj as TTrnMain).TOTAMNT = (TrnMainBaseModelObj as TTrnMain).NETAMNT = TrntranList.Sum(x => x.DRAMNT);
                     }
                     // A JSON clone is saved so later edits in the grid do not alter the saved
                     // rows.
