@@ -77,16 +77,24 @@ namespace POS.ViewModel
         private void ExecuteClear(object obj)
         {
 
-            // Removes the visible rows from the full list; ItemRateList itself is left unchanged.
+            // Removes the visible rows from the full list and from ItemRateList.
             foreach (var ir in ItemRateList)
             {
                 _RGList.Remove(_RGList.FirstOrDefault(x => x.RATEID == ir.RATEID && x.UNIT == ir.UNIT));
             }
+            ItemRateList.Clear();
         }
 
 
         void ItemRateList_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
+            if (e.OldItems != null)
+            {
+                foreach (ItemRate old in e.OldItems)
+                {
+                    _RGList.Remove(old);
+                }
+            }
             if (e.NewItems != null)
             {
                 if (e.NewItems.Count > 0)
@@ -143,6 +151,11 @@ namespace POS.ViewModel
                 // Rebuilds the visible list whenever the unit or rate type name changes. The
                 // filter uses the RateType field, so it must be set before RateTypeName.
                 ItemRateList = new ObservableCollection<ItemRate>(_RGList.Where(x => x.RATETYPE == RateType && x.UNIT == Unit));
+                foreach (var existing in ItemRateList)
+                {
+                    existing.PropertyChanged -= NewItem_PropertyChanged;
+                    existing.PropertyChanged += NewItem_PropertyChanged;
+                }
                 ItemRateList.CollectionChanged += ItemRateList_CollectionChanged;
             }
         }
