@@ -430,7 +430,7 @@ namespace POS.ViewModel
                 // Edits go to a copy, so the grid row is left unchanged until the record is saved
                 // and the list reloaded.
                 member = GParse.CopyPropertyValues(SelectedMember, new TMember()) as TMember;
-                transferValueForLoad();
+                LoadMethod(null);
             }
         }
 
@@ -568,8 +568,14 @@ namespace POS.ViewModel
                     // The current member is passed as the parameter object, so Dapper binds @MEMID
                     // or @BARCODE from it. SingleOrDefault throws if the key matches more than one
                     // row.
-                    member = (from i in con.Query<TMember>(query, member)
+                    TMember loaded = (from i in con.Query<TMember>(query, member)
                               select i).SingleOrDefault();
+                    if (loaded == null)
+                    {
+                        MessageBox.Show("Member Id does not exist in the database.", "Invalid Data", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                        return;
+                    }
+                    member = loaded;
 
                     transferValueForLoad();
 
@@ -587,7 +593,7 @@ namespace POS.ViewModel
         {
             // A WAD stored as the maximum date means there is no wedding anniversary, so the
             // "ignore" box is ticked.
-            if (member.WAD == DateTime.MaxValue.Date) IgnoreWedAniv = true;
+            IgnoreWedAniv = member.WAD == DateTime.MaxValue.Date;
 
             if (member.PHOTO != null)
             {
@@ -1037,6 +1043,7 @@ namespace POS.ViewModel
                                 reader.Close();
                                 member.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(member_PropertyChanged);
                             }
+                            LoadMethod(null);
                         }
                         base.SetAction(ButtonAction.Update);
                     }//cmd
@@ -1219,7 +1226,7 @@ namespace POS.ViewModel
                     FNAME = CsvToDataTable.GetFieldValue<String>(i, "Name", ""),
                     T_STREET = CsvToDataTable.GetFieldValue<String>(i, "Address", ""),
                     MOBILE = CsvToDataTable.GetFieldValue<String>(i, "Mobile", ""),
-                    SCHEMEID = CsvToDataTable.GetFieldValue<String>(i, "SchemeId", ""),
+                    SCHEMEID = CsvToDataTable.GetFieldValue<String>(i, "Scheme Id", ""),
                     VALIDITY = Convert.ToDateTime(CsvToDataTable.GetFieldValue<DateTime>(i, "Validity", DateTime.MaxValue)),
                     DURATION = Convert.ToDecimal(CsvToDataTable.GetFieldValue<int>(i, "Duration", 0)),
                     EDATE = DateTime.Now,
