@@ -522,7 +522,8 @@ namespace POS.ViewModel
                         SubCategory = x.SubCategory,
                         SuperCategory = x.SuperCategory,
                         ItemCode = x.ItemCode,
-                        ItemDescription = x.ItemDescription
+                        ItemDescription = x.ItemDescription,
+                        Unit = x.Unit
                     })
                     .Distinct(ItemExcelModelEqualityComparer.Instance);
 
@@ -567,6 +568,8 @@ namespace POS.ViewModel
                     var f = excelfiltered.FirstOrDefault(x => x.Path == i.Path);
 
                     List<Barcode> Barcodes = new List<Barcode>();
+                    supcode = null;
+                    bool mrpIncludesVat = (GlobalSetting.EnableNonTaxableSales == 1 ? f.VAT : (byte)1) == 1 && !MrpExclusiveVat;
 
                     // The item-code condition is added only when a code is present. Without a
                     // code, an item is matched by its path alone.
@@ -591,7 +594,7 @@ namespace POS.ViewModel
                         {
                             BCODE = x.Barcode,
                             UNIT = x.Unit,
-                            SRATE = Convert.ToDouble(x.MRP / GlobalSetting.VatConRate)
+                            SRATE = Convert.ToDouble(mrpIncludesVat ? x.MRP / GlobalSetting.VatConRate : x.MRP)
                         };
                         var bcd = new List<BarcodeDetail>();
 
@@ -643,7 +646,7 @@ namespace POS.ViewModel
                         {
                             BCODE = i.ItemCode,
                             UNIT = f.Unit,
-                            SRATE = Convert.ToDouble(f.MRP / GlobalSetting.VatConRate)
+                            SRATE = Convert.ToDouble(mrpIncludesVat ? f.MRP / GlobalSetting.VatConRate : f.MRP)
                         });
                     }
 
