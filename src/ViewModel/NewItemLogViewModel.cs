@@ -61,12 +61,12 @@ namespace POS.ViewModel
         {
             try
             {
-                // Both bounds are inclusive and compare full DateTime values, so a TDate at
-                // midnight leaves out products created later that day. Join is an inner join:
+                // The lower bound compares the full FDate value; the upper bound takes in the whole
+                // day of TDate. Join is an inner join:
                 // products whose SUPCODE matches no supplier ACID are dropped, and a code matching
                 // several suppliers yields one row per match. SUPCODE on the new Product holds the
                 // supplier's name for display, not its code.
-                NewItemList = new ObservableCollection<Product>(StaticCollection.ProductList.Where(x => x.CRDATE >= FDate && x.CRDATE <= TDate).Join(StaticCollection.SupplierList, MI => MI.SUPCODE, A => A.ACID, (MI, A) => new Product
+                NewItemList = new ObservableCollection<Product>(StaticCollection.ProductList.Where(x => x.CRDATE >= FDate && x.CRDATE < TDate.Date.AddDays(1)).Join(StaticCollection.SupplierList, MI => MI.SUPCODE, A => A.ACID, (MI, A) => new Product
                 {
                     BARCODE = MI.BARCODE,
                     MENUCODE = MI.MENUCODE,
