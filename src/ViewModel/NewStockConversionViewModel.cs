@@ -119,22 +119,23 @@ namespace POS.ViewModel
                     return;
                 }
                 // The item counts as already used only when it is both an item code in the list
-                // and the master of listed components. The reset runs on a background task after a
-                // short delay, while this setter goes on to load the item.
+                // and the master of listed components. The reset is queued on the dispatcher and
+                // the setter stops there.
                 if (TrnMainBaseModelObj.ProdList.Any(x => x.MCODE == value) && TrnMainBaseModelObj.ProdList.Any(x => x.MasterMCode == value))
                 {
                     MessageBox.Show("Item is already selected", "Alert Message", MessageBoxButton.OK, MessageBoxImage.Warning);
                     _SelectedMasterItem = null;
                     MasterItem = null;
-                    Task.Factory.StartNew(async () =>
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        Thread.Sleep(100);
                         MasterTrnProdObj = new TrnProd();
                         MasterItem = null;
                         SelectedMasterItem = null;
+                        OnPropertyChanged("SelectedMasterItem");
                         MasterItemAltUnit = null;
                         MasterTrnProdObj.WAREHOUSE = GlobalClass.CurUser.userWarehouse;
-                    });
+                    }));
+                    return;
                 }
                 _SelectedMasterItem = value;
                 if (value != null)
@@ -146,7 +147,7 @@ namespace POS.ViewModel
                     decimal rlqty = MasterTrnProdObj.AltQty;
                     _MasterItem = new Product(value, true);
                     MasterTrnProdObj.Product = _MasterItem;
-                    MasterTrnProdObj.ALTRATE = _MasterItem.AlternateUnits.FirstOrDefault().PRATE;
+                    MasterTrnProdObj.ALTRATE = _MasterItem.AlternateUnits?.FirstOrDefault()?.PRATE ?? 0;
                     if (_MasterItem.AlternateUnits != null && _MasterItem.AlternateUnits.Count > 0)
                         MasterItemAltUnit = _MasterItem.AlternateUnits.FirstOrDefault(x => x.ISDEFAULT == 1) ?? _MasterItem.AlternateUnits.FirstOrDefault();
                     MasterTrnProdObj.BatchDetails = null;
@@ -160,10 +161,10 @@ namespace POS.ViewModel
                     string jsontext = new VehicleDataAccess().GetBarcodeListJson(value);
                     List<Models.BarcodeSelectModel> blst = JsonConvert.DeserializeObject<List<Models.BarcodeSelectModel>>(jsontext);
                     // One barcode, or barcode details turned off, picks the first barcode without
-                    // asking. The list must not be empty.
+                    // asking. An empty list leaves the barcode unset.
                     if (GlobalSetting.GblEnableBarcodeDetails == 0 || blst.Count == 1)
                     {
-                        MasterItem.BARCODE = blst[0].BCODE;
+                        MasterItem.BARCODE = blst.FirstOrDefault()?.BCODE;
                     }
                     else if (blst.Count > 1 && !blst.Any(x => x.BCODE == MasterTrnProdObj.BC))
                     {
@@ -425,12 +426,11 @@ namespace POS.ViewModel
             MasterTrnProdObj.REALRATE = MasterTrnProdObj.ALTRATE / MasterTrnProdObj.unitQty.ConversionFactor;
             MasterTrnProdObj.Quantity = MasterTrnProdObj.RealQty;
             MasterTrnProdObj.RATE = MasterTrnProdObj.REALRATE;
-            // NETAMOUNT is the sum over the whole list, so it takes in every row already present,
-            // including those of earlier masters.
-            MasterTrnProdObj.NETAMOUNT = TrnMainBaseModelObj.ProdList.Sum(x => x.AMOUNT);
+            // NETAMOUNT is the sum of the rows linked to this master.
+            MasterTrnProdObj.NETAMOUNT = TrnMainBaseModelObj.ProdList.Where(x => x.MasterMCode == MasterTrnProdObj.MCODE).Sum(x => x.AMOUNT);
             MasterTrnProdObj.MFGDATE = TrnMainBaseModelObj.TRNDATE;
             MasterTrnProdObj.QUANTITY2 = MasterItemAltUnit.CONFACTOR;
-            TrnProdObj.SNO = TrnMainBaseModelObj.GetSno();
+            MasterTrnProdObj.SNO = TrnMainBaseModelObj.GetSno();
             TrnMainBaseModelObj.ProdList.Add(MasterTrnProdObj);
             string warehouse_In = MasterTrnProdObj.WAREHOUSE;
             base.GetMultiWarehousePerTransactionSetting(TrnMainBaseModelObj.ProdList, MasterTrnProdObj.WAREHOUSE);
@@ -496,6 +496,7 @@ namespace POS.ViewModel
             // A null list means the variant choice was incomplete, and nothing is added.
             if (ReceipeItemList == null) return;
 
+            var addedProds = new List<TrnProd>();
             foreach (var item in ReceipeData)
             {
                 TrnProd prod = new TrnProd();
@@ -526,8 +527,9 @@ namespace POS.ViewModel
                 if (TrnMainBaseModelObj.ProdList.Any(x => x.MCODE == prod.MCODE && x.ALTUNIT == prod.ALTUNIT))
                 {
                     var tp = TrnMainBaseModelObj.ProdList.FirstOrDefault(x => x.MCODE == prod.MCODE && x.ALTUNIT == prod.ALTUNIT);
+                    prod.ALTQTY_IN = item.QTY * MasterTrnProdObj.AltQty;
                     tp.REALQTY_IN = tp.REALQTY_IN + prod.ALTQTY_IN * prod.unitQty.ConversionFactor;
-                    tp.Quantity = tp.Quantity + prod.RealQty;
+                    tp.Quantity = tp.Quantity + prod.ALTQTY_IN * prod.unitQty.ConversionFactor;
                     tp.ALTQTY_IN = tp.ALTQTY_IN + prod.ALTQTY_IN;
                 }
                 else
@@ -547,12 +549,16 @@ namespace POS.ViewModel
                     prod.MasterMCode = MasterTrnProdObj.MCODE;
                     prod.SNO = TrnMainBaseModelObj.GetSno();
                     TrnMainBaseModelObj.ProdList.Add(prod);
+                    addedProds.Add(prod);
                 }
             }
 
             // The master is added right after its components, so the amount balance check in that
             // method sees the recipe rows.
+            var masterProd = MasterTrnProdObj;
             AddDisassemblyItemToProdList(null);
+            if (!TrnMainBaseModelObj.ProdList.Contains(masterProd))
+                addedProds.ForEach(x => TrnMainBaseModelObj.ProdList.Remove(x));
             TrnProdObj = new TrnProd { WAREHOUSE = TrnProdObj.WAREHOUSE };
             productObj = new Product { WHOUSE = TrnProdObj.WAREHOUSE };
             MasterTrnProdObj = new TrnProd { WAREHOUSE = TrnProdObj.WAREHOUSE };
