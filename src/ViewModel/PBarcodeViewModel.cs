@@ -93,15 +93,17 @@ namespace POS.ViewModel
         }
 
         /// <summary>
-        /// This constructor sets no EditBCodeCommand, and the collections stay null until
-        /// LoadBarCode finishes.
+        /// The collections start empty and are replaced when LoadBarCode finishes.
         /// </summary>
         public PBarcodeViewModel(String MCODE)
         {
             PBarCode = new Barcode();
+            PBarCodeCollection = new ObservableCollection<Barcode>();
+            _BarcodeList = new List<Barcode>();
             LoadBarCode(MCODE);
             AddBarCodeCommand = new RelayCommand(AddBarCode, Can_AddBarcode);
             DeleteBCodeCommand = new RelayCommand(DeleteBarCode, Can_DelExecute);
+            EditBCodeCommand = new RelayCommand(DeleteBarCode, Can_EditExecute);
         }
 
 
