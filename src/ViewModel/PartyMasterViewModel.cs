@@ -310,10 +310,11 @@ namespace POS.ViewModel
                 return;
             }
 
-            // The data starts three rows below the tallest header part. For example, with 2
-            // central, 1 left and 3 right lines, it starts at row 3 + 3 = 6.
-            int startRowIndex = Math.Max(HF.HeaderCentralPart.Count,
-                                         Math.Max(HF.HeaderLeftPart.Count, HF.HeaderRightPart.Count)) + 3;
+            // The data starts three rows below the central lines plus the taller of the left and
+            // right parts. For example, with 2 central, 1 left and 3 right lines, it starts at
+            // row 2 + 3 + 3 = 8.
+            int startRowIndex = HF.HeaderCentralPart.Count +
+                                         Math.Max(HF.HeaderLeftPart.Count, HF.HeaderRightPart.Count) + 3;
             ExcelExportingOptions o = new ExcelExportingOptions();
             o.ExportMode = ExportMode.Text;
             o.StartRowIndex = startRowIndex;
