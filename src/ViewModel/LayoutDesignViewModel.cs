@@ -248,10 +248,9 @@ namespace POS.ViewModel
             double stickersPerRow = Math.Floor(calculateNoOfColumnInAPage(mmFactor * PaperLayoutObj.PaperWidth, mmFactor * PaperLayoutObj.LeftMargin, mmFactor * PaperLayoutObj.StickerWidth, mmFactor * PaperLayoutObj.VerticalGap));
             double stickersPerColumn = Math.Floor(calculateNoRowsInAPage(mmFactor * PaperLayoutObj.PaperHeight, mmFactor * PaperLayoutObj.TopMargin, mmFactor * PaperLayoutObj.StickerHeight, mmFactor * PaperLayoutObj.HorizontalGap));
             double stickersPerPage = stickersPerRow * stickersPerColumn;
-            // If the sticker does not fit on the page, stickersPerPage is 0, pageNo becomes
-            // infinite and the loop would not end; the layout must allow at least one row and one
-            // column.
-            double pageNo = Math.Ceiling(quantity / stickersPerPage);
+            // If the sticker does not fit on the page, stickersPerPage is 0 and no pages are
+            // created.
+            double pageNo = stickersPerPage > 0 ? Math.Ceiling(quantity / stickersPerPage) : 0;
             int count = 0;
             // use a loop through all your pages
             for (int i = 0; i < pageNo; i++)

@@ -205,14 +205,14 @@ namespace POS.ViewModel
                 TotalQty += Convert.ToDouble(row["Quantity"]);
             }
 
-            if (TotalQty > 0)
+            if (TotalQty > 0 && STICKERS_PER_PAGE > 0)
             {
                 string barcodeString = "";
                 string price = "";
                 string desc = "";
                 string itemcode = "";
-                // If the sticker does not fit, STICKERS_PER_PAGE is 0 and the number of pages
-                // becomes infinite.
+                // If the sticker does not fit, STICKERS_PER_PAGE is 0 and no pages are
+                // created.
                 double PAGE_NUMBER = Math.Ceiling(TotalQty / STICKERS_PER_PAGE);
                 int count = 0;
                 // use a loop through all your pages
