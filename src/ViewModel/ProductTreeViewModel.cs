@@ -52,6 +52,8 @@ namespace POS.ViewModel
                 await LoadGroup();
                 if (loadItems)
                     await LoadItems();
+                else
+                    TotalNodes = new ObservableCollection<ITreeNode>(ProductList.Select(x => new ProductTreeModel() { MCODE = x.MCODE, DESCA = x.DESCA, MENUCODE = string.IsNullOrEmpty(x.MENUCODE) ? string.Empty : x.MENUCODE, PARENT = string.IsNullOrEmpty(x.PARENT) ? string.Empty : x.PARENT, TYPE = x.TYPE }).Cast<ITreeNode>().Concat(TotalNodes));
                 TreeLoading = false;
                 SearchTime = (DateTime.Now.Subtract(StartTime).TotalMilliseconds);
                 // After a full load TotalNodes is replaced by the combined list from LoadItems,
@@ -59,7 +61,7 @@ namespace POS.ViewModel
                 if (TreeSource != null)
                 {
                     // From this point the lookups in LoadChild with 1 or 2 see items as well as
-                    // groups. A later expansion with 0 reads TreeSource, which is now null.
+                    // groups. A later expansion with 0 reads TotalNodes, since TreeSource is now null.
                     TotalNodes = new ObservableCollection<ITreeNode>(TreeSource);
                     TreeSource = null;
                 }
@@ -219,8 +221,8 @@ namespace POS.ViewModel
             {
                 // GroupOnly 1 takes only group children from TotalNodes, 2 takes only item
                 // children from TotalNodes, and any other value (0 from expansion and LoadItems)
-                // takes every child from TreeSource. TreeSource must be set before a call with 0.
-                IEnumerable<ITreeNode> _NodeList = GroupOnly == 1 ? TotalNodes.Where(x => x.ParentID == ParentNod.MCODE && x.IsGroup).OrderBy(x => x.NodeName) : (GroupOnly == 2 ? TotalNodes.Where(x => x.ParentID == ParentNod.MCODE && !x.IsGroup).OrderBy(x => x.NodeName) : TreeSource.Where(x => x.ParentID == ParentNod.MCODE).OrderBy(x => x.NodeName));
+                // takes every child from TreeSource, or from TotalNodes when TreeSource is null.
+                IEnumerable<ITreeNode> _NodeList = GroupOnly == 1 ? TotalNodes.Where(x => x.ParentID == ParentNod.MCODE && x.IsGroup).OrderBy(x => x.NodeName) : (GroupOnly == 2 ? TotalNodes.Where(x => x.ParentID == ParentNod.MCODE && !x.IsGroup).OrderBy(x => x.NodeName) : (TreeSource ?? TotalNodes).Where(x => x.ParentID == ParentNod.MCODE).OrderBy(x => x.NodeName));
                 foreach (ProductTreeModel NewNode in _NodeList)
                 {
                     // Skips nodes already under this parent, so expanding the same group again or
@@ -355,8 +357,10 @@ namespace POS.ViewModel
                                     {
                                         // Adding to DesPNode while still iterating
                                         // ItemCut.Children works only because the child is not
-                                        // removed from its source here. Its Parent and PARENT keep
-                                        // their old values.
+                                        // removed from its source here. Its Parent and PARENT are
+                                        // updated to the new position.
+                                        ((ProductTreeModel)itm).PARENT = DesPNode.NodeID;
+                                        ((ProductTreeModel)itm).Parent = DesPNode;
                                         DesPNode.Children.Add(itm);
                                     }
                                     else
