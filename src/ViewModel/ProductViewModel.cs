@@ -803,9 +803,9 @@ namespace POS.ViewModel
                     {
                         if (_action == ButtonAction.New)
                         {
-                            // The path is the selected node's path plus the new name, joined with
+                            // The path is the parent group's path plus the new name, joined with
                             // a backslash.
-                            product.PATH = PTreeVM.SelectedItem.GetPath + "\\" + this.product.DESCA;
+                            product.PATH = (PTreeVM.SelectedItem.IsGroup ? PTreeVM.SelectedItem.GetPath : ((ProductTreeModel)PTreeVM.SelectedItem.Parent).GetPath) + "\\" + this.product.DESCA;
                             fr = da.SaveAll();
                         }
                         else
