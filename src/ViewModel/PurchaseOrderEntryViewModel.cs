@@ -387,7 +387,7 @@ namespace POS.ViewModel
             // OK rebuilds the order from the popup grid, so rows added earlier are replaced, not
             // merged.
             TrnMainBaseModelObj.ClearProdList();
-            foreach (var row in popupOrderEntryList)
+            foreach (var row in popupOrderEntryList ?? new ObservableCollection<TrnProd>())
             {
                 // Only rows with a positive quantity and an item code are taken. Zero or negative
                 // quantities are skipped.
@@ -414,8 +414,13 @@ namespace POS.ViewModel
             // The supplier is taken from supplierList by the popup supplier's ACID, so the setter
             // receives a list instance and fills the bill-to fields. If that ACID is not in the
             // list, the result is null.
-            selectedSupplier = supplierList.Where(x => x.ACID == selectedPopupSupplier.ACID).FirstOrDefault();
-            TrnMainBaseModelObj.TRNAC = selectedSupplier.ACID;
+            var popupSupplier = selectedPopupSupplier == null ? null : supplierList.Where(x => x.ACID == selectedPopupSupplier.ACID).FirstOrDefault();
+            if (popupSupplier != null)
+            {
+                _selectedSupplier = null;
+                selectedSupplier = popupSupplier;
+                TrnMainBaseModelObj.TRNAC = selectedSupplier.ACID;
+            }
             // Totals are recalculated only after all rows and TRNAC are in place.
             TrnMainBaseModelObj.ReCalculateBill();
         }
