@@ -32,6 +32,7 @@ namespace POS.ViewModel
                     // the update then fails.
                     ActivityLog.LogTransaction(GlobalClass.CurUser.UNAME, "MENUITEM", ActivityLog.LogActionType.updateAction, " MCODE = '" + mi.MCODE + "'");
                     cmdsave.CommandText = "UPDATE MENUITEM SET RATE_A = @RATE_A, STAMP = CONVERT(FLOAT, GETDATE()) WHERE MCODE = @MCODE";
+                    cmdsave.Parameters.Clear();
                     cmdsave.Parameters.AddWithValue("@RATE_A", mi.RATE_A);
                     cmdsave.Parameters.AddWithValue("@MCODE", mi.MCODE);
                     cmdsave.ExecuteNonQuery();
