@@ -304,9 +304,8 @@ namespace POS.ViewModel
                 return;
             }
 
-            // First throws when no row has the selected raw item's code, and that exception is not
-            // caught here.
-            ReceipeAddList.Remove(ReceipeAddList.First(x => x.RMCODE == SelectedItem.MCODE));
+            // When no row has the selected raw item's code, nothing is removed.
+            ReceipeAddList.Remove(ReceipeAddList.FirstOrDefault(x => x.RMCODE == SelectedItem.MCODE));
         }
 
         public override void LoadMethod(object parameter)
@@ -511,8 +510,8 @@ namespace POS.ViewModel
                                 cmd.Parameters.AddWithValue("@ChoiceCount", item.ChoiceCount);
                                 cmd.Parameters.AddWithValue("@IsChoiceItem", item.IsChoiceItem);
                                 // The screen holds CostRatio as a percentage, but it is stored as
-                                // a fraction. For example, 25 is written as 0.25. ExecuteGridLoad
-                                // multiplies by 100 when a row is edited again.
+                                // a fraction. For example, 25 is written as 0.25. LoadDataGrid
+                                // multiplies by 100 when the rows are loaded again.
                                 cmd.Parameters.AddWithValue("@CostRatio", item.CostRatio / 100);
                                 cmd.Parameters.AddWithValue("@Entry_Qty", item.Entry_Qty);
                                 cmd.Parameters.AddWithValue("@Yield", item.Yield);
@@ -726,9 +725,9 @@ namespace POS.ViewModel
             // rows for this raw item. A row saved with an empty SubItem gets null here unless a
             // yield row has the same SubItem.
             SelectedSubItem = SubItemList.FirstOrDefault(x => x.SubItem == ReceipeSettingObj.SubItem);
-            // This converts the stored fraction back to the percentage the screen works in, so
+            // The grid row already holds the percentage the screen works in, so a stored
             // 0.25 shows as 25. SaveRecord and UpdateRecord divide it again on save.
-            ReceipeSettingObj.CostRatio = SelectedReceipeRow.CostRatio * 100;
+            ReceipeSettingObj.CostRatio = SelectedReceipeRow.CostRatio;
             // The row being edited leaves the list so that adding it back does not fail the
             // duplicate check in ExecuteAdd. The totals are raised again because the row's amount
             // has left the sum.
@@ -795,7 +794,7 @@ namespace POS.ViewModel
                         ReceipeSettingObj.ChoiceCount = 0;
                         if(GlobalSetting.GblEnableServiceCharge == 0)
                         {
-                            sql = @"SELECT MI.MCODE, MI.MENUCODE, MI.DESCA, RM.ENO, RM.FACTOR, MI.PTYPE FROM MENUITEM MI 
+                            sql = @"SELECT MI.BASEUNIT UNIT, MI.MCODE, MI.MENUCODE, MI.DESCA, MI.PRATE_A PRATE, MI.RATE_A RATE, RM.ENO, RM.FACTOR, MI.PTYPE FROM MENUITEM MI 
                                         LEFT JOIN RECEIPEMAIN AS RM ON MI.MCODE=RM.MCODE WHERE MI.PTYPE < 10 AND  MI.TYPE='A' AND MI.ISACTIVE = 1 AND MI.DISCONTINUE NOT IN(1,2)";
                         }
                         else
@@ -849,7 +848,7 @@ namespace POS.ViewModel
                 // RATE uses the stored cost rate and falls back to the purchase rate when CRATE is
                 // null or 0. The RIGHT JOIN keeps recipe rows even when the raw item is no longer
                 // in MENUITEM.
-                string sql = string.Format(@"SELECT  MI.BASEUNIT,MI.MENUCODE, MI.DESCA,RP.QTY,CASE WHEN ISNULL(MI.CRATE,0)=0 THEN MI.PRATE_A ELSE MI.CRATE END RATE,RP.ENO,RP.ChoiceCount,RP.SNO,RP.RMCODE,RP.IsTakeAwayItem,RP.CostRatio, " +
+                string sql = string.Format(@"SELECT  MI.BASEUNIT,MI.MENUCODE, MI.DESCA,RP.QTY,CASE WHEN ISNULL(MI.CRATE,0)=0 THEN MI.PRATE_A ELSE MI.CRATE END RATE,RP.ENO,RP.ChoiceCount,RP.SNO,RP.RMCODE,RP.IsTakeAwayItem,RP.CostRatio * 100 CostRatio, " +
                         "RP.Entry_Qty, RP.Yield, RP.SubItem, RP.IsChoiceItem FROM MENUITEM MI " +
                                                     "RIGHT JOIN RECEIPEPROD RP ON MI.MCODE = RP.RMCODE " +
                                                     "WHERE RP.ENO = '{0}'", SelectedReceipeItem.ENO);
