@@ -134,13 +134,14 @@ namespace POS.ViewModel.Report
                                         from SALES_TRNPROD as trp 
                                         join MENUITEM as MI on trp.MCODE = mi.MCODE  
                                         left join BARCODE_DETAIL bd on bd.barcode=trp.BC 
-                                        left join (
+                                        left join (SELECT REFBILL, MCODE, SUM(Quantity) Quantity FROM (
                                         SELECT TM.REFBILL,TP.MCODE, TP.UNIT, ISNULL(TP.ALTUNIT, TP.UNIT) ALTUNIT, ISNULL(TP.BC, '') BC, ISNULL(TP.BATCH, '') BATCH, ISNULL(TP.ITEMDESC, MI.DESCA) ITEMDESC, SUM(TP.ALTQTY_IN) ALTQTY_IN, SUM(TP.Quantity) Quantity, SUM(TP.REALQTY_IN) REALQTY_IN, SUM(TPS.PointRedeemValue) PointRedeemValue FROM TRN_TRNMAIN TM 
                                         JOIN TRNPROD TP ON TM.VCHRNO = TP.VCHRNO AND TM.DIVISION = TP.DIVISION AND TM.PhiscalID = TP.PhiscalID 
                                         JOIN MENUITEM MI ON TP.MCODE = MI.MCODE 
                                         LEFT JOIN RMD_TRNPROD_STATUS TPS ON TP.VCHRNO = TPS.VCHRNO AND TP.SNO = TPS.SNO
                                         WHERE TM.REFBILL = @vouchernumber AND TM.DIVISION = @DIVISION
                                         GROUP BY TP.MCODE, TP.UNIT, TP.ALTUNIT, TP.ITEMDESC, MI.DESCA, TP.BC, TP.BATCH,TM.REFBILL
+                                        ) R GROUP BY REFBILL, MCODE
                                         ) A on A.REFBILL  = trp.VCHRNO and A.MCODE = MI.MCODE 
                                         where trp.VCHRNO = @vouchernumber";
 
