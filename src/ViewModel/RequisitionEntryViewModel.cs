@@ -265,7 +265,7 @@ namespace POS.ViewModel
             { return; }
             // The rows are dynamic, so ROQTY and BaseRoQty are looked up at run time. The grid is
             // refreshed by hand because these writes raise no change notification.
-            popupRequisitionEntryList.ToList().ForEach((dynamic x) =>
+            popupRequisitionEntryList?.ToList().ForEach((dynamic x) =>
             {
                 // The percentage is always applied to BaseRoQty, the figure first loaded, so
                 // repeated clicks don't compound. For example, BaseRoQty 10 at 15 percent gives 10
@@ -279,7 +279,7 @@ namespace POS.ViewModel
             // Nothing is recalculated while Percentage is below 1.
             if (Percentage < 1)
             { return; }
-            popupRequisitionEntryList.ToList().ForEach((dynamic x) =>
+            popupRequisitionEntryList?.ToList().ForEach((dynamic x) =>
             {
                 // This also rounds up. BaseRoQty 10 at 15 percent gives 10 - 1.5 = 8.5, which
                 // becomes 9, so a nonzero base never drops below 1 here.
@@ -289,7 +289,7 @@ namespace POS.ViewModel
         }
         private void ExecuteclearCommand(object obj)
         {
-            popupRequisitionEntryList.Clear();
+            popupRequisitionEntryList?.Clear();
 
         }
         private void ExecuteloadCommand(object obj)
@@ -521,9 +521,8 @@ namespace POS.ViewModel
         private void ExecuteDateSelectionThisMonth(object obj)
         {
             if (DateTime.Today > GlobalClass.CurFiscalYear.EndDate) { return; }
-            // This builds a "MM/01/yyyy" string and parses it with the current culture to get the
-            // first day of this month.
-            DATE1 = DateTime.Parse(DateTime.Today.Month.ToString().PadLeft(2, '0') + "/01" + "/" + DateTime.Today.Year.ToString());
+            // This takes the first day of this month.
+            DATE1 = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
             DATE2 = DateTime.Today;
         }
 
@@ -616,7 +615,7 @@ namespace POS.ViewModel
             // A ReqId of 0 means no requisition is chosen, so there is nothing to load.
             if (RequisitionObj == null || RequisitionObj.ReqId == 0) { return; }
             var curRequisition = reda.GetRequisition(RequisitionObj.ReqId);
-            if (curRequisition != null)
+            if (curRequisition != null && curRequisition.Any())
             {
                 var curRequisition_Details = reda.GetRequisitionDetails(RequisitionObj.ReqId);
                 // The loaded header replaces RequisitionObj, and its details are attached
@@ -908,6 +907,8 @@ namespace POS.ViewModel
         }
         private void ExecuteokCommand(object obj)
         {
+            // Nothing has been loaded yet, so there is nothing to take.
+            if (popupRequisitionEntryList == null) return;
 
             RequisitionObj.Requisition_Details = new ObservableCollection<Requisition_Detail>();
             _tempList2 = new ObservableCollection<Requisition_Detail>();
