@@ -102,7 +102,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
         public ObservableCollection<TAcList> _AccountList;
@@ -640,9 +640,9 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             AddInTran(TrnMainBaseModelObj.TRNAC, TrnMainBaseModelObj.TOTAMNT - TrnMainBaseModelObj.DCAMNT, salesAccount, TrnMainBaseModelObj.COSTCENTER);
             if (TrnMainBaseModelObj.ServiceCharge > 0)
             {
-                // Service charge is posted the other way round from the other extras: the service
-                // tax account is debited and the transaction account credited.
-                AddInTran(LocalSettings.DefaultAccounts.ServiceTaxAc, TrnMainBaseModelObj.ServiceCharge, TrnMainBaseModelObj.TRNAC, TrnMainBaseModelObj.COSTCENTER);
+                // Service charge is posted like the other extras: the transaction account is
+                // debited and the service tax account credited.
+                AddInTran(TrnMainBaseModelObj.TRNAC, TrnMainBaseModelObj.ServiceCharge, LocalSettings.DefaultAccounts.ServiceTaxAc, TrnMainBaseModelObj.COSTCENTER);
             }
             if (TrnMainBaseModelObj.VATAMNT > 0)
             {
@@ -1221,8 +1221,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             }
             catch (Exception ex)
             {
-
-
+                MessageBox.Show(ex.Message);
             }
         }
         public bool ExcludeVAT
@@ -1336,8 +1335,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
 
         /// <summary>
         /// Moves the selected grid row back into the entry panel for editing and removes it from
-        /// the bill. The row is found by barcode, so the first row with the same BC is the one
-        /// removed.
+        /// the bill. The selected row itself is the one removed.
         /// </summary>
         protected override void ExecuteGridLoad(object obj)
         {
@@ -1359,7 +1357,7 @@ JOIN MENUITEM MI ON KP.MCODE = MI.MCODE WHERE TABLENO = @REFORDBILL AND DIVISION
             SelectedWarehouse = selectedTrnProd.WAREHOUSE;
             _BARCODE = selectedTrnProd.BC;
             OnPropertyChanged("BARCODE");
-            TrnMainBaseModelObj.ProdList.Remove(TrnMainBaseModelObj.ProdList.First(i => i.BC == selectedTrnProd.BC));
+            TrnMainBaseModelObj.ProdList.Remove(selectedTrnProd);
             total = TrnMainBaseModelObj.ProdList.Sum(i => i.GENERIC.ToDecimal()).ToString();
             // A flat discount on the bill is spread again over the remaining lines before
             // recalculating.
