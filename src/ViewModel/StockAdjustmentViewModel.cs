@@ -239,6 +239,11 @@ namespace POS.ViewModel
             {
                 return;
             }
+            if (SelectedBatch == null)
+            {
+                MessageBox.Show("Please select a batch before saving.", GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             TrnmainSaveAndLoad obj1 = new TrnmainSaveAndLoad(TrnMainBaseModelObj)
             {
                 DoSaveProd = true,
