@@ -229,11 +229,12 @@ namespace POS.ViewModel
                 if (TrnMainBaseModelObj.ProdList.Any(x => x.MCODE == p1.MCODE && x.ALTUNIT == p1.ALTUNIT))
                 {
                     var newProd = TrnMainBaseModelObj.ProdList.FirstOrDefault(x => x.MCODE == p1.MCODE && x.ALTUNIT == p1.ALTUNIT);
-                    // When merging, p1's quantity fields have not been set yet, because they are
-                    // only set in the else branch. The amounts added here therefore come only from
-                    // what the new TrnProd holds by default.
+                    // When merging, p1's quantity fields are set here from the recipe quantity, and
+                    // those amounts are added to the existing line.
                     if (this.SelectedSettlementMode.DECREASE == 0)
                     {
+                        p1.ALTQTY_IN = recProd.QTY * TrnProdObj.ALTQTY_IN;
+                        p1.REALQTY_IN = p1.ALTQTY_IN * p1.unitQty.ConversionFactor;
                         newProd.REALQTY_IN += p1.ALTQTY_IN * p1.unitQty.ConversionFactor;
                         newProd.Quantity += p1.REALQTY_IN;
                         newProd.ALTQTY_IN += p1.ALTQTY_IN;
@@ -241,6 +242,8 @@ namespace POS.ViewModel
                     }
                     else
                     {
+                        p1.AltQty = recProd.QTY * TrnProdObj.AltQty;
+                        p1.RealQty = p1.AltQty * p1.unitQty.ConversionFactor;
                         newProd.RealQty += p1.AltQty * p1.unitQty.ConversionFactor;
                         newProd.Quantity += p1.RealQty;
                         newProd.AltQty += p1.AltQty;
