@@ -173,8 +173,13 @@ namespace POS.ViewModel.Transaction.Account_Transaction
                 {
                     MessageBox.Show("Interest Book Successfully.");
                 }
+                else
+                {
+                    MessageBox.Show("Interest could not be booked.");
+                    return;
+                }
                
-                // The window closes whether or not the save status was "ok".
+                // The window closes only when the save status was "ok".
                 w.Close();
             }
             catch(Exception ex)
