@@ -202,8 +202,7 @@ namespace POS.ViewModel
 
                             // For export sales the rate is turned into local currency by the
                             // bill's FOREXRATE, so a rate of 10 at 132.5 gives RATE 1325, while
-                            // FRATE keeps 10. AMOUNT instead multiplies by the item's own
-                            // FOREXRATE.
+                            // FRATE keeps 10. AMOUNT uses the same bill FOREXRATE.
                             InvoiceObj.TrnMainBaseModelObj.ProdList.Add(new TrnProd
                             {
                                 SNO = ++sno,
@@ -222,7 +221,7 @@ namespace POS.ViewModel
                                 ALTRATE = result.IS_EXP_SALES ? entityItem.RATE * result.FOREXRATE : entityItem.RATE,
                                 WAREHOUSE = GlobalClass.CurWarehouse,
                                 BC = "",
-                                AMOUNT = entityItem.QUANTITY * (result.IS_EXP_SALES ? entityItem.RATE * entityItem.FOREXRATE : entityItem.RATE),
+                                AMOUNT = entityItem.QUANTITY * (result.IS_EXP_SALES ? entityItem.RATE * result.FOREXRATE : entityItem.RATE),
                                 MFGDATE = examDate,
                                 INVOICENO = entityItem.REF_NUMBER,
                                 ISSUENO = entityItem.PERIOD_NUMBER,
@@ -341,7 +340,7 @@ namespace POS.ViewModel
                 return;
             }
             // Each selected request gets one RESPONSE. Items are added as ACCPT or REJT. An item
-            // that throws is only shown in a message box and gets no entry.
+            // that throws is shown in a message box and added as REJT.
             foreach (var file in BaseModelFileList.Where(x => x.IsSelected))
             {
                 RESPONSE response = new RESPONSE()
@@ -417,17 +416,15 @@ namespace POS.ViewModel
                         trnmain.PrepareTranList("");
                         trnmain.IsOffline = 1;
                         var saveDataResponse = new TrnmainSaveAndLoad(trnmain) { DoSaveProd = true, DoSaveTran = true }.SaveData("");
-                        // A failed save archives the request without writing a response and
-                        // returns from the whole method. Requests later in the loop are neither
-                        // saved nor archived, and the success message is not shown.
+                        // A failed save is added to the response as REJT and the remaining
+                        // items and requests are still processed.
                         if (saveDataResponse.status != "ok")
                         {
                             MessageBox.Show(saveDataResponse.result.ToString(), GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
-                            MoveToFail(file);
-                            sources.Remove(file.FileInfo);
-                            file.TrnMainBaseModelObjList.Remove(trnmain);
-                            BaseModelFileList.Remove(file);
-                            return;
+                            res.STATUS = "REJT";
+                            res.ERROR_LIST.ErrorList.Add(new Error { FIELD_NAME = "REFINV_NO", ERROR_MESSAGE = saveDataResponse.result.ToString() });
+                            response.RESPONSE_DATA.Item.Add(res);
+                            continue;
                         }
 
                         // With offline sale and backend online billing both enabled, printing
@@ -448,6 +445,9 @@ namespace POS.ViewModel
                     {
                         // The error text shown is that of the innermost exception.
                         MessageBox.Show(ex.GetBaseException().Message, GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
+                        res.STATUS = "REJT";
+                        res.ERROR_LIST.ErrorList.Add(new Error { FIELD_NAME = "REFINV_NO", ERROR_MESSAGE = ex.GetBaseException().Message });
+                        response.RESPONSE_DATA.Item.Add(res);
                         continue;
                     }
 
