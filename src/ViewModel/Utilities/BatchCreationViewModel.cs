@@ -137,6 +137,7 @@ namespace POS.ViewModel.Utilities
 
         private void OnBatchTypeChanged()
         {
+            SelectedItemGroupList?.Clear();
             if (BatchType == 1)
             {
                 ItemGroupList = new ObservableCollection<ItemGroup>();
