@@ -218,8 +218,8 @@ namespace POS.ViewModel.Utilities
                             cn.Execute("INSERT INTO RECEIPEPROD(ENO,RMCODE,QTY,SNO,IsTakeAwayItem,Yield,SubItem) VALUES(@ENO,@RMCODE,@QTY,@SNO,@IsTakeAwayItem,@Yield,@SubItem)", ReceipeProdList, trn);
 
                             // The recipe's cost is written back to MENUITEM.CRATE as the sum of
-                            // ingredient AMOUNT values, including dropped lines.
-                            var amt = conList.Sum(x => x.AMOUNT);
+                            // the saved ingredients' AMOUNT values.
+                            var amt = ReceipeProdList.Sum(x => x.AMOUNT);
                             cn.Execute("UPDATE MENUITEM SET CRATE = @CRATE where mcode =@MCODE", new { CRATE = amt, MCODE = rItem.MCODE }, trn);
                             trn.Commit();
 
