@@ -74,12 +74,20 @@ namespace POS.ViewModel.Utilities
             }
             set
             {
-                // Partial entries such as "", ".0", or a value ending in "." or "0" after the
-                // decimal point are kept as typed but not pushed into Member. This leaves the
-                // previous point value in place while the user is still typing.
+                // Empty or zero entries such as "" or ".0" are kept as typed and set the point
+                // value on Member to zero. A value ending in "." or "0" after the decimal point is
+                // kept as typed but not pushed into Member. This leaves the previous point value
+                // in place while the user is still typing.
                 if (string.IsNullOrEmpty(value) || value == ".0" || value == ".00" || value == ".000")
                 {
                     _RedeemPointStr = value;
+                    if (Member != null)
+                    {
+                        if (IsDeductionMode)
+                            Member.PointRedeemed = 0;
+                        else
+                            Member.PointEarned = 0;
+                    }
                     OnPropertyChanged("RedeemPointStr");
                     return;
                 }
