@@ -210,6 +210,8 @@ namespace POS.ViewModel
 
                 if (MessageBox.Show("Do you want to update this vehicle?", "Vehicle Configure", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
+                    try
+                    {
                     using (SqlConnection conn = new SqlConnection(GlobalClass.DataConnectionString))
                     {
 
@@ -237,6 +239,11 @@ namespace POS.ViewModel
 
 
                         MessageBox.Show("Updated sucessfully!");
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
