@@ -213,11 +213,12 @@ namespace POS.ViewModel
                 MessageBox.Show("Name must be given.", "Invalid Data", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
             }
-            // The duplicate-name check only warns and does not stop the save. In edit mode the
-            // warehouse's own unchanged name also matches.
-            if (AllWarehouseList.Any(x => x.NAME == warehouse.NAME))
+            // The duplicate-name check stops the save. In edit mode the warehouse's own name
+            // is not counted as a duplicate.
+            if (AllWarehouseList.Any(x => x.NAME == warehouse.NAME && (_action == ButtonAction.New || x.NAME != _SelectedWarehouse.NAME)))
             {
                 MessageBox.Show("Warehouse Name already exists. Warehouse name must be Unique.", "Warehouse Setup", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
             }
             if (MessageBox.Show("You are about to " + (_action == ButtonAction.New ? "save new" : "update selected") + " Warehouse. Do you want to proceed?", "Warehouse Setup", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                 return;
