@@ -112,6 +112,11 @@ namespace POS.ViewModel
                 using (var con = new SqlConnection(ConnectionDbInfo.ConnectionString))
                 {
                     con.Open();
+                    if (qsns.Any(q => string.IsNullOrEmpty(q.Answer)))
+                    {
+                        MessageBox.Show("Answer is not entered. Please enter Answer and try again", "RenriLix", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        return false;
+                    }
                     foreach (var item in qsns)
                     {
                         if (string.IsNullOrEmpty(item.Answer))
