@@ -53,6 +53,18 @@ namespace POS.Tests
             TempVouchers.DeleteTempVouchers(vname + "-T1");
         }
 
+        [Fact]
+        public void HoldingUnderAReferenceAlreadyHeldKeepsOnlyTheNewBill()
+        {
+            string vname = NewName();
+            TempVouchers.HoldBill(vname, "T1", new TrnMainBaseModel { VCHRNO = "SI1" });
+
+            Assert.True(TempVouchers.HoldBill(vname, "T1", new TrnMainBaseModel { VCHRNO = "SI2" }));
+
+            Assert.Equal("SI2", TempVouchers.GetParkedVoucher(vname + "-T1").VCHRNO);
+            TempVouchers.DeleteTempVouchers(vname + "-T1");
+        }
+
         private static string NewName()
         {
             return "Issue5-" + Guid.NewGuid().ToString("N");
@@ -74,6 +86,15 @@ namespace POS.Tests
         {
             var a = new ExcelFormatModel { MainGroup = "Food", SubCategory = "Long", ItemCode = "R1" };
             var b = new ExcelFormatModel { MainGroup = "Food", SubCategory = "Short", ItemCode = "R1" };
+
+            Assert.False(ItemExcelModelEqualityComparer.Instance.Equals(a, b));
+        }
+
+        [Fact]
+        public void AFieldEmptyOnOneRowOnlyMakesDifferentItems()
+        {
+            var a = new ExcelFormatModel { ItemCode = "R1" };
+            var b = new ExcelFormatModel { MainGroup = "Food", ItemCode = "R1" };
 
             Assert.False(ItemExcelModelEqualityComparer.Instance.Equals(a, b));
         }
