@@ -6,8 +6,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 38: the order-wise and delivery-wise imports of the delivery screens.</summary>
-    public class Issue38Tests
+    /// <summary>The order-wise and delivery-wise imports of the delivery screens.</summary>
+    public class DeliveryImportTests
     {
         /// <summary>
         /// The party-wise item list lists nothing for a type its switch has no case for, so each type a
@@ -17,11 +17,11 @@ namespace POS.Tests
         [Fact]
         public void EachTypeTheScreensHandThePartyWiseListHasItsCase()
         {
-            var list = File.ReadAllText(Issue22Tests.Src("Controls/PartyWiseItemList/PartyWiseItemListViewModel.cs"));
+            var list = File.ReadAllText(MenuNameTests.Src("Controls/PartyWiseItemList/PartyWiseItemListViewModel.cs"));
             var body = Regex.Match(list, @"public bool checkPartyWiseItemList\(.*?switch \(VOUCHAR\)(.*?)OrderedReferenceList = ", RegexOptions.Singleline).Groups[1].Value;
             var cases = Regex.Matches(body, @"case VoucherTypeEnum\.(\w+):").Select(m => m.Groups[1].Value).ToList();
 
-            var passed = Directory.EnumerateFiles(Issue22Tests.Src("ViewModel"), "*.cs")
+            var passed = Directory.EnumerateFiles(MenuNameTests.Src("ViewModel"), "*.cs")
                 .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"new (?:[\w.]+\.)?PartyWiseItemListViewModel\(\w+\.(\w+)")
                     .Select(m => (File: Path.GetFileName(f), Type: m.Groups[1].Value)))
                 .ToList();

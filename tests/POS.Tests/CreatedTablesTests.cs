@@ -8,10 +8,10 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>
-    /// Issue 35: the drills and Purchase Report-Item Wise run only in the WPF view models; what runs
+    /// The drills and Purchase Report-Item Wise run only in the WPF view models; what runs
     /// here is the README's list of the tables the program creates, against the code that creates them.
     /// </summary>
-    public class Issue35Tests
+    public class CreatedTablesTests
     {
         /// <summary>
         /// "Tables the program creates" names exactly the tables the code creates where the database

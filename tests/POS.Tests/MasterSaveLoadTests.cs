@@ -6,8 +6,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 20: the save and load rules of the masters and settings screens.</summary>
-    public class Issue20Tests
+    /// <summary>The save and load rules of the masters and settings screens.</summary>
+    public class MasterSaveLoadTests
     {
         /// <summary>
         /// The values an account is saved with (AccountSaveAndUpdate.Params): Account's own

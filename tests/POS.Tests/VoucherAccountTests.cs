@@ -6,7 +6,7 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>Sales and purchase vouchers: their default account, their tables and the debit note's direction.</summary>
-    public class Issue25Tests
+    public class VoucherAccountTests
     {
         [Theory]
         [InlineData(VoucherTypeEnum.Sales, 0, 1, "SA")]

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 22: the menu names the screens are opened under (src/Menu.json).</summary>
-    public class Issue22Tests
+    /// <summary>The menu names the screens are opened under (src/Menu.json).</summary>
+    public class MenuNameTests
     {
         internal static string Src(string file)
         {

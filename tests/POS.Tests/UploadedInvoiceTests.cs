@@ -6,8 +6,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 13: the checks an uploaded invoice passes before it is saved (TransactionValidator).</summary>
-    public class Issue13Tests
+    /// <summary>The checks an uploaded invoice passes before it is saved (TransactionValidator).</summary>
+    public class UploadedInvoiceTests
     {
         private static readonly FiscalYear Year = new FiscalYear { PhiscalID = "80/81", BeginDate = new DateTime(2023, 7, 17), EndDate = new DateTime(2024, 7, 15) };
 

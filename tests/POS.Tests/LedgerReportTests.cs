@@ -5,8 +5,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 43: Ledger Summary and Ledger Detail on a database whose REPORTMASTER has no ledger row.</summary>
-    public class Issue43Tests
+    /// <summary>Ledger Summary and Ledger Detail on a database whose REPORTMASTER has no ledger row.</summary>
+    public class LedgerReportTests
     {
         /// <summary>
         /// LoadLedger takes the catalogue's entry when REPORTMASTER has no row, so each name it asks for
@@ -15,12 +15,12 @@ namespace POS.Tests
         [Fact]
         public void LedgerReportsFallBackToTheCatalogueUnderTheNamesTheyAskFor()
         {
-            var ledger = File.ReadAllText(Issue22Tests.Src("ViewModel/LedgerAccount.cs"));
+            var ledger = File.ReadAllText(MenuNameTests.Src("ViewModel/LedgerAccount.cs"));
             var load = Regex.Match(ledger, @"private void LoadLedger\(.*?new ReportSelectionViewModel\(rptM", RegexOptions.Singleline).Value;
             Assert.Matches(new Regex(@"if \(rptM == null\).*?rptM = ReportMasters\.ReportMasterDataList\.First\(x => x\.REPORTNAME == ReportName\)", RegexOptions.Singleline), load);
 
             var names = Regex.Match(load, @"string ReportName = .*? \? ""([^""]+)"" : ""([^""]+)"";").Groups.Values.Skip(1).Select(g => g.Value).ToList();
-            var catalogue = File.ReadAllText(Issue22Tests.Src("ViewModel/ReportMasters.cs"));
+            var catalogue = File.ReadAllText(MenuNameTests.Src("ViewModel/ReportMasters.cs"));
             Assert.Equal(2, names.Count);
             Assert.All(names, name =>
             {

@@ -10,10 +10,10 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>
-    /// Issue 32: the migrated sale's head. The item list's cases, the purchase-return row, Delivery
+    /// The migrated sale's head. The item list's cases, the purchase-return row, Delivery
     /// Wise, the credit note's remarks and the Reference List live in the WPF project only.
     /// </summary>
-    public class Issue32Tests
+    public class MigratedSaleTests
     {
         /// <summary>
         /// A migrated sale's head names the TRNMAIN columns a voucher save writes (the service

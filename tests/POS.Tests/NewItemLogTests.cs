@@ -10,10 +10,10 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>
-    /// Issue 39: Product Master's brand and model, New Item Log and tree menu run only in the WPF
+    /// Product Master's brand and model, New Item Log and tree menu run only in the WPF
     /// view models; what runs here is the product row's creation date, by which the log lists an item.
     /// </summary>
-    public class Issue39Tests
+    public class NewItemLogTests
     {
         private static (string sql, DynamicParameters values) ItemRow(Product product, bool isNew)
         {

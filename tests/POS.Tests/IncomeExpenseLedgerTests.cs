@@ -5,8 +5,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 27: the ledger lines of the income and expenses vouchers.</summary>
-    public class Issue27Tests
+    /// <summary>The ledger lines of the income and expenses vouchers.</summary>
+    public class IncomeExpenseLedgerTests
     {
         /// <summary>Income credited 1000 is saved against the cash or bank account debited 1000.</summary>
         [Fact]

@@ -4,8 +4,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 34: the rules of the account screens that run without WPF or a database.</summary>
-    public class Issue34Tests
+    /// <summary>The rules of the account screens that run without WPF or a database.</summary>
+    public class AccountScreenRuleTests
     {
         /// <summary>
         /// Ledger Account and Party Master copy a saved or pasted account into its tree node.

@@ -8,7 +8,7 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>Voucher entry: the screens' modes and the entry line's quantities.</summary>
-    public class Issue17Tests
+    public class VoucherEntryModeTests
     {
         [Fact]
         public void EachModeNameIsAValueOfItsOwnThatPrintsAsItself()

@@ -5,8 +5,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 33: the ledger lines of a debit note (account base) with a flat discount.</summary>
-    public class Issue33Tests
+    /// <summary>The ledger lines of a debit note (account base) with a flat discount.</summary>
+    public class DebitNoteLedgerTests
     {
         /// <summary>
         /// Gross 1000, discount 100 and VAT 117: the lines the note's save builds (the discount

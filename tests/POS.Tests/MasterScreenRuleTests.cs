@@ -7,8 +7,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 28: the rules of the master screens that run without WPF or a database.</summary>
-    public class Issue28Tests
+    /// <summary>The rules of the master screens that run without WPF or a database.</summary>
+    public class MasterScreenRuleTests
     {
         /// <summary>
         /// A product is saved with the values of its MENUITEM columns only: PARENT is the group's

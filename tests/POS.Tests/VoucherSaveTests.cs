@@ -8,7 +8,7 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>Accounting and stock vouchers: what their saves keep and where.</summary>
-    public class Issue19Tests
+    public class VoucherSaveTests
     {
         [Theory]
         [InlineData(VoucherTypeEnum.Sales, 0, true)]

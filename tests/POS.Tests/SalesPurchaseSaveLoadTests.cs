@@ -9,7 +9,7 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>Sales and purchase vouchers: what a save writes is what the load reads back, under the screen's own type.</summary>
-    public class Issue18Tests
+    public class SalesPurchaseSaveLoadTests
     {
         [Fact]
         public void ExtraRowsReadBackApartFromTheLinesSoTotalsAreNotDoubled()

@@ -4,8 +4,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 26: the sales and purchase order screens' save and load.</summary>
-    public class Issue26Tests
+    /// <summary>The sales and purchase order screens' save and load.</summary>
+    public class OrderSaveLoadTests
     {
         /// <summary>
         /// An order is saved to the tables its screen lists and loads it from and the sales bill's

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace POS.Tests
 {
-    public class Issue5Tests
+    public class TempVoucherAndItemTreeTests
     {
         // TempVouchers: the open bill's items and the held bills, kept as files (quantities are
         // typed through AltQtyStr, as the bill screens do)
@@ -67,7 +67,7 @@ namespace POS.Tests
 
         private static string NewName()
         {
-            return "Issue5-" + Guid.NewGuid().ToString("N");
+            return "HeldBill-" + Guid.NewGuid().ToString("N");
         }
 
         // ItemExcelModelEqualityComparer: rows of an item sheet that name the same item
@@ -152,7 +152,7 @@ namespace POS.Library
     /// </summary>
     public static class LocalSettings
     {
-        public static string AppDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "POS.Tests.Issue5")).FullName;
+        public static string AppDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "POS.Tests.TempVouchers")).FullName;
 
         public static void ProcessError(Exception ex, string Caption)
         {

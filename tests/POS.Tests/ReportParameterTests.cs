@@ -3,8 +3,8 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>Issue 8: the report parameters' rules (src/ViewModel/ReportDetail.cs).</summary>
-    public class Issue8Tests
+    /// <summary>The report parameters' rules (src/ViewModel/ReportDetail.cs).</summary>
+    public class ReportParameterTests
     {
         [Fact]
         public void ReportParameterValueWinsOverTheDefaultEvenWhenEmpty()

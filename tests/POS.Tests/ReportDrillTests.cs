@@ -7,12 +7,12 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>
-    /// Issue 21: a report drill opens its target through the register of screens
+    /// A report drill opens its target through the register of screens
     /// (ContextMenuRepository.GenerateReportUI takes the entry whose REPORTNAME is the drill's
     /// report, GenerateVoucher the entry "Bill Preview" for a sales bill); a target without an
     /// entry ends the program with "DialogBox Not Found".
     /// </summary>
-    public class Issue21Tests : FormMenu
+    public class ReportDrillTests : FormMenu
     {
         [Fact]
         public void DrillTargetsAreRegisteredScreens()
