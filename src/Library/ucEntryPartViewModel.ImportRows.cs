@@ -55,8 +55,8 @@ namespace POS.Library
                     // Expiry and manufacture dates are converted before the lookup because they
                     // are only used when a new batch record has to be built for a stock-in
                     // voucher.
-                    DateTime SqlDateTImeMinValue = GetDate(lr.ExpDate);
-                    DateTime SqlDateTImeMaxValue = GetDate(lr.MfgDate);
+                    DateTime ExpiryDate = GetDate(lr.ExpDate);
+                    DateTime ManufactureDate = GetDate(lr.MfgDate);
                     using (var con = new SqlConnection(GC.DataConnectionString))
                     {
                         con.Open();
@@ -137,7 +137,7 @@ namespace POS.Library
                                 ALTUNIT = pu.ALTUNIT,
                                 UNIT = j.BASEUNIT,
                                 BATCH = Convert.ToString(lr.Batch == null?"":lr.Batch),
-                                EXPDATE = lr.ExpDate == null || lr.ExpDate is DBNull ? (DateTime?)null : SqlDateTImeMinValue,
+                                EXPDATE = lr.ExpDate == null || lr.ExpDate is DBNull ? (DateTime?)null : ExpiryDate,
                             };
                             // Batches are checked only when batching is on with BatchMode 0, and,
                             // when item-wise batching is on, only for items flagged HASBATCH.
@@ -160,8 +160,8 @@ namespace POS.Library
                                             ss.BatchDetails = new CoreLib.Models.TBatch()
                                             {
                                                 BATCHCODE = ss.BATCH,
-                                                EXPDATE = SqlDateTImeMinValue,
-                                                MFGDATE = SqlDateTImeMaxValue,
+                                                EXPDATE = ExpiryDate,
+                                                MFGDATE = ManufactureDate,
                                                 MCODE = ss.MCODE,
                                                 PRATE = ss.RATE,
                                                 MRP= Convert.ToDecimal(lr.MRP),
