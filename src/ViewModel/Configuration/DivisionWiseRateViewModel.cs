@@ -188,8 +188,7 @@ namespace POS.ViewModel.Configuration
         {
             DivisionWiseRateObj = new DivisionWiseRateDto();
 
-            // The command path can reach this with
-            // nothing selected.
+            // The command path can reach this with nothing selected.
             if (string.IsNullOrEmpty(SELECTEDMENUITEM?.MENUCODE))
             {
                 MessageBox.Show("Please enter Item code!", "DivisionWiseRate", MessageBoxButton.OK, MessageBoxImage.Warning);
