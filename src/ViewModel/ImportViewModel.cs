@@ -518,7 +518,7 @@ namespace POS.ViewModel
                         // For a VAT-able item the MRP counts as VAT-inclusive and is divided by
                         // VatConRate, unless MrpExclusiveVat is set. A non-VAT item keeps its MRP
                         // as RATE_A.
-                        prod.RATE_A = prod.VAT == 1 && !MrpExclusiveVat ? (mrate.MRP / GlobalSetting.VatConRate) : mrate.MRP;
+                        prod.RATE_A = mrpIncludesVat ? (mrate.MRP / GlobalSetting.VatConRate) : mrate.MRP;
                         var aUnit = new List<AlternateUnit>();
                         // An alternate unit is saved only when both its name and a non-zero Pack
                         // Size are given.

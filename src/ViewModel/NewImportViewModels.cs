@@ -722,7 +722,7 @@ namespace POS.ViewModel
                     };
                     // When the item is taxable and MRP includes VAT, RATE_A is the pre-VAT price
                     // (113 / 1.13 = 100). Otherwise RATE_A equals MRP.
-                    prdt.RATE_A = prdt.VAT == 1 && !MrpExclusiveVat ? f.MRP / GlobalSetting.VatConRate : f.MRP;
+                    prdt.RATE_A = mrpIncludesVat ? f.MRP / GlobalSetting.VatConRate : f.MRP;
 
                     var alternateUnits = new List<AlternateUnit>();
                     // ConFactor defaults to 1 when Pack Size is absent, so this alternate unit is
