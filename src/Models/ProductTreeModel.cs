@@ -252,23 +252,23 @@ namespace POS.Models
         }
 
         /// <summary>
-        /// Acts only on the node it is given, and only when that node has a parent; a root node is
-        /// left unchanged.
+        /// Marks and expands each ancestor of the node it is given, up to the root.
         /// </summary>
         public void ExpandParent(ITreeNode CurItem)
         {
             if (CurItem.Parent != null)
             {
-                if (CurItem.IsMatch == false)
+                if (CurItem.Parent.IsMatch == false)
                 {
-                    CurItem.IsMatch = true;
+                    CurItem.Parent.IsMatch = true;
                 }
 
-                if (CurItem.IsExpanded == false)
+                if (CurItem.Parent.IsExpanded == false)
                 {
-                    CurItem.IsExpanded = true;
+                    CurItem.Parent.IsExpanded = true;
 
                 }
+                ExpandParent(CurItem.Parent);
             }
 
         }

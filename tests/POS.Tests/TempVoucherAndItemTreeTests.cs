@@ -126,6 +126,20 @@ namespace POS.Tests
         }
 
         [Fact]
+        public void ASearchMatchBelowTheRootShowsThroughEveryAncestor()
+        {
+            var root = Node("Food");
+            var rice = Node("Rice", root);
+            var basmati = Node("Basmati", rice);
+
+            root.Search("basmati");
+
+            Assert.True(basmati.IsMatch);
+            Assert.True(rice.IsMatch && rice.IsExpanded);
+            Assert.True(root.IsMatch && root.IsExpanded);
+        }
+
+        [Fact]
         public void APathJoinsTheNamesFromTheTopProduct()
         {
             var top = new Product { PATH = "Food" };
