@@ -287,8 +287,10 @@ namespace POS.ViewModel
         /// </summary>
         public override void SaveMethod(object obj)
         {
-            // Set on every save attempt, including ones stopped by the checks below.
-            IsForeignCurrency = true;
+            // Set on the first save attempt; one stopped by the checks below leaves the lines
+            // converted already.
+            if (!IsForeignCurrency)
+                IsForeignCurrency = true;
             if ((TrnMainBaseModelObj as TTrnMain).VoucherType == VoucherTypeEnum.IncomeVoucher ||
                 (TrnMainBaseModelObj as TTrnMain).VoucherType == VoucherTypeEnum.ExpensesVoucher)
             {

@@ -403,8 +403,9 @@ namespace POS.ViewModel
         {
             // This setter runs before validation and divides every line by EXRATE when EXRATE is
             // non-zero, so the balance check and the saved TOTAMNT and NETAMNT use the converted
-            // amounts. It also runs again if validation returns early.
-            IsForeignCurrency = true;
+            // amounts. A save after validation returned early finds the lines converted already.
+            if (!IsForeignCurrency)
+                IsForeignCurrency = true;
             decimal tdrvalue;
             tdrvalue = 0;
             decimal tcrvalue;
