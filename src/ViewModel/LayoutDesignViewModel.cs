@@ -189,10 +189,6 @@ namespace POS.ViewModel
             ds = new DataSet();
             ds.ReadXml(xmlPath);
 
-            // From this point on, layout values are used as device units and are no longer scaled
-            // from millimetres.
-            mmFactor = 1;
-
             BarcodeObj = getBarcodeValueFromXml();
             PaperLayoutObj = getLayoutValueFromXml();
             TextFieldList = getTextValueFromXml();
