@@ -340,6 +340,7 @@ namespace POS.ViewModel
             if (resp.status == "ok")
             {
                 MessageBox.Show("Sales terminal deleted successfully.", "Sales Terminal [Delete]",  MessageBoxButton.OK,  MessageBoxImage.Warning);
+                StaticCollection.RefreshTerminalList();
                 ExecuteUndo(null);
             }
             else
