@@ -100,8 +100,8 @@ namespace POS.ViewModel
                     // The quantities are read before the Product is rebuilt. They are carried over
                     // only when they are positive, so picking a new item keeps a quantity that was
                     // already entered.
-                    var altQtyIn = TrnProdObj.ALTQTY_IN;
-                    var oldQty = TrnProdObj.AltQty;
+                    var altQtyIn = ProductionTrnProdObj.ALTQTY_IN;
+                    var oldQty = ProductionTrnProdObj.AltQty;
                     // Rebuilding the Product resets the production unit to the item's first
                     // alternate unit, when it has any.
                     _ProductionItem = new Product(value, true);
