@@ -172,6 +172,8 @@ namespace POS.Library
             DataTable dtEx = getExcelDataToDataTable();
 
             System.Collections.ObjectModel.ObservableCollection<GenericObject> People = new System.Collections.ObjectModel.ObservableCollection<GenericObject>();
+            if (dtEx == null)
+                return People;
             foreach (DataRow row in dtEx.Rows)
             {
                 GenericObject person = new GenericObject();
