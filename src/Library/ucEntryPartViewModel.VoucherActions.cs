@@ -192,12 +192,12 @@ namespace POS.Library
             // VCHRNO is not already in it. Otherwise the selected entry's VCHRNO is used as is.
             if (vn.ToString() != ((dynamic)selectedVouchar)?.VNO)
             {
-                // selectedDivision is dereferenced without a null check here and below, so a
-                // division must be selected before loading.
-                var result = GlobalClass.CreateVchrno(vn.ToString(), selectedDivision.INITIAL, TrnMainBaseModelObj.PhiscalID);
+                // With no division selected, the current global division is used, as for a new
+                // voucher.
+                var result = GlobalClass.CreateVchrno(vn.ToString(), selectedDivision?.INITIAL ?? GlobalClass.DIVISION, TrnMainBaseModelObj.PhiscalID);
                 string vchn = result.Item2;
                 TrnMainBaseModelObj.VCHRNO = TrnMainBaseModelObj.VoucherPrefix + vchn;
-                TrnMainBaseModelObj.DIVISION = selectedDivision.INITIAL;
+                TrnMainBaseModelObj.DIVISION = selectedDivision?.INITIAL ?? GlobalClass.DIVISION;
                 if (!voucharList.Any(x => ((dynamic)x).VCHRNO == TrnMainBaseModelObj.VCHRNO))
                 {
                     GetVoucharlist();
@@ -209,7 +209,7 @@ namespace POS.Library
             else
             {
                 TrnMainBaseModelObj.VCHRNO = ((dynamic)selectedVouchar).VCHRNO;
-                TrnMainBaseModelObj.DIVISION = selectedDivision.INITIAL;
+                TrnMainBaseModelObj.DIVISION = selectedDivision?.INITIAL ?? GlobalClass.DIVISION;
             }
             TrnMainBaseModelObj.POST = ((dynamic)selectedVouchar)?.POST ?? post;
             forLoad();
