@@ -127,7 +127,7 @@ namespace POS.Library
                         }
                         else
                             //Check Duplicate
-                            if (xSqlConnection.ExecuteScalar<int>("SELECT COUNT(*) FROM BARCODE_DETAIL WHERE VEHICLEENGINENO = @ENGINE_NUMBER OR VEHICLECHASISNO = @CHASIS_NUMBER OR @CHASIS_NUMBER = @REG_NUMBER", new { ENGINE_NUMBER = xItem.ENGINE_NUMBER, CHASIS_NUMBER = xItem.CHASIS_NUMBER, REG_NUMBER = xItem.REG_NUMBER }) > 0)
+                            if (xSqlConnection.ExecuteScalar<int>("SELECT COUNT(*) FROM BARCODE_DETAIL WHERE VEHICLEENGINENO = @ENGINE_NUMBER OR VEHICLECHASISNO = @CHASIS_NUMBER OR VEHICLEREGISTRATIONNO = @REG_NUMBER", new { ENGINE_NUMBER = xItem.ENGINE_NUMBER, CHASIS_NUMBER = xItem.CHASIS_NUMBER, REG_NUMBER = xItem.REG_NUMBER }) > 0)
                         {
                             DuplicateData += string.Format("{0} | {1} | {2}", xItem.ENGINE_NUMBER, xItem.CHASIS_NUMBER, xItem.REG_NUMBER) + Environment.NewLine;
                         }
