@@ -148,9 +148,10 @@ namespace POS.ViewModel
         }
         private void Ware_Base_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Assigned to the field, not the property, so no change notice goes out for property
-            // changes other than selection.
-            _SelectedWarehouse = sender as Warehouse;
+            // Assigned to the field, not the property, and only for a node that is selected, so a
+            // node being deselected or expanded leaves it as it is.
+            if ((sender as Warehouse).IsSelected)
+                _SelectedWarehouse = sender as Warehouse;
             // The handler fires for every property of every node, including IsExpanded; only a
             // node turning selected loads the form.
             if (e.PropertyName == "IsSelected" && SelectedWarehouse.IsSelected)
@@ -251,8 +252,7 @@ namespace POS.ViewModel
         {
             if (MessageBox.Show("Are you sure you want to delete this Warehouse!!", "Delete Data", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                 return;
-            // The warehouse shown is deleted (SelectedWarehouse follows any node's changes, even
-            // expanding one); only one no other warehouse hangs from.
+            // The warehouse shown is deleted; only one no other warehouse hangs from.
             if (AllWarehouseList.Any(x => x.VIRTUAL_PARENT == warehouse.NAME))
             {
                 MessageBox.Show("Sorry you cannot delete this. First delete its children.", "Warehouse Setup", MessageBoxButton.OK, MessageBoxImage.Warning);

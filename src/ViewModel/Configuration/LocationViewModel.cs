@@ -182,8 +182,10 @@ namespace POS.ViewModel.Configuration
 
         private void Ware_Base_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Set on every property change of any node, not only on selection.
-            _SelectedLocation = sender as Location;
+            // Only a node that is selected becomes the selected location; a node being deselected
+            // or expanded leaves it as it is.
+            if ((sender as Location).IsSelected)
+                _SelectedLocation = sender as Location;
             if (e.PropertyName == "IsSelected")
             {
                 // Only a node becoming selected fills the form; deselection leaves the previous
