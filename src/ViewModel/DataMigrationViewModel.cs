@@ -165,7 +165,7 @@ namespace POS.ViewModel
                         PhiscalID = GlobalClass.CurFiscalYear.PhiscalID,
                         VoucherType = TrnMainBaseModelObj.VoucherType,
                         SNO = x.Sno,
-                        MCODE = StaticCollection.ProductList.FirstOrDefault(y => y.MENUCODE == x.SkuCode).MCODE,
+                        MCODE = StaticCollection.ProductList.FirstOrDefault(y => y.MENUCODE == x.SkuCode)?.MCODE ?? throw new Exception("Item not found: " + x.SkuCode),
                         AltQty = x.Quantity,
                         EXRATE = 1,
                         RATE = x.Rate,
@@ -213,13 +213,13 @@ namespace POS.ViewModel
             }
             catch (Exception x1)
             {
+                // A failed import leaves no invoices to save, not those built before the error.
+                TrnMainList = new List<MTrnMain>();
                 MessageBox.Show(x1.GetBaseException().Message, GlobalClass.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
             }
             finally
             {
-                // Runs even after a failure, so the count shows how many invoices were built
-                // before the error; the null checks cover an exception thrown before TrnMainList
-                // was created.
+                // Runs even after a failure, so the count then shows no invoices.
                 RecordInfo = string.Format("{0} Invoices, {1} Line Items", TrnMainList?.Count ?? 0, TrnMainList?.Sum(x => x.ProdList.Count) ?? 0);
             }
         }
