@@ -318,10 +318,11 @@ namespace POS.ViewModel
                         // into the saved model only and never show up in the on-screen grid.
                         TrnMainBaseModelObj.TrntranList = GlobalClass.CloneJson(TrntranList);
 
-                    // A credit note debits VAT and credits the party for the net and the discount
-                    // account for the flat discount. Every other type does the reverse: VAT is
-                    // credited and the party and the discount are debited.
-                    if (TrnMainBaseModelObj.VoucherType == VoucherTypeEnum.CreditNote)
+                    // A credit note or expense bill, whose grid lines are debits, debits VAT and
+                    // credits the party for the net and the discount account for the flat
+                    // discount. Every other type does the reverse: VAT is credited and the party
+                    // and the discount are debited.
+                    if (TrnMainBaseModelObj.VoucherType == VoucherTypeEnum.CreditNote || TrnMainBaseModelObj.VoucherType == VoucherTypeEnum.ExpenseBill)
                     {
                         // A VAT line is added only when VAT is positive, so a zero-rate or fully
                         // non-taxable note carries no VAT row.
