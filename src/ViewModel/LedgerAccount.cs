@@ -241,7 +241,7 @@ namespace POS.ViewModel
                 {
                     // PARENT, ACCODE and ACNAME are turned from NULL into empty strings, so a row
                     // with no parent matches neither root and is left out of the tree.
-                    TreeSource = cn.Query<Account>("SELECT ACID,ISNULL(ACCODE,'') ACCODE, ISNULL(PARENT,'') PARENT, ISNULL(ACNAME, '') ACNAME, TYPE,ACTYPE, LEVELS, HASSUBLEDGER,ISACTIVE FROM RMD_ACLIST").ToList<ITreeNode>();
+                    TreeSource = cn.Query<Account>("SELECT ACID,ISNULL(ACCODE,'') ACCODE, ISNULL(PARENT,'') PARENT, ISNULL(ACNAME, '') ACNAME, TYPE,ACTYPE, LEVELS, HASSUBLEDGER,ISACTIVE,IsBasicAc FROM RMD_ACLIST").ToList<ITreeNode>();
                 }
                 AccountLedgerList = new ObservableCollection<ITreeNode>();
                 // The two roots are built in code, not read from RMD_ACLIST; their ACIDs "BS" and
