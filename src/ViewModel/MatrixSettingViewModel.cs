@@ -88,6 +88,7 @@ namespace POS.ViewModel
                             MessageBox.Show("Matrix Id does not exist in the database.", "Invalid Data", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                             return;
                         }
+                        matrix.PropertyChanged += matrix_PropertyChanged;
 
                         //for subgrd.col
                         Command.CommandText = "select * from  MATRIXCOLS  where ID =@ID";
