@@ -287,10 +287,8 @@ namespace POS.ViewModel
         /// </summary>
         public override void SaveMethod(object obj)
         {
-            // Set on the first save attempt; one stopped by the checks below leaves the lines
-            // converted already.
-            if (!IsForeignCurrency)
-                IsForeignCurrency = true;
+            // Set on every save attempt, including ones stopped by the checks below.
+            IsForeignCurrency = true;
             if ((TrnMainBaseModelObj as TTrnMain).VoucherType == VoucherTypeEnum.IncomeVoucher ||
                 (TrnMainBaseModelObj as TTrnMain).VoucherType == VoucherTypeEnum.ExpensesVoucher)
             {

@@ -404,8 +404,7 @@ namespace POS.ViewModel
             // This setter runs before validation and divides every line by EXRATE when EXRATE is
             // non-zero, so the balance check and the saved TOTAMNT and NETAMNT use the converted
             // amounts. A save after validation returned early finds the lines converted already.
-            if (!IsForeignCurrency)
-                IsForeignCurrency = true;
+            IsForeignCurrency = true;
             decimal tdrvalue;
             tdrvalue = 0;
             decimal tcrvalue;
@@ -487,7 +486,8 @@ namespace POS.ViewModel
             try
             {
                 // Loading resets the flag through its setter, which multiplies the current lines
-                // by EXRATE before they are replaced with the loaded lines.
+                // back by EXRATE if they were converted, before they are replaced with the loaded
+                // lines.
                 IsForeignCurrency = false;
 
                 TrnmainSaveAndLoad trnmainSaveAndLoad = new TrnmainSaveAndLoad(TrnMainBaseModelObj);
@@ -857,10 +857,10 @@ namespace POS.ViewModel
             get { return _IsForeignCurrency; }
             set
             {
-                _IsForeignCurrency = value;
                 // An EXRATE of zero skips the conversion entirely, which avoids a division by
-                // zero; the flag still changes and is still announced.
-                if (TrnMainBaseModelObj.EXRATE != 0)
+                // zero; the flag still changes and is still announced. Setting the value the flag
+                // already holds converts nothing.
+                if (TrnMainBaseModelObj.EXRATE != 0 && value != _IsForeignCurrency)
                 {
                     foreach (var item in TrntranList)
                     {
@@ -869,8 +869,6 @@ namespace POS.ViewModel
                             // When the flag turns on, every line's debit and credit is divided by
                             // EXRATE; when it turns off, they are multiplied back. Example: EXRATE
                             // 120 and DRAMNT 2400 give 20 when on, and 2400 again when off.
-                            // Setting the same value twice converts twice, so callers must toggle
-                            // it only when the mode really changes.
                             item.DRAMNT = item.DRAMNT / TrnMainBaseModelObj.EXRATE;
                             item.CRAMNT = item.CRAMNT / TrnMainBaseModelObj.EXRATE;
                         }
@@ -881,6 +879,7 @@ namespace POS.ViewModel
                         }
                     }
                 }
+                _IsForeignCurrency = value;
                 OnPropertyChanged("IsForeignCurrency");
             }
         }
