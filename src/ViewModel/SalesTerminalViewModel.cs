@@ -156,14 +156,17 @@ namespace POS.ViewModel
                     if (resp.status == "ok")
                     {
                         salesTerminal = resp.result;
-                        // Groups are only switched on here and never switched off. Flags left from
-                        // a terminal loaded earlier stay set until LoadAllList builds the list
-                        // again.
+                        // Each group is checked or cleared here, so no flag is left from a
+                        // terminal loaded earlier.
                         foreach (TMenuitem mGroup in MGroupList)
                         {
                             if (salesTerminal.CounterProductList.Any(x => x.PRODUCT == mGroup.MCODE))
                             {
                                 mGroup.ISBARITEM = 1;
+                            }
+                            else
+                            {
+                                mGroup.ISBARITEM = 0;
                             }
                         }
                         SetAction(ButtonAction.Loaded);
@@ -217,6 +220,11 @@ namespace POS.ViewModel
             // The division is kept from the selected node or terminal, else it is the division
             // logged into, so a new terminal is placed under a division of the tree.
             salesTerminal = new SalesTerminal() { Division = string.IsNullOrEmpty(divId) ? GlobalClass.DIVISION : divId };
+            // A new terminal starts with no group mapped.
+            foreach (TMenuitem mGroup in MGroupList)
+            {
+                mGroup.ISBARITEM = 0;
+            }
             IsInitialEnable = true;
         }
 
