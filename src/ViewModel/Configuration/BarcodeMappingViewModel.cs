@@ -163,6 +163,10 @@ namespace POS.ViewModel.Configuration
 
         private List<Barcode> _BarcodeList;
 
+        // The code a barcode was saved under when Edit took it into the form; Add then updates
+        // that row instead of inserting another.
+        private string _EditedBCode;
+
         private short _FocusedElement;
 
         public RelayCommand AddBarCodeCommand { get; set; }
@@ -217,6 +221,7 @@ namespace POS.ViewModel.Configuration
                 // Assigns the backing field, so the PBarCode setter does not raise; the explicit
                 // OnPropertyChanged below makes the form show the selected barcode for editing.
                 _PBarCode = SelectedBarCode;
+                _EditedBCode = SelectedBarCode?.BCODE;
                 PBarCodeCollection.Remove(_SelectedBarCode);
                 OnPropertyChanged("PBarCode");
             }
@@ -277,7 +282,7 @@ namespace POS.ViewModel.Configuration
 
         /// <summary>
         /// Builds a new Barcode from the entry form and the selected product, saves it and resets
-        /// the form. Needs SelectedItem to be set.
+        /// the form. Refused until a product is selected.
         /// </summary>
         private void AddBarCode(object args)
         {
@@ -285,6 +290,11 @@ namespace POS.ViewModel.Configuration
             if (PBarCode.BCODE == null)
             {
                 MessageBox.Show("Please enter barcode!!");
+                return;
+            }
+            if (SelectedItem == null)
+            {
+                MessageBox.Show("Please select product!!");
                 return;
             }
 
@@ -354,6 +364,7 @@ namespace POS.ViewModel.Configuration
         public override bool UndoMethod(object obj)
         {
             PBarCode = new Barcode();
+            _EditedBCode = null;
             EnableInterface = false;
             return false;
         }
@@ -369,11 +380,14 @@ namespace POS.ViewModel.Configuration
                 connection.Open();
                 try
                 {
-                    string query = @"INSERT INTO BARCODE(BCODE, MCODE, UNIT, ISSUENO, EDATE, BCODEID, SUPCODE, BATCHNO, EXPIRY, INVNO, DIV, FYEAR, SRATE, REMARKS)
-                                        VALUES (@BCODE, @MCODE, @UNIT, @ISSUENO, @EDATE, (SELECT MAX(BCODEID) + 1 BCODEID from BARCODE), @SUPCODE, @BATCHNO, @EXPIRY, @INVNO, @DIV, @FYEAR, @SRATE, @REMARKS)";
+                    // A barcode taken in by Edit updates the row saved under its old code; any other is inserted.
+                    string query = @"UPDATE BARCODE SET BCODE = @BCODE, MCODE = @MCODE, UNIT = @UNIT, SUPCODE = @SUPCODE, BATCHNO = @BATCHNO, EXPIRY = @EXPIRY, INVNO = @INVNO, DIV = @DIV, SRATE = @SRATE, REMARKS = @REMARKS WHERE BCODE = @OLDBCODE
+                                        IF @@ROWCOUNT = 0
+                                        INSERT INTO BARCODE(BCODE, MCODE, UNIT, ISSUENO, EDATE, BCODEID, SUPCODE, BATCHNO, EXPIRY, INVNO, DIV, FYEAR, SRATE, REMARKS)
+                                        VALUES (@BCODE, @MCODE, @UNIT, @ISSUENO, @EDATE, (SELECT ISNULL(MAX(BCODEID), 0) + 1 BCODEID from BARCODE WITH (UPDLOCK, HOLDLOCK)), @SUPCODE, @BATCHNO, @EXPIRY, @INVNO, @DIV, @FYEAR, @SRATE, @REMARKS)";
                     // A barcode mapped here is issued by no voucher (ISSUENO) and dated today in the current fiscal year.
                     if (connection.Execute(query, ListOfProductsWithBarcode.Select(b => new { b.BCODE, b.MCODE, b.UNIT, ISSUENO = (string)null, EDATE = System.DateTime.Today,
-                        b.SUPCODE, b.BATCHNO, b.EXPIRY, b.INVNO, b.DIV, FYEAR = GlobalClass.CurFiscalYear.PhiscalID, b.SRATE, b.REMARKS })) > 0)
+                        b.SUPCODE, b.BATCHNO, b.EXPIRY, b.INVNO, b.DIV, FYEAR = GlobalClass.CurFiscalYear.PhiscalID, b.SRATE, b.REMARKS, OLDBCODE = _EditedBCode })) > 0)
                     {
                         System.Windows.MessageBox.Show("Barcode saved succefully");
                         FocusedElement = 1;
