@@ -92,8 +92,8 @@ namespace POS.ViewModel
         #region Events
         public override Boolean UndoMethod(object obj)
         {
-            // The new model is always a DebitNote, whatever voucher type this form was built with.
-            TrnMainBaseModelObj = new TrnMainBaseModel(VoucherTypeEnum.DebitNote, "", null);
+            // The new model takes the voucher type this form was built with.
+            TrnMainBaseModelObj = new TrnMainBaseModel(JournalType, "", null);
             if (selectedDivision != null)
             {
                 TrnMainBaseModelObj.DIVISION = selectedDivision.INITIAL;
