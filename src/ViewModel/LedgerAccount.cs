@@ -183,6 +183,15 @@ namespace POS.ViewModel
         private void ExecutePasteClicked(object obj)
         {
             SelectedPasteObj = (Account)obj;
+            // A group cannot be pasted onto itself or onto a group below it.
+            for (Account node = SelectedPasteObj; node != null; node = node.Parent)
+            {
+                if (node.ACID == SelectedCutObj.ACID)
+                {
+                    MessageBox.Show("Sorry u cannot perform this action here!!");
+                    return;
+                }
+            }
             Account _SelectedCutObj;
             using (SqlConnection cn = new SqlConnection(GlobalClass.DataConnectionString))
             {
@@ -204,9 +213,9 @@ namespace POS.ViewModel
             }
             else
             {
-                // In the sibling case LEVELS keeps its stored value and is not recalculated from
-                // the new parent.
+                // A sibling takes the level of the account it is pasted beside.
                 _SelectedCutObj.Parent = SelectedPasteObj.Parent;
+                _SelectedCutObj.LEVELS = SelectedPasteObj.LEVELS;
                 _SelectedCutObj.PARENT = SelectedPasteObj.Parent.NodeID;
                 _SelectedCutObj.ParentID = SelectedPasteObj.Parent.NodeID;
             }
@@ -244,6 +253,11 @@ namespace POS.ViewModel
                     TreeSource = cn.Query<Account>("SELECT ACID,ISNULL(ACCODE,'') ACCODE, ISNULL(PARENT,'') PARENT, ISNULL(ACNAME, '') ACNAME, TYPE,ACTYPE, LEVELS, HASSUBLEDGER,ISACTIVE,IsBasicAc FROM RMD_ACLIST").ToList<ITreeNode>();
                 }
                 AccountLedgerList = new ObservableCollection<ITreeNode>();
+                // LoadChild fills these again, so the nodes of an earlier load are dropped. The
+                // account type shown is kept, as emptying the list clears the type picked from it.
+                string acType = LAccount?.ACTYPE;
+                _TotalNodes.Clear();
+                LedgerTypelist.Clear();
                 // The two roots are built in code, not read from RMD_ACLIST; their ACIDs "BS" and
                 // "PL" are what top-level rows carry in PARENT. IsBasicAc = 1 keeps them from
                 // being edited or deleted.
@@ -262,6 +276,8 @@ namespace POS.ViewModel
                 });
                 LoadChild(_PL, _PL);
                 AccountLedgerList.Add(_PL);
+                if (LAccount != null)
+                    LAccount.ACTYPE = acType;
             }
             catch (Exception ex)
             {

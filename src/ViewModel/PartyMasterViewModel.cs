@@ -518,6 +518,8 @@ namespace POS.ViewModel
             try
             {
                 AccountLedgerList = new ObservableCollection<ITreeNode>();
+                _TotalNodes.Clear();
+                LedgerTypelist.Clear();
                 TreeSource = new ObservableCollection<Account>(asu.LoadPartyTree());
                 Account master = new Account() { ACID = "PA", IsBasicAc = 1, ACNAME = "Party", TYPE = "G" };
                 LoadChild(master, master);
