@@ -25,7 +25,7 @@ namespace POS.ViewModel
         private TrnProd _ProductionTrnProdObj;
         private bool _CheckExpiryDate;
 
-        DateTime expdate;
+        DateTime? expdate;
         #endregion
         #region Properties
         public enum FocusElements : int
@@ -238,7 +238,7 @@ namespace POS.ViewModel
                     batch.SELLRATEBEFORETAX = batch.MRP / (ProductionTrnProdObj.Product.VAT == 1 ? GlobalSetting.VatConRate : 1);
                 if (batch.W_SELLRATEBEFORETAX == 0 && batch.W_MRP > 0)
                     batch.W_SELLRATEBEFORETAX = batch.W_MRP / (ProductionTrnProdObj.Product.VAT == 1 ? GlobalSetting.VatConRate : 1);
-                TrnProdObj.BatchDetails = batch;
+                ProductionTrnProdObj.BatchDetails = batch;
                 ProductionTrnProdObj.BATCH = batch.BATCHCODE;
                 ProductionTrnProdObj.EXPDATE = batch.EXPDATE;
                 ProductionTrnProdObj.MFGDATE = batch.MFGDATE;
@@ -323,8 +323,9 @@ namespace POS.ViewModel
 
             // The produced item's rate is the total amount of all issued rows divided by the
             // quantity produced. For example, issued amounts of 300 and 200 with ALTQTY_IN 10 give
-            // an ALTRATE of 50.
-            ProductionTrnProdObj.ALTRATE = TrnMainBaseModelObj.ProdList.Sum(x => x.AMOUNT) / ProductionTrnProdObj.ALTQTY_IN;
+            // an ALTRATE of 50. It is left as it is while no quantity produced has been entered.
+            if (ProductionTrnProdObj.ALTQTY_IN > 0)
+                ProductionTrnProdObj.ALTRATE = TrnMainBaseModelObj.ProdList.Sum(x => x.AMOUNT) / ProductionTrnProdObj.ALTQTY_IN;
             TrnMainBaseModelObj.ReCalculateBill();
             FocusedElement = (short)FocusElements.ItemCode;
 
@@ -333,7 +334,7 @@ namespace POS.ViewModel
             {
                 // The expiry date is remembered here so that AddProductionItemToProdList can stamp
                 // it on the produced row at save time.
-                expdate = ProductionTrnProdObj.EXPDATE.Value;
+                expdate = ProductionTrnProdObj.EXPDATE;
             }
         }
 
@@ -424,7 +425,7 @@ namespace POS.ViewModel
             // The manufacturing date of the produced row is always the voucher date.
             ProductionTrnProdObj.MFGDATE = TrnMainBaseModelObj.TRNDATE;
             ProductionTrnProdObj.QUANTITY2 = SelectedProductionAltUnit.CONFACTOR;   // to save altqty convfactor into quantity2
-            TrnProdObj.SNO = TrnMainBaseModelObj.GetSno();
+            ProductionTrnProdObj.SNO = TrnMainBaseModelObj.GetSno();
 
             TrnMainBaseModelObj.ProdList.Add(ProductionTrnProdObj);
             GetMultiWarehousePerTransactionSetting(TrnMainBaseModelObj.ProdList, ProductionTrnProdObj.WAREHOUSE);
@@ -485,6 +486,11 @@ namespace POS.ViewModel
                     NETAMOUNT = receipe.AMOUNT,
                     unitQty = new UnitAndQty { ConversionFactor = 1, Unit = receipe.BASEUNIT, Rate = receipe.RATE, BaseUnit = receipe.BASEUNIT, BaseRate = receipe.RATE }
                 };
+                // The recipe quantity is per unit of the produced item. For example, QTY 0.5
+                // with ALTQTY_IN 10 issues 5 base units, because the conversion factor is
+                // fixed at 1.
+                prod.AltQty = receipe.QTY * ProductionTrnProdObj.ALTQTY_IN;
+                prod.RealQty = prod.AltQty * prod.unitQty.ConversionFactor;
                 // When a material appears more than once in the recipe with the same unit, it is
                 // merged into the existing row instead of adding a second row.
                 if (TrnMainBaseModelObj.ProdList.Any(x => x.MCODE == prod.MCODE && x.ALTUNIT == prod.ALTUNIT))
@@ -496,11 +502,6 @@ namespace POS.ViewModel
                 }
                 else
                 {
-                    // The recipe quantity is per unit of the produced item. For example, QTY 0.5
-                    // with ALTQTY_IN 10 issues 5 base units, because the conversion factor is
-                    // fixed at 1.
-                    prod.AltQty = receipe.QTY * ProductionTrnProdObj.ALTQTY_IN;
-                    prod.RealQty = prod.AltQty * prod.unitQty.ConversionFactor;
                     prod.Quantity = prod.RealQty;
                     prod.SNO = TrnMainBaseModelObj.GetSno();
                     TrnMainBaseModelObj.ProdList.Add(prod);
@@ -608,8 +609,10 @@ namespace POS.ViewModel
                 }
                 // This appends the received (production) row to ProdList so that the same list
                 // saves both issue and receipt lines. If it fails validation, it returns without
-                // adding the row, and the save still proceeds.
+                // adding the row, and nothing is saved.
                 AddProductionItemToProdList();
+                if (!TrnMainBaseModelObj.ProdList.Contains(ProductionTrnProdObj))
+                    return;
 
                 TrnmainSaveAndLoad _da = new TrnmainSaveAndLoad(TrnMainBaseModelObj);
                 // Only product lines are saved for this voucher; the transaction part is skipped.
@@ -656,11 +659,10 @@ namespace POS.ViewModel
         {
             List<BarcodeSelectModel> barcodeSelModel = JsonConvert.DeserializeObject<List<BarcodeSelectModel>>(new VehicleDataAccess().GetBarcodeListJson(value));
             // With barcode details off, or with a single barcode, the first barcode is taken
-            // without a dialog. This needs the item to have at least one barcode, or indexing [0]
-            // throws.
+            // without a dialog. An item with no barcode leaves none.
             if (GlobalSetting.GblEnableBarcodeDetails == 0 || barcodeSelModel.Count == 1)
             {
-                _BARCODE = barcodeSelModel[0].BCODE;
+                _BARCODE = barcodeSelModel.FirstOrDefault()?.BCODE;
                 return;
             }
             if (barcodeSelModel.Count > 1)
