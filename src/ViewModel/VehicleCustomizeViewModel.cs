@@ -215,10 +215,10 @@ namespace POS.ViewModel
                     using (SqlConnection conn = new SqlConnection(GlobalClass.DataConnectionString))
                     {
 
-                        // Rows are matched by engine number alone, so every row sharing that
-                        // engine number is updated.
+                        // The row is matched by its item and barcode, so only the selected
+                        // vehicle is updated.
                         var sQuery = "update BARCODE_DETAIL set VEHICLECHASISNO = @ChasisNumber, VEHICLEREGISTRATIONNO= @RegistrationNumber" +
-                            " ,COLOR= @COLOR,VEHICLEMODEL= @Model where VEHICLEENGINENO= @EngineNumber";
+                            " ,COLOR= @COLOR,VEHICLEMODEL= @Model where MCODE = @MCODE AND BARCODE = @Barcode";
 
                         // Query runs the UPDATE and its empty result is discarded; Dapper binds
                         // only the parameters named in the SQL.
@@ -250,8 +250,8 @@ namespace POS.ViewModel
         }
 
         /// <summary>
-        /// Copies only the editable fields plus the engine number key. MCODE and barcode are not
-        /// copied, so the update cannot use them.
+        /// Copies the editable fields, the engine number and the MCODE and barcode that key the
+        /// update.
         /// </summary>
         private void selectedTablerows()
         {
@@ -259,6 +259,8 @@ namespace POS.ViewModel
             {
                 var vehicle = new Vehicle();
                 vehicle.EngineNumber = vObj.EngineNumber;
+                vehicle.MCODE = vObj.MCODE;
+                vehicle.Barcode = vObj.Barcode;
                 vehicle.ChasisNumber = vObj.ChasisNumber;
                 vehicle.Color = vObj.Color;
                 vehicle.RegistrationNumber = vObj.RegistrationNumber;
