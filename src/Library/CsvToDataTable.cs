@@ -29,7 +29,13 @@ namespace POS.Library
             System.Windows.Forms.OpenFileDialog dlgimage = new System.Windows.Forms.OpenFileDialog();
             dlgimage.Filter = " Excel Files(.xlsx)|*.xlsx|(.csv)|*.csv" + "|" + "All files (*.*)|*.*";
 
-            if (dlgimage.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            bool picked = dlgimage.ShowDialog() == System.Windows.Forms.DialogResult.OK;
+            // A workbook is read as a workbook; any other file as comma-separated text.
+            if (picked && Path.GetExtension(dlgimage.FileName).Equals(".xlsx", StringComparison.OrdinalIgnoreCase))
+            {
+                dt = getExcelDataToDataTable(dlgimage.FileName, dlgimage.SafeFileName);
+            }
+            else if (picked)
             {
                 if (Path.GetExtension(dlgimage.FileName) == ".enc")
                 {
@@ -45,7 +51,7 @@ namespace POS.Library
                 int i = 0;
                 Read_DS.Tables.Add("Property");
 
-                StreamReader objCSVStream = new StreamReader(AppDataPath.ToString());
+                using StreamReader objCSVStream = new StreamReader(AppDataPath.ToString());
 
                 objCSVStream.BaseStream.Seek(0, SeekOrigin.Begin);
 
@@ -63,7 +69,7 @@ namespace POS.Library
                     foreach (string strDataValue in strDataValues)
                     {
                         cel = Convert.ToString(strDataValue);
-                        if (i < 20)
+                        if (i < dt.Columns.Count)
                         {
                             myrow[i] = cel;
                             i += 1;
@@ -230,7 +236,7 @@ namespace POS.Library
                                 foreach (string strDataValue in strDataValues)
                                 {
                                     cel = Convert.ToString(strDataValue);
-                                    if (i < 20)
+                                    if (i < dt.Columns.Count)
                                     {
                                         myrow[i] = cel;
                                         i += 1;
